@@ -62,7 +62,7 @@ public class BBGetNickController : MonoBehaviour {
 
 
 
-	IEnumerator postNickname(string nickName, System.Action<string> retValue)
+	internal static IEnumerator postNickname(string nickName, System.Action<string> retValue)
 	{
 		Debug.Log(nickName);
 		
@@ -79,6 +79,8 @@ public class BBGetNickController : MonoBehaviour {
 		if(!string.IsNullOrEmpty(www.error))
 		{
 			print("There was an error posting the high score: " + www.error);
+			retValue("COMERROR");
+			yield break;
 		}
 		else
 		{

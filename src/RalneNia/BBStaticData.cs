@@ -1,0 +1,13 @@
+/*
+ * Shared state of the helicopter game across scenes.
+ */
+namespace RalneNia
+{
+	public static class BBStaticData
+	{
+		public static bool isGameForPlay = false;
+		public static string currentNickName = string.Empty;
+		public static int lastLevelPlayedForPlay = 0;
+		public static int numberOfTotalLevelesPlayedForPlay = 0;
+	}
+}
