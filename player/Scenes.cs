@@ -16,7 +16,25 @@ namespace Player
 			Engine.AddScene("tutorials", Tutorials);
 			Resources.AddPrefab("ItemGameData", () => GameItem("ItemGameData", false));
 			Resources.AddPrefab("ItemGameDataWithRating", () => GameItem("ItemGameDataWithRating", true));
+			// each kind of game registers its scenes and prefabs in its own file
+			RegisterFps();
+			RegisterCarRace();
+			RegisterGhostRace();
+			RegisterToyWar();
+			RegisterHeli();
+			RegisterNewFps();
+			RegisterDungeon();
+			RegisterCompiled();
 		}
+
+		static partial void RegisterFps();
+		static partial void RegisterCarRace();
+		static partial void RegisterGhostRace();
+		static partial void RegisterToyWar();
+		static partial void RegisterHeli();
+		static partial void RegisterNewFps();
+		static partial void RegisterDungeon();
+		static partial void RegisterCompiled();
 
 		static GameObject Canvas()
 		{

@@ -9,6 +9,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using GallaDex.TrackAndTrainFramework;
 
 public static class BBStaticData
 {
@@ -60,9 +61,23 @@ public static class BBStaticData
 		public int ratedNumber;
 	}
 
+	// The bullets the player starts with, per weapon.
+	public struct PlayerBulletsNumbers
+	{
+		public int deagle;
+		public int sniper;
+		public int grenade;
+		public int m79;
+		public int m8;
+		public int mp5k;
+		public int rpg;
+		public int stw;
+	}
+
 	const string serverUrl = "http://www.gameserver.example/apps/socialgameing/";
 	const string gamesTable = "playersgames";
 	const string ratingsTable = "ratings";
+	const string carRaceTable = "playerscarracegames";
 
 	public static string sceneToLoad = string.Empty;
 	public static string currentNickname = string.Empty;
@@ -89,6 +104,39 @@ public static class BBStaticData
 	public static int currentMultilevelTotalLevels = 0;
 
 	public static GameType creatingGameType = GameType.FPS;
+	public static GameType gameType = GameType.FPS;
+
+	// FPS editor and play
+	public static PlayerBulletsNumbers playerBulletsNumbers;
+	public static int bulletEnemyDamage = 1;
+	public static int currentPlayerLife = 200;
+	public static int currentTotalPlayerLife = 200;
+	public static Material playerBodyMaterial;
+	public static float tiltValue = 1f;
+	public static float lookAtSensitivity = 1f;
+
+	// car race
+	public static bool showFPSSpeed = false;
+	public static bool wantLightColor = false;
+	public static bool playInHighPerformance = false;
+	public static int tempNumberOfDraggedParts = 0;
+	public static int progressiveTrackRoad = 0;
+	public static int currentGroundMaterial = 0;
+	public static int currentRaceLapsNumber = 1;
+	public static int currentRacePerformanceReduction = 0;
+	public static int currentAISpeedlevel = 0;
+	public static string skyBoxId = "0";
+	public static string currentRendererColor = string.Empty;
+	public static Material currentPlayerCarColor;
+	public static Material currentComputerCarColor;
+	public static Vector3 carStartAtPosition = Vector3.zero;
+
+	// the players already rated in this session
+	public static List<string> listOfRatedGamesCarRace = new List<string>();
+	public static List<string> listOfRatedGamesToyWar = new List<string>();
+
+	// The life values of the player's life dropdown, by index.
+	static readonly string[] lifeValues = { "100", "200", "300", "500", "1000" };
 
 	// The first part of the names of the four files that make one FPS level.
 	public static string[] gameFileNamePrefixList = {
@@ -102,6 +150,25 @@ public static class BBStaticData
 	public static string getEnemyListFileName() { return "enemyList_"; }
 	public static string getPlayerDataFileName() { return "playerData_"; }
 	public static string getGeneralSettingsListFileName() { return "generalSettingsList_"; }
+
+	public static string getLifeValueFromLifeDropdown(int index)
+	{
+		return lifeValues[Mathf.Clamp(index, 0, lifeValues.Length - 1)];
+	}
+
+	// "rrggbb" to a colour.
+	public static Color hexToColor(string hex)
+	{
+		byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+		byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+		byte b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+		return new Color32(r, g, b, 255);
+	}
+
+	public static string formatTime(float time)
+	{
+		return CommonStaticData.formatTime(time);
+	}
 
 	public static string getRandUniqueIdentifier()
 	{
@@ -181,12 +248,106 @@ public static class BBStaticData
 
 	public static IEnumerator getAllPublishedCarRaceGames(Action<PlayerGameTableAllRows[]> retValue)
 	{
-		yield return selectRows("playerscarracegames", retValue);
+		yield return selectRows(carRaceTable, retValue);
 	}
 
 	public static IEnumerator getAllPublishedToyWarGames(string table, Action<PlayerGameTableAllRows[]> retValue)
 	{
 		yield return selectRows(table, retValue);
+	}
+
+	public static IEnumerator insertNewGame(PlayerGameTableAllRows row, Action<bool> retValue)
+	{
+		List<string> fields = rowFields(row);
+		fields.AddRange(new string[] { "f_isBuilded", "0", "f_isPublished", "0" });
+		string reply = null;
+		yield return tableRequest("insert", gamesTable, (value) => { reply = value; }, fields.ToArray());
+		retValue(reply != null && reply.Contains("OK"));
+	}
+
+	// Marks the local player's game level as built; 1 when it was found.
+	public static IEnumerator setGameBuilded(string gameName, string gameType, string levelCode, Action<int> retValue)
+	{
+		yield return updateGame(gameName, gameType, levelCode, retValue, "s_isBuilded", "1");
+	}
+
+	// Records the published file of the local player's game level; 1 when it was found.
+	public static IEnumerator setPublishedGameFileName(string fileName, string gameName, string gameType, string levelCode, Action<int> retValue)
+	{
+		yield return updateGame(gameName, gameType, levelCode, retValue, "s_isPublished", "1", "s_es2FileIdentifier", fileName);
+	}
+
+	public static IEnumerator setUnPublished(string gameName, string gameType, string levelCode)
+	{
+		yield return updateGame(gameName, gameType, levelCode, (value) => { }, "s_isPublished", "0", "s_es2FileIdentifier", string.Empty);
+	}
+
+	static IEnumerator updateGame(string gameName, string gameType, string levelCode, Action<int> retValue, params string[] set)
+	{
+		List<string> fields = new List<string> { "w_name", PlayerPrefs.GetString("PlayerNickName"), "w_gameName", gameName, "w_gameType", gameType, "w_levelCode", levelCode };
+		fields.AddRange(set);
+		string reply = null;
+		yield return tableRequest("update", gamesTable, (value) => { reply = value; }, fields.ToArray());
+		int updated = 0;
+		retValue(reply != null && int.TryParse(reply.Trim(), out updated) && updated > 0 ? 1 : 0);
+	}
+
+	// The personal image shown on billboard <id> of a player's game; null when there is none.
+	public static IEnumerator getTextureForBillboard(string id, string nick, Action<Texture2D> retValue)
+	{
+		WWW www = new WWW(serverUrl + "ES2.php?webfilename=" + nick + "#PersImgId#tmpPersonalImage#" + id + ".png");
+		yield return www;
+		Texture2D texture = new Texture2D(2, 2);
+		retValue(string.IsNullOrEmpty(www.error) && texture.LoadImage(www.bytes) ? texture : null);
+	}
+
+	public static IEnumerator insertNewCarRaceGame(string fileName, PlayerGameTableAllRows row, Action<bool> retValue)
+	{
+		yield return insertNewToyWarGame(carRaceTable, fileName, row, retValue);
+	}
+
+	public static IEnumerator deleteCarRaceGame(string nick, int levelCode, Action<bool> retValue)
+	{
+		string reply = null;
+		yield return tableRequest("delete", carRaceTable, (value) => { reply = value; }, "w_name", nick, "w_levelCode", levelCode.ToString());
+		int deleted = 0;
+		retValue(reply != null && int.TryParse(reply.Trim(), out deleted) && deleted > 0);
+	}
+
+	// A row of one of the per-game tables (toy war, helicopter, new FPS, dungeon...).
+	public static IEnumerator insertNewToyWarGame(string table, string es2FileIdentifier, PlayerGameTableAllRows row, Action<bool> retValue)
+	{
+		row.es2FileIdentifier = es2FileIdentifier;
+		string reply = null;
+		yield return tableRequest("insert", table, (value) => { reply = value; }, rowFields(row).ToArray());
+		retValue(reply != null && reply.Contains("OK"));
+	}
+
+	public static IEnumerator deleteToyWarGame(GameType type, string nick, int levelCode)
+	{
+		yield return tableRequest("delete", tableOf(type), (value) => { }, "w_name", nick, "w_levelCode", levelCode.ToString());
+	}
+
+	// The per-game table of each kind of game, as the games lists name them.
+	static string tableOf(GameType type)
+	{
+		switch (type) {
+		case GameType.TOYWAR: return "playerstoywargames";
+		case GameType.FLAPPY: return "playersflappygames";
+		case GameType.BEAR: return "playersbeansgames";
+		case GameType.NEWFPSDESERT: return "newfps_forest";
+		case GameType.NEWFPSISLE: return "newfps_isle";
+		case GameType.HELY3D: return "playersheli3dgame";
+		case GameType.DUZOMBI: return "zombi_dun";
+		case GameType.CARRACE: return carRaceTable;
+		default: return gamesTable;
+		}
+	}
+
+	// One vote (stars) for a player's game of one kind.
+	public static IEnumerator setRatingValue(string nick, string kind, GameType gameType, int value)
+	{
+		yield return tableRequest("insert", ratingsTable, (reply) => { }, "f_nick", nick, "f_kind", kind, "f_gameType", gameType.ToString(), "f_value", value.ToString());
 	}
 
 	// Deletes the local player's rows of one game level; 1 when at least one row went.
@@ -204,7 +365,7 @@ public static class BBStaticData
 	{
 		RatingData data = new RatingData();
 		List<Dictionary<string, string>> votes = null;
-		yield return tableRequest("select", ratingsTable, (value) => { votes = parseRows(value); }, "w_nick", nick, "w_gameType", typeText);
+		yield return tableRequest("select", ratingsTable, (value) => { votes = parseRows(value); }, "w_nick", nick, "w_kind", typeText);
 		if (votes != null && votes.Count > 0) {
 			float total = 0;
 			foreach (Dictionary<string, string> vote in votes) {

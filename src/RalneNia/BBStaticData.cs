@@ -9,5 +9,11 @@ namespace RalneNia
 		public static string currentNickName = string.Empty;
 		public static int lastLevelPlayedForPlay = 0;
 		public static int numberOfTotalLevelesPlayedForPlay = 0;
+
+		// The text between the two characters, as the track framework reads it.
+		public static string getValueBetweenChar(char first, char second, string completeString)
+		{
+			return GallaDex.TrackAndTrainFramework.CommonStaticData.getValueBetweenChar(first, second, completeString);
+		}
 	}
 }

@@ -9,6 +9,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+	// An engine component that moves each frame (a NavMeshAgent, an Animator...).
+	internal interface IEngineTick { void Tick(); }
+
 	public static class Engine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -313,6 +316,9 @@ namespace UnityEngine
 			}
 			RunStarts();
 			Each("Update");
+			foreach (GameObject g in AllObjects().Where(o => o.activeInHierarchy).ToList())
+				foreach (IEngineTick t in g.components.OfType<IEngineTick>().ToList())
+					if (!((Component)t).destroyed && (!(t is Behaviour) || ((Behaviour)t).enabled)) t.Tick();
 			RunInvokes();
 			Coroutines.Run(Coroutines.Phase.Update);
 			Each("LateUpdate");

@@ -137,6 +137,9 @@ namespace UnityEngine.UI
 		public string text = "";
 		public int characterLimit;
 		public ContentType contentType;
+		public bool isFocused;
+		public void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); }
+		public void ActivateInputField() { isFocused = true; }
 		public Graphic placeholder;
 		public Text textComponent;
 		public OnChangeEvent onValueChanged = new OnChangeEvent();

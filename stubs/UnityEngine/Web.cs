@@ -88,6 +88,7 @@ namespace UnityEngine
 
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
 		public override bool keepWaiting { get { return false; } }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 		public void Dispose() { }
