@@ -17,6 +17,7 @@ namespace Player
 			Resources.AddPrefab("ItemGameData", () => GameItem("ItemGameData", false));
 			Resources.AddPrefab("ItemGameDataWithRating", () => GameItem("ItemGameDataWithRating", true));
 			// each kind of game registers its scenes and prefabs in its own file
+			RegisterFpsLists();
 			RegisterFps();
 			RegisterCarRace();
 			RegisterGhostRace();
@@ -27,6 +28,7 @@ namespace Player
 			RegisterCompiled();
 		}
 
+		static partial void RegisterFpsLists();
 		static partial void RegisterFps();
 		static partial void RegisterCarRace();
 		static partial void RegisterGhostRace();
