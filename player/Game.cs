@@ -27,8 +27,10 @@ namespace Player
 		public static void Start(string[] args)
 		{
 			Engine.Reset();
+			bool packaged = args.Length >= 3 && args[0] == "--compiled";
+			if (packaged) Scenes.RegisterPackaged(args[1], args[2]);
 			Scenes.Register();
-			Engine.LoadSceneNow(Engine.SceneNames.First());
+			Engine.LoadSceneNow(packaged ? Scenes.PackagedScene : Engine.SceneNames.First());
 			Engine.Frame();
 		}
 
