@@ -143,9 +143,7 @@ namespace Player
 			Button("ButtonWebPlayExit", mmc.PanelWebPlay, controller, "gotButtonCommand", "Exit");
 			mmc.PanelRequestRealProject = Obj("PanelRequestRealProject", canvas, false);
 			mmc.PanelWhatNextPoll = Obj("PanelWhatNextPoll", canvas, false);
-			mmc.PanelScrollItemsTumbinalView = Obj("PanelScrollItemsTumbinalView", canvas, false);
-			mmc.PanelScrollItemsMacView = Obj("PanelScrollItemsMacView", canvas, false);
-			mmc.PanelSaveImagesIPHONE = Obj("PanelSaveImagesIPHONE", canvas, false);
+			mmc.PanelScrollItemsTumbinalView = PersonalImagesPanel(canvas, main);
 			mmc.PanelNewStartForCarRaceNoNick = Obj("PanelNewStartForCarRaceNoNick", canvas, false);
 			Label("TextNoNickForCarRace", mmc.PanelNewStartForCarRaceNoNick, "Insert A Nickname Before Creating A Race");
 

@@ -64,12 +64,13 @@ public class BBDinamicButtonController : MonoBehaviour {
 
 	public void gotButtonDeleteOnMacView(GameObject _go)
 	{
-		// Both panels receive the same text, so both must exist and be active when delete is
-		// clicked.
+		// Whichever of the two panels is active receives the text.
 		GameObject handle1 = GameObject.Find ("PanelSaveImagesIPHONE");
+		if (handle1)
 		handle1.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
 
 		GameObject handle2 = GameObject.Find ("PanelSaveImagesMac");
+		if (handle2)
 		handle2.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
 	}
 }
