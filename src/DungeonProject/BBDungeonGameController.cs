@@ -343,7 +343,7 @@ namespace DungeonProject
 					
 
 
-										string tmpSlotNumberPilayer = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', toPopoulateHandler [i].gameObject.name);
+										string tmpSlotNumberPilayer = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', slotNameOf (toPopoulateHandler [i]));
 										
 										GameObject platformTostartPlayer = GameObject.Find ("__BBPlaneOnly (" + tmpSlotNumberPilayer.ToString () + ")");
 										playerToActivate.transform.position = platformTostartPlayer.transform.position;
@@ -359,7 +359,7 @@ namespace DungeonProject
 								else if (toPopoulateHandler [i].gameObject.GetComponent<Image> ().sprite.name.Contains ("ZOMBI")) {
 					
 
-										string tmpSlotNumberZombi = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', toPopoulateHandler [i].gameObject.name);
+										string tmpSlotNumberZombi = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', slotNameOf (toPopoulateHandler [i]));
 					
 				
 										string[] splittedData = toPopoulateHandler [i].gameObject.GetComponent<Image> ().sprite.name.Split ('_');
@@ -390,7 +390,7 @@ namespace DungeonProject
 
 
 
-										string tmpSlotNumber = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', toPopoulateHandler [i].gameObject.name);
+										string tmpSlotNumber = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', slotNameOf (toPopoulateHandler [i]));
 					
 					
 										string tmpSlotPrefabToLoadNumber = RalneNia.BBStaticData.getValueBetweenChar ('(', ')', toPopoulateHandler [i].gameObject.GetComponent<Image> ().sprite.name);
@@ -425,7 +425,19 @@ namespace DungeonProject
 				}
 
 
-				void loadSavedData (List<string> _data)
+				// The board slot "SlotTrak (n)" a card sits in, directly or on a prop card: the slot number is
+		// read from it, as a card dragged there keeps its palette name (the loaders name theirs
+		// "propImage(n)" after the slot).
+		string slotNameOf (BBDragHandler card)
+		{
+				Transform t = card.transform;
+				while (t.parent != null && !t.name.StartsWith ("SlotTrak")) {
+						t = t.parent;
+				}
+				return t.name;
+		}
+
+		void loadSavedData (List<string> _data)
 				{
 						
 						
@@ -808,6 +820,10 @@ namespace DungeonProject
 					
 										if (splittedData [1].Contains ("ZombiDamageToApply")) {
 												GameObject.Find ("SliderZombiDamageToApply").GetComponent<Slider> ().value = float.Parse (splittedData [2]);
+										}
+
+										if (splittedData [1].Contains ("LookAtSensitivity")) {
+												GameObject.Find ("SliderLookAtSensitivity").GetComponent<Slider> ().value = float.Parse (splittedData [2]);
 										}
 					
 										break;
