@@ -866,7 +866,8 @@ namespace DungeonProject
 
 						Debug.Log ("gotEnemyDie : " + enemyName + " enemy : " + enemyList.Length);
 				
-						if (enemyList.Length < 1) {
+						// won once: a second death reported within the wait finds the panel shown
+						if (enemyList.Length < 1 && !panelWON.activeSelf) {
 								panelWON.SetActive (true);
 								Cursor.lockState = CursorLockMode.None;
 								Cursor.visible = true;
