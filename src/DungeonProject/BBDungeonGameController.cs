@@ -426,18 +426,18 @@ namespace DungeonProject
 
 
 				// The board slot "SlotTrak (n)" a card sits in, directly or on a prop card: the slot number is
-		// read from it, as a card dragged there keeps its palette name (the loaders name theirs
-		// "propImage(n)" after the slot).
-		string slotNameOf (BBDragHandler card)
-		{
-				Transform t = card.transform;
-				while (t.parent != null && !t.name.StartsWith ("SlotTrak")) {
-						t = t.parent;
+				// read from it, as a card dragged there keeps its palette name (the loaders name theirs
+				// "propImage(n)" after the slot).
+				string slotNameOf (BBDragHandler card)
+				{
+						Transform t = card.transform;
+						while (t.parent != null && !t.name.StartsWith ("SlotTrak")) {
+								t = t.parent;
+						}
+						return t.name;
 				}
-				return t.name;
-		}
 
-		void loadSavedData (List<string> _data)
+				void loadSavedData (List<string> _data)
 				{
 						
 						
