@@ -31,6 +31,8 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		BBStaticData.alreadyShowedStartingMessage = false;
 		BBStaticData.sceneToLoad = string.Empty;
+		CompiledGameMailMenu.isCompiledGame = false;
+		CompiledAppController.gotAreaRequestForType = BBStaticData.GameType.FPS;
 		StartServer();
 	}
 
