@@ -66,7 +66,7 @@ public class CompiledTests : GameTest
 	public void ThePackagedGameShowsItsRequestAndStartsInPlayMode()
 	{
 		SetNick("alice");
-		ES2.Save(new List<string> { "%PLAYER%#1" }, "dungeonDataFile_alice_0");
+		ES2.Save(new List<string>(new BBScriptableDemoData().demoDataDungeonGame.Split('&')), "dungeonDataFile_alice_0");
 		ServerFile("tables/apk_buffer.txt", "name=alice&gameType=ZOMBI&gameName=Zombie%20Night&description=2.0%3D7\n");
 		Player.Game.Start(new[] { "--compiled", "DUZOMBI", "alice" });
 		Do("frames 2");
@@ -74,10 +74,12 @@ public class CompiledTests : GameTest
 		Assert.Equal("Developer : alice", Get<Text>("TextGameDeveloper").text);
 		Assert.Equal("Game Version : 2.0", Get<Text>("TextGameVersion").text);
 		CompiledScriptableContainer packed = Resources.Load("CompiledScriptableContainer") as CompiledScriptableContainer;
-		Assert.Equal("%PLAYER%#1", packed.zombiDataList[0].gameDataListsContainer[0].gameDataLists[0]);
-		Do("click ButtonPlayGame");
+		Assert.Single(packed.zombiDataList[0].gameDataListsContainer);
+		ES2.Delete("dungeonDataFile_alice_0");
+		Do("click ButtonPlayGame", "frames 4");
+		Assert.Equal("DungeonCompleteScene", Scene);
 		Assert.True(DungeonProject.BBStaticData.isGameForPlay);
-		Assert.Equal("alice", DungeonProject.BBStaticData.currentNickName);
-		Assert.Equal("DungeonCompleteScene", BBStaticData.sceneToLoad);
+		Assert.Equal("Level : 0", Get<Text>("TextCurrentLevelNum").text);
+		Assert.NotEqual("0", Get<Text>("TextEnemiesAlive").text);
 	}
 }
