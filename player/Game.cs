@@ -50,6 +50,7 @@ namespace Player
 				case "slide": Target(a[1]).GetComponent<Slider>().value = float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture); break;
 				case "key": Input.Press(a[1]); break;
 				case "axis": Input.SetAxis(a[1], float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "pinch": Input.Pinch(float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "drag": Drag(Target(a[1]), Target(a[2])); break;
 				case "touch": Touch(Target(a[1]), Target(a[2])); break;
 				case "send":
@@ -94,7 +95,8 @@ namespace Player
 
 		static GameObject Target(string name)
 		{
-			GameObject g = Engine.Named(name).FirstOrDefault(o => o.activeInHierarchy);
+			// a path "root/child/..." names one object among several of the same name
+			GameObject g = name.Contains("/") ? GameObject.Find(name) : Engine.Named(name).FirstOrDefault(o => o.activeInHierarchy);
 			if (g == null) throw new CommandError("no active object named " + name);
 			return g;
 		}

@@ -222,7 +222,7 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 							PlayerPrefs.SetInt("playInHighPerformance", 1);
 
 						}else{
-							BBStaticData.playInHighPerformance = true;
+							BBStaticData.playInHighPerformance = false;
 							PlayerPrefs.SetInt("playInHighPerformance", 0);
 						}
 					}else{

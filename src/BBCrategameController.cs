@@ -381,7 +381,9 @@ public class BBCrategameController : MonoBehaviour {
 
 			string name = "trackName_" + BBStaticData.currentNickname + "_" + i.ToString ();
 
-			if (ES2.Exists (name)) {
+			// The dropdown index is the track id: in play mode the list runs up to the chosen id,
+			// which may be the only one saved here (another player's downloaded track).
+			if (ES2.Exists (name) || (BBStaticData.currentGameIsForPlay && i <= BBStaticData.currentTrackID)) {
 				trackCodeList.Add (i.ToString ());
 			}
 		}
@@ -870,9 +872,15 @@ public class BBCrategameController : MonoBehaviour {
 
 
 
+			// The settings are saved under currentTrackID, so it follows the new track.
+			currentTrackID = localTrackID;
+
 			UnityEngine.UI.Dropdown.OptionData optiond = new UnityEngine.UI.Dropdown.OptionData (localTrackID.ToString ());
 			Dropdown d = GameObject.Find ("DropdownLoadTrack").GetComponent<Dropdown> ();
-			d.options.Add (optiond);
+			// With no saved track the list already holds the placeholder "0", the new id.
+			if (localTrackID >= d.options.Count) {
+				d.options.Add (optiond);
+			}
 			d.value = d.options.Count - 1;
 
 			Debug.Log ("-----------------createNewcreateNew-------------------------------localTrackID ------------------>>  : " + localTrackID + " createNew : " + createNew);
@@ -1100,8 +1108,11 @@ public class BBCrategameController : MonoBehaviour {
 			} else {
 				TextMessageOnCommandView.text = "Starting point part not found... can't save track!";			
 				Invoke ("hideTextMessage", 12f);		
-				_go.GetComponent<Button> ().interactable = true;
-				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = true;
+				// The save and test buttons pass the controller itself, which has no Button.
+				if (_go.GetComponent<Button> () != null) {
+					_go.GetComponent<Button> ().interactable = true;
+					_go.GetComponent<BBUIButtonMessageForUUI>().enabled = true;
+				}
 			}
 
 
@@ -1512,7 +1523,7 @@ public class BBCrategameController : MonoBehaviour {
 
 				// Skips creating a car whose clone already exists under this name, so repeated
 				// test runs do not stack duplicates.
-				GameObject t = GameObject.Find ( i.ToString () + "_trackCarAICode_" + carCodeFordirection.ToString() + "(Clone)");						
+				GameObject t = GameObject.Find ( i.ToString () + "_trackCarAICode_" + carCodeFordirection.ToString() + "(Clone)#" + i.ToString () + "#");						
 
 				if(t == null){
 
@@ -1734,6 +1745,7 @@ public class BBCrategameController : MonoBehaviour {
 								}
 							}
 
+							TextLapsCounter.text = lapsCounter.ToString ();
 							TextLastLapTime.text = BBStaticData.formatTime (lastLapTime);
 							TextBestLapTime.text = BBStaticData.formatTime (bestLapTime);
 					
@@ -2188,10 +2200,11 @@ public class BBCrategameController : MonoBehaviour {
 		toStore = "rendererColor#" + BBStaticData.currentRendererColor;
 		configCodes.Add(toStore);
 
-		toStore = "skyBoxId#" + BBStaticData.skyBoxId;
+		// The light flag goes before the sky box, whose restore reads it.
+		toStore = "wantAmbientLightColor#" + GameObject.Find ("ToggleAmbientLightColor").GetComponent<Toggle> ().isOn.ToString();
 		configCodes.Add (toStore);
 
-		toStore = "wantAmbientLightColor#" + GameObject.Find ("ToggleAmbientLightColor").GetComponent<Toggle> ().isOn.ToString();
+		toStore = "skyBoxId#" + BBStaticData.skyBoxId;
 		configCodes.Add (toStore);
 
 		toStore = "carAutoShift#" + GameObject.Find ("TogglePlayerCarAutoGear").GetComponent<Toggle> ().isOn.ToString();
@@ -2439,6 +2452,9 @@ public class BBCrategameController : MonoBehaviour {
 		Material returnMat = null;
 
 		switch (code) {
+		case 0:
+			returnMat = Resources.Load("groungTiles_0") as Material;
+			break;
 		case 1:
 			returnMat = Resources.Load("groungTiles_1") as Material;
 			break;
@@ -2524,7 +2540,7 @@ public class BBCrategameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The returned values are Rigidbody drag. Dropdown value 8 falls to the default of 0.
+	/// The returned values are Rigidbody drag. Values 8 and 9 give the same drag.
 	/// </summary>
 	private float getPerformanceReduction(int val){
 		switch (val) {
@@ -2544,6 +2560,7 @@ public class BBCrategameController : MonoBehaviour {
 			return 0.06f;
 		case 7:
 			return 0.07f;
+			case 8:
 			case 9:
 				return 0.08f;
 			case 10:
@@ -2571,6 +2588,8 @@ public class BBCrategameController : MonoBehaviour {
 			return 6;
 		case 7:
 			return 7;
+			case 8:
+				return 8;
 			case 9:
 				return 9;
 			case 10:

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input: the player presses a key for one frame or holds an axis
-// (its commands `key` and `axis`); there is no mouse or touch.
+// (its commands `key` and `axis`) and pinches with two fingers (`pinch`); there is no mouse.
 using System;
 using System.Collections.Generic;
 
@@ -18,8 +18,14 @@ namespace UnityEngine
 		public static void Press(string key) { down.Add(key); }
 		/// <summary>The player's `axis` command: the axis keeps this value until changed.</summary>
 		public static void SetAxis(string name, float value) { axes[name] = value; }
-		internal static void EndFrame() { down.Clear(); }
-		internal static void Reset() { down.Clear(); axes.Clear(); }
+		/// <summary>The player's `pinch`: two touches, FROM apart in the last frame and TO apart now, for this frame.</summary>
+		public static void Pinch(float from, float to)
+		{
+			held = new[] { new Touch { phase = TouchPhase.Moved }, new Touch { position = new Vector2(to, 0), deltaPosition = new Vector2(to - from, 0), phase = TouchPhase.Moved, fingerId = 1 } };
+		}
+		static Touch[] held = new Touch[0];
+		internal static void EndFrame() { down.Clear(); held = new Touch[0]; }
+		internal static void Reset() { down.Clear(); axes.Clear(); held = new Touch[0]; }
 
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k.ToString()); }
 		public static bool GetKey(KeyCode k) { return down.Contains(k.ToString()); }
@@ -35,9 +41,9 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return down.Contains("Mouse" + b); }
 		public static bool GetMouseButtonUp(int b) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int i) { throw new ArgumentException("Index out of bounds."); }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		public static int touchCount { get { return held.Length; } }
+		public static Touch GetTouch(int i) { if (i < 0 || i >= held.Length) throw new ArgumentException("Index out of bounds."); return held[i]; }
+		public static Touch[] touches { get { return (Touch[])held.Clone(); } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static bool multiTouchEnabled;
 		public static Vector3 acceleration { get { return Vector3.zero; } }
