@@ -80,6 +80,9 @@ public class BBGameController : MonoBehaviour {
 
 	private bool gameIsOver;
 
+	// Hidden while playing and shown again on Stop.
+	private GameObject canvasOnScene;
+
 	public float fadeSpeed = 1.5f;
 
 	bool sceneStarting = true;
@@ -910,7 +913,8 @@ public class BBGameController : MonoBehaviour {
 			go.SetActive(false);
 		}
 		
-		GameObject.Find("CanvasOnScene").SetActive(false);
+		canvasOnScene = GameObject.Find("CanvasOnScene");
+		canvasOnScene.SetActive(false);
 
 		
 		GameObject.Find("TextMadeBy").GetComponent<Text>().text = BBStaticData.currentPlayerNick;
@@ -946,6 +950,8 @@ public class BBGameController : MonoBehaviour {
 				{
 					go.SetActive(true);
 				}
+				canvasOnScene.SetActive(true);
+				gameIsOver = false;
 				
 				
 				// Live enemies carry the "enemy" tag and are destroyed. The placeholders are kept

@@ -702,7 +702,7 @@ public class BBPanelCommandController : MonoBehaviour {
                 retVal = "m8";
             break;
             case 4:
-                retVal = "mpk5";
+                retVal = "mp5k";
             break;
             case 5:
                 retVal = "rpg";

@@ -918,13 +918,9 @@ public class BBProtocolController : MonoBehaviour {
 	{
 		Debug.Log ("()()()()()()()()()()()()()()()()()()()()()()()()()[BBProtocolController][setPlayer]position : "+position+" weapon : "+weapon+" color : "+_color+" life : "+life);
 
-		// The record is saved before the position is checked, so an unknown position is still
-		// written to disk and replayed by activatePlayerData on the next Start. Colour and life
-		// are only stored here; activatePlayerData turns them into the static life and body
-		// material.
+		// Colour and life are only stored here; activatePlayerData turns them into the static life
+		// and body material.
 		string proto_player_data = "_player_code#" + position+"#"+weapon+"#"+_color+"#"+life;
-		playerDataToSave = proto_player_data;
-		ES2.Save(playerDataToSave, BBStaticData.getPlayerDataFileName()+this._BBGameController.currentGamePostFixIdentifier);
 
 		//check if position is available to activate
 		GameObject panelPositionObj = GameObject.Find("PlayerPositionList_"+ position);
@@ -934,6 +930,9 @@ public class BBProtocolController : MonoBehaviour {
 		if (panelPositionObj == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found] : "+position);
 		} else {
+			// Saved only for a known position, which the next Start replays.
+			playerDataToSave = proto_player_data;
+			ES2.Save(playerDataToSave, BBStaticData.getPlayerDataFileName()+this._BBGameController.currentGamePostFixIdentifier);
 			GameObject textCodePositionObj = panelPositionObj.transform.Find ("TextCode").GetComponent<Text> ().gameObject;
 			Text textPos = textCodePositionObj.GetComponent<Text> ();
 			textPos.color = Color.green;
@@ -990,7 +989,7 @@ public class BBProtocolController : MonoBehaviour {
 		//getting save data of the current mission for cross checking
 		int indexToRemove = -1;
 		for(int i = 0; i<  this.enemyCreatedList.Count; i++){
-			if (this.enemyCreatedList [i].Contains ("_enemy_code#"+position)) {
+			if (this.enemyCreatedList [i].Contains ("_enemy_code#"+position+"#")) {
 				indexToRemove = i;
 				break;
 			}
@@ -1036,7 +1035,7 @@ public class BBProtocolController : MonoBehaviour {
 		// Removes the first building record for the position, saves, hides the building mesh,
 		// shows the marker "Cube" under "building_<pos>" again and turns its code text red.
 		for(int i = 0; i<  this.buildingCreatedList.Count; i++){
-			if (this.buildingCreatedList [i].Contains ("_Building_code#"+position)) {
+			if (this.buildingCreatedList [i].Contains ("_Building_code#"+position+"#")) {
 				indexToRemove = i;
 				break;
 			}
@@ -1124,6 +1123,7 @@ public class BBProtocolController : MonoBehaviour {
 			//all good
 		} else {
 			this._BBGameController.gotInfomessage("[ERROR][Wrong Command]-> enemy weapon : "+weapon);
+			return;
 		}
 		// The record keeps weapon, colour and move flag as typed.
 		string proto_building_data = "_enemy_code#" + position+"#"+weapon+"#"+_color+"#"+wantMove;
@@ -1133,7 +1133,7 @@ public class BBProtocolController : MonoBehaviour {
 			//splitted[0]: Enemy
 			//splittes[1]: PositionID ex.(0-31)
 			string[] splitted = item.Split('#');
-			if(splitted[1] == position){
+			if(splitted[0] == "_enemy_code" && splitted[1] == position){
 				foundMatch = true;
 				break;
 			}
@@ -1596,10 +1596,10 @@ public class BBProtocolController : MonoBehaviour {
 					QualitySettings.SetQualityLevel (0);
 					break;
 				case "simple":
-					QualitySettings.SetQualityLevel (0);
+					QualitySettings.SetQualityLevel (2);
 					break;
 				case "good":
-					QualitySettings.SetQualityLevel (0);
+					QualitySettings.SetQualityLevel (3);
 					break;
 				}
 				// Reports the quality level in effect after the switch.

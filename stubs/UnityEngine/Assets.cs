@@ -37,6 +37,8 @@ namespace UnityEngine
 		public void SetPixels(Color[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
 		public bool Resize(int w, int h) { Reinitialize(w, h); return true; }
 		public byte[] GetRawTextureData() { byte[] b = new byte[pixels.Length * 4]; for (int i = 0; i < pixels.Length; i++) { Color32 c = pixels[i]; b[i * 4] = c.r; b[i * 4 + 1] = c.g; b[i * 4 + 2] = c.b; b[i * 4 + 3] = c.a; } return b; }
+		// Nothing is drawn here, so the screen it reads is blank.
+		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 	}

@@ -157,11 +157,12 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
+			// A path: from a root when it starts with '/', else from an object of that name anywhere.
 			if (name.Contains("/")) {
 				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in Engine.Roots()) {
-					if (root.name != parts[0] || !root.activeInHierarchy) continue;
-					Transform t = root.transform.Find(parts[1]);
+				foreach (GameObject first in name.StartsWith("/") ? Engine.Roots() : Engine.AllObjects()) {
+					if (first.name != parts[0] || !first.activeInHierarchy) continue;
+					Transform t = first.transform.Find(parts[1]);
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 				return null;

@@ -117,6 +117,8 @@ namespace UnityEngine
 			direction = direction.normalized;
 			foreach (Collider c in Active()) {
 				Bounds b = c.bounds;
+				// As in Unity, a collider the ray starts inside is not hit.
+				if (b.Contains(origin)) continue;
 				float tmin = 0, tmax = best;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++) {
