@@ -434,8 +434,8 @@ public class GameController : MonoBehaviour {
                             }
                             tmpData2.countryImage = tmpData2.instantiatedCar.transform.Find("Canvas/ImageCountry").GetComponent<RawImage>();
                             tmpData2.countryImage.texture = tmpTex2d;
-                            Texture2D tmpTex2d2 = Resources.Load("playerAvatar_" + sdList[a].avatarCode) as Texture2D;
-                            tmpData2.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTex2d2;
+                            Texture2D tmpTexAvatarGhost = Resources.Load("playerAvatar_" + sdList[a].avatarCode) as Texture2D;
+                            tmpData2.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
 
                             MeshRenderer carMR = tmpData2.instantiatedCar.GetComponent<GhostCarController> ().bodyCarMeshRend;
                             // Material priority runs others, then first place, then the local
@@ -476,7 +476,7 @@ public class GameController : MonoBehaviour {
 
 
                             tmpUiPanel.Find("ImageCountry").GetComponent<RawImage>().texture = tmpTex2d;
-                            tmpUiPanel.Find("ImageAvatar").GetComponent<RawImage>().texture = tmpTex2d2;
+                            tmpUiPanel.Find("ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
                    
                             othersCarsList.Add(tmpData2);
 
