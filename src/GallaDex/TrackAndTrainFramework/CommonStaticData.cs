@@ -67,7 +67,7 @@ namespace GallaDex.TrackAndTrainFramework {
 			
 			// The cast applies to t before the division, so minutes are the truncated whole
 			// seconds divided by 60, and the seconds part is the remainder. For 125.5, minutes are
-			// 2, seconds 5.5 and milliseconds 500.
+			// 2, seconds 5.5 and milliseconds 500; whole seconds and milliseconds are shown, "02:05:500".
 			int tMinutesInt = (int) t / 60;
 			float tSecondFloat = t % 60;
 
@@ -76,7 +76,7 @@ namespace GallaDex.TrackAndTrainFramework {
 			t1 = t1 % 1000;
 
 			
-			string tTimeString = string.Format("{0:00}:{1:00}:{2:000}", tMinutesInt , tSecondFloat, t1);
+			string tTimeString = string.Format("{0:00}:{1:00}:{2:000}", tMinutesInt , (int) tSecondFloat, (int) t1);
 
 
 			return tTimeString;		

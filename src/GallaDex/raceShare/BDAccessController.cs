@@ -133,7 +133,7 @@ namespace galladex.raceShare
 
 		static string secondsText(float time)
 		{
-			return time.ToString("0.000", CultureInfo.InvariantCulture);
+			return time.ToString("0.0######", CultureInfo.InvariantCulture);
 		}
 
 		static float seconds(string row)
