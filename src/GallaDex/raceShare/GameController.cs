@@ -651,8 +651,8 @@ public class GameController : MonoBehaviour {
                     tmpCarData.car = gostCarPrefab.transform;
                     tmpCarData.sxWheel = gostCarPrefab.GetComponent<GhostCarController> ().frontSXWheel;
                     tmpCarData.dxWheel = gostCarPrefab.GetComponent<GhostCarController>().frontDXWheel;
-                    // Loads a ghost from local files named with this prefix and the plain track
-                    // name, not the hex form used for downloads.
+                    // Loads a ghost from local files named with this prefix and the hex track
+                    // name, as the downloaded and saved runs are.
                     tmpCarData.prefixFileName = gostIdPrefix;
 
                     othersCarsList.Add(tmpCarData);
@@ -1031,14 +1031,14 @@ public class GameController : MonoBehaviour {
     {
         for (int a = 0; a < data.Count; a++)
         {
-            string tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_POS_" + raceTrack.name);
+            string tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_POS_" + CommonStaticData.ToHexString(raceTrack.name));
 
 
 
             List<Vector3> tmpDataListV3 = CommonData.getV3ListFromString(tmpData);
             data[a].raceDataCarPOS = tmpDataListV3;
 
-            tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_ROT_" + raceTrack.name);
+            tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_ROT_" + CommonStaticData.ToHexString(raceTrack.name));
             List<Quaternion> tmpDataListQ = CommonData.getQUAListFromString(tmpData);
             data[a].raceDataCarROT = tmpDataListQ;
 
