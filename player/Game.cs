@@ -30,7 +30,9 @@ namespace Player
 			bool packaged = args.Length >= 3 && args[0] == "--compiled";
 			if (packaged) Scenes.RegisterPackaged(args[1], args[2]);
 			Scenes.Register();
-			Engine.LoadSceneNow(packaged ? Scenes.PackagedScene : Engine.SceneNames.First());
+			// a framework's demo scene, which no menu reaches, opens as in the editor
+			bool demo = args.Length >= 2 && args[0] == "--scene" && Scenes.DemoScenes.Contains(args[1]);
+			Engine.LoadSceneNow(packaged ? Scenes.PackagedScene : demo ? args[1] : Engine.SceneNames.First());
 			Engine.Frame();
 		}
 

@@ -9,6 +9,8 @@ namespace Player
 {
 	static partial class Scenes
 	{
+		public static readonly string[] DemoScenes = { "TrackRunTimeDemo" };
+
 		public static void Register()
 		{
 			Engine.AddScene("MainMenu", MainMenu);
