@@ -93,6 +93,10 @@ namespace Player
 		static GameObject Target(string name)
 		{
 			GameObject g = Engine.Named(name).FirstOrDefault(o => o.activeInHierarchy);
+			// a path "Parent/Child" reaches a child whose name others share
+			int slash = name.IndexOf('/');
+			Transform child = g == null && slash > 0 ? Target(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1)) : null;
+			if (child != null && child.gameObject.activeInHierarchy) g = child.gameObject;
 			if (g == null) throw new CommandError("no active object named " + name);
 			return g;
 		}

@@ -36,9 +36,10 @@ public static class BBStaticData
 		createfpsmess
 	}
 
-	// One row of a players' games table; isMultilevel is "0" or the number of stages.
+	// One row of a players' games table; isMultilevel is "0" or the number of stages. A struct:
+	// the editors start a row from default(PlayerGameTableAllRows) and set its fields.
 	[Serializable]
-	public class PlayerGameTableAllRows
+	public struct PlayerGameTableAllRows
 	{
 		public string name;
 		public string gameType;
@@ -439,10 +440,11 @@ public static class BBStaticData
 		}
 		PlayerGameTableAllRows[] result = new PlayerGameTableAllRows[rows.Count];
 		for (int i = 0; i < rows.Count; i++) {
-			result[i] = new PlayerGameTableAllRows();
+			object row = new PlayerGameTableAllRows();
 			foreach (FieldInfo f in typeof(PlayerGameTableAllRows).GetFields()) {
-				f.SetValue(result[i], rows[i].ContainsKey(f.Name) ? rows[i][f.Name] : string.Empty);
+				f.SetValue(row, rows[i].ContainsKey(f.Name) ? rows[i][f.Name] : string.Empty);
 			}
+			result[i] = (PlayerGameTableAllRows)row;
 		}
 		retValue(result);
 	}

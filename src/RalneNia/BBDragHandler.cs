@@ -141,7 +141,7 @@ namespace RalneNia
 			}
 
 
-			itemBeingDragged = null;
+			itemBeingDragged = global::BBDragHandler.itemBeingDragged = null;
 
 			// Restores raycasts that OnBeginDrag turned off, so the piece can be grabbed again.
 			GetComponent<CanvasGroup> ().blocksRaycasts = true;
@@ -171,7 +171,8 @@ namespace RalneNia
 
 		public void OnBeginDrag (PointerEventData eventData)
 		{
-			itemBeingDragged = gameObject;
+			// The board's slots (the global Slot) take the global handler's piece.
+			itemBeingDragged = global::BBDragHandler.itemBeingDragged = gameObject;
 
 			startPosition = transform.position;
 			startParent = transform.parent;

@@ -274,10 +274,10 @@ namespace RalneNia
 
 				if(BBStaticData.isGameForPlay)
 				{
-					if(BBStaticData.lastLevelPlayedForPlay < BBStaticData.numberOfTotalLevelesPlayedForPlay -1)
+					// after the last level there is no next one: the game starts again from its first
+					if(BBStaticData.lastLevelPlayedForPlay >= BBStaticData.numberOfTotalLevelesPlayedForPlay)
 					{
-						global::BBStaticData.sceneToLoad = SceneManager.GetActiveScene().name;
-						SceneManager.LoadSceneAsync("loading");	
+						BBStaticData.lastLevelPlayedForPlay = 0;
 					}
 				}
 
@@ -349,6 +349,8 @@ namespace RalneNia
 				
 				
 			case "ButtonLoadDataFromFile":
+				// the loaded level is the one that ButtonSaveAndTryGame saves again
+				gameLevel = DropdownLevelsController.value;
 				loadDataFromStringList(false);
 				break;
 			
@@ -695,6 +697,7 @@ namespace RalneNia
 			instantiatedBaseGame = Instantiate(baseGamePrefab);
 			
 			gameDataList.Clear();//clear the string list
+			enemiesToActivateList.Clear();// a failed try leaves the enemies of its destroyed base game here
 			
 			int playersHeliCounter = 0;
 			int enemyCounter = 0;

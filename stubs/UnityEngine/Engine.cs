@@ -165,9 +165,10 @@ namespace UnityEngine
 				root = CloneTree(src, map);
 				root.name = src.name + "(Clone)";
 				if (parent != null) root.transform.SetParent(parent, false);
+				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
+				// after the copied fields, which hold the original's place
 				if (pos.HasValue) root.transform.position = pos.Value;
 				if (rot.HasValue) root.transform.rotation = rot.Value;
-				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			} finally { building--; }
 			if (!wasPrefab && building == 0) FlushAwake();
 			return original is GameObject ? root : map[original];
