@@ -13,7 +13,7 @@ public class BBScriptableDemoData : ScriptableObject
 		"%40%enemyTanksetting%enemyTankSettings#40#100#10#3.5 40#enemyTank#0#Tank#T90#0 " +
 		"%64%enemyHelisetting%enemyHeliSettings#64#10#100#30 64#enemyHeli#0#Heli#Hind#0 " +
 		"%118%enemyTurretsetting%enemyTurretSettings#118#100#5 118#enemyturret#0#Turret#Sam#0 " +
-		"26#static#0#$1$#House#1 50#static#2#$2$#Tower#0";
+		"26#static#0#$1$#House#1 50#static#2#$2$#Tower#1";
 	public string demoDataNewFpsGameISLE = string.Empty;
 	public string demoDataNewFpsGameFOREST = string.Empty;
 	public string demoDataDungeonGame = string.Empty;
