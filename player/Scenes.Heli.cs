@@ -9,6 +9,8 @@ using static Player.Build;
 
 namespace Player
 {
+	using BBGameController = RalneNia.BBGameController;
+
 	static partial class Scenes
 	{
 		static partial void RegisterHeli()
