@@ -112,7 +112,10 @@ namespace Player
 			e.position = onto.transform.position;
 			EventSystem.Execute<IDragHandler>(item, h => h.OnDrag(e));
 			e.pointerEnter = onto;
-			EventSystem.Execute<IDropHandler>(onto, h => h.OnDrop(e));
+			// nothing there takes it: a child drawn over it does (a slot's cell)
+			if (!EventSystem.Execute<IDropHandler>(onto, h => h.OnDrop(e)))
+				foreach (Transform c in onto.GetComponentsInChildren<Transform>().Skip(1))
+					if (EventSystem.Execute<IDropHandler>(c.gameObject, h => h.OnDrop(e))) break;
 			EventSystem.Execute<IEndDragHandler>(item, h => h.OnEndDrag(e));
 		}
 

@@ -181,7 +181,11 @@ public class BBToyWarGameController : MonoBehaviour {
         activateSaveAndTryButton(true);
       break;
       case "ButtonSaveAndTestLevel":
-        popolateRealGamePlane();
+        // A level just created is already built on the planes.
+        if(!canPlayGame())
+        {
+          popolateRealGamePlane();
+        }
         loadLevel(currentLevelId, true);
         goOnGame();
       break;
@@ -313,6 +317,7 @@ public class BBToyWarGameController : MonoBehaviour {
   {
     List<DataOnGame> onGameList = new List<DataOnGame>();
     int totalPlayerNumber = 0;
+    int totalEnemyNumber = 0;
     for (int x = 0; x < BBStaticDataToyWar.maxNumberOfSlotToInsertParts; x++) 
     {
       GameObject slotDropped = GameObject.Find("SlotTrak (" + x.ToString() + ")");
@@ -328,11 +333,15 @@ public class BBToyWarGameController : MonoBehaviour {
         dataOnGame.prefabCode = part_0;
 
 
-        // Codes 0 to 3 are the player and the three enemy kinds, so more than one of them is
-        // needed to go on.
-        if(part_0 == 0 || part_0 == 1 || part_0 == 2 || part_0 == 3)
+        // Code 0 is the player and codes 1 to 3 the three enemy kinds; one of each is needed to go
+        // on.
+        if(part_0 == 0)
         {
           totalPlayerNumber++;
+        }
+        if(part_0 == 1 || part_0 == 2 || part_0 == 3)
+        {
+          totalEnemyNumber++;
         }
       }
       else
@@ -344,8 +353,8 @@ public class BBToyWarGameController : MonoBehaviour {
 
       onGameList.Add(dataOnGame);
     }
-    // With only a player or only one enemy this returns before anything is saved or instantiated.
-    if(totalPlayerNumber <= 1)
+    // Without a player or without an enemy this returns before anything is saved or instantiated.
+    if(totalPlayerNumber < 1 || totalEnemyNumber < 1)
     {
       TextMessageOnCommandView.text = "CAN NOT Create Game, Needs One Player & One Enemy...";
       TextMessageOnCommandView.color = Color.yellow;
@@ -353,6 +362,8 @@ public class BBToyWarGameController : MonoBehaviour {
     }
     savedDataOnGameList.Clear();
     savedDataOnGameList = onGameList;
+    // The layout goes into the file saved below.
+    saveGameDataOnStringList(savedDataOnGameList);
 
     for (int j = 0; j < onGameList.Count; j++) 
     {
