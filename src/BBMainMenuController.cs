@@ -164,6 +164,8 @@ public class BBMainMenuController : MonoBehaviour
 
 		Time.fixedDeltaTime = 0.02f;
 		BBStaticDataToyWar.imPlayingLevelsGame = false;
+		// a toy war played from here starts at its first level
+		BBStaticDataToyWar.CurrentGameForPlayLevelNumber = 0;
 
 		if (PlayerPrefs.HasKey("PlayerNickName")) {
 			this.ButtonChoosePersonalImages.interactable = true;
