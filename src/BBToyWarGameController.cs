@@ -178,7 +178,8 @@ public class BBToyWarGameController : MonoBehaviour {
       case "ButtonCreateNewLevel":
         creatingNewGame = true;
         popolateRealGamePlane();
-        activateSaveAndTryButton(true);
+        // Save and test opens only once the level was built (a refused board builds nothing).
+        activateSaveAndTryButton(canPlayGame());
       break;
       case "ButtonSaveAndTestLevel":
         // A level just created is already built on the planes.
