@@ -103,6 +103,9 @@ namespace Player
 			PointerEventData e = new PointerEventData { pointerPress = g, pointerEnter = g };
 			for (Transform t = g.transform; t != null; t = t.parent)
 				if (EventSystem.Execute<IPointerClickHandler>(t.gameObject, h => h.OnPointerClick(e))) return;
+			// nothing there takes it: a child drawn over it does (a list row named as its button)
+			foreach (Transform c in g.GetComponentsInChildren<Transform>().Skip(1))
+				if (EventSystem.Execute<IPointerClickHandler>(c.gameObject, h => h.OnPointerClick(e))) return;
 		}
 
 		static void Drag(GameObject item, GameObject onto)

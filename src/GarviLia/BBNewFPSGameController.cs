@@ -218,6 +218,7 @@ namespace GarviLia
 						if(shellLoadCompiledOrNot){
 							foreach(string dt in dataList){
 								if (dt [0] == 'S') {//is setting 
+									applySetting (dt.Split ('#'));
 									continue;
 								}
 								string[] loadIdString = dt.Split ('#');
@@ -231,6 +232,7 @@ namespace GarviLia
 							dataList = ES2.LoadList<string> (toLoad);
 							foreach (string dt in dataList) {
 									if (dt [0] == 'S') {//is setting 
+											applySetting (dt.Split ('#'));
 											continue;
 									}
 									string[] loadIdString = dt.Split ('#');
@@ -241,6 +243,21 @@ namespace GarviLia
 					}
 
 					}
+				}
+				// A level's settings line for the game about to start: when played, no editor panel
+				// loads them, so the damages and the player to use come from here.
+				void applySetting(string[] sNames){
+						switch (sNames [1]) {
+						case "PLADAM":
+								GarviLiaStaticData.bulletDamagePlayerToEnemy = float.Parse (sNames [2]);
+								break;
+						case "ENEDAM":
+								GarviLiaStaticData.bulletDamageEnemyToPlayer = float.Parse (sNames [2]);
+								break;
+						case "USEFIRSTP":
+								GarviLiaStaticData.useFirstPersonPlayer = bool.Parse (sNames [2]);
+								break;
+						}
 				}
 				void loadDataInPanel(List<string> data){
 						GameObject PanelPartsEnemiesAndPlayer = GameObject.Find ("PanelPartsEnemiesAndPlayer");
@@ -333,7 +350,9 @@ namespace GarviLia
 						GameObject PaneltableGameContainer = GameObject.Find ("PaneltableGameContainer");
 						BBDragHandler[] dropTraks = PaneltableGameContainer.GetComponentsInChildren<BBDragHandler> ();
 						foreach (BBDragHandler dish in dropTraks) {
-								string stringDataFormat = dish.gameObject.name;//trak and name
+								// trak and name: the board slot "SlotTrak (n)" holding the piece gives n, as a
+								// piece dragged there keeps its palette name
+								string stringDataFormat = "E#" + RalneNia.BBStaticData.getValueBetweenChar ('(', ')', dish.transform.parent.name) + "#" + dish.GetComponent<Image> ().sprite.name;
 								dataList.Add (stringDataFormat);
 								string[] sNames = stringDataFormat.Split ('#');
 								string names = sNames [1];
@@ -549,7 +568,7 @@ namespace GarviLia
 										yield return StartCoroutine (web.UploadImage (tex));
 										Debug.Log ("=========================== personalIconFile Result---> : " + "http://www.gameserver.example/apps/socialgameing/ES2.php?webfilename=" + personalIconFile);
 								}
-								BBStaticData.PlayerGameTableAllRows allData = default(BBStaticData.PlayerGameTableAllRows);
+								BBStaticData.PlayerGameTableAllRows allData = new BBStaticData.PlayerGameTableAllRows ();
 								allData.name = PlayerPrefs.GetString ("PlayerNickName");
 								allData.country = PlayerPrefs.GetString ("countryCode");
 								allData.description = string.Empty;
@@ -592,7 +611,8 @@ namespace GarviLia
 
 						GameObject[] enemylist = GameObject.FindGameObjectsWithTag ("enemy");
 						GameObject.Find ("TextTankEnemyLeft").GetComponent<Text> ().text = enemylist.Length.ToString ();
-						if (enemylist.Length < 1) {
+						// once a level: the last kills, each counting 2 s later, would each move to a next level
+						if (enemylist.Length < 1 && !panelPlayerWon.activeSelf) {
 								
 								panelPlayerWon.SetActive (true);
 								if (GarviLiaStaticData.isGameForPlay) {
