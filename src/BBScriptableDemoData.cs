@@ -14,8 +14,11 @@ public class BBScriptableDemoData : ScriptableObject
 		"%64%enemyHelisetting%enemyHeliSettings#64#10#100#30 64#enemyHeli#0#Heli#Hind#0 " +
 		"%118%enemyTurretsetting%enemyTurretSettings#118#100#5 118#enemyturret#0#Turret#Sam#0 " +
 		"26#static#0#$1$#House#1 50#static#2#$2$#Tower#1";
-	public string demoDataNewFpsGameISLE = string.Empty;
-	public string demoDataNewFpsGameFOREST = string.Empty;
+	// new FPS levels, "piece#slot#sprite" and the settings lines: three soldiers on the isle, four in the desert
+	public string demoDataNewFpsGameISLE = "E#1#enemy_soldier_MP5KA4_stand_move&E#6#enemy_soldier_blaster_prone_still"
+		+ "&E#10#enemy_soldier_deagle_crounch_move&SET#ENEDAM#2&SET#PLADAM#50&SET#USEFIRSTP#False";
+	public string demoDataNewFpsGameFOREST = "E#0#enemy_soldier_RPG_stand_still&E#3#enemy_soldier_m87tpomp_crounch_move"
+		+ "&E#5#enemy_soldier_grenade_stand_move&E#9#enemy_soldier_M79Launcher_prone_still&SET#ENEDAM#3&SET#PLADAM#40&SET#USEFIRSTP#True";
 	// a room of six pieces: the soldier on the first, a walking and a crawling zombie further in
 	public string demoDataDungeonGame = "%GENCONF%#PlayerDamageToApply#40&%GENCONF%#ZombiDamageToApply#20&%GENCONF%#LookAtSensitivity#2"
 		+ "&%PROP%IMAGE#floor(0)#POS#0&%PROP%IMAGE#wall(1)#POS#1&%PROP%IMAGE#corner(2)#POS#5&%PROP%IMAGE#stairs(3)#POS#6"
