@@ -14,8 +14,15 @@ namespace Player
 	static partial class Scenes
 	{
 		static readonly string[] fpsColors = { "blue", "green", "orange", "red", "white", "yellow" };
-		// The player's weapons, in the slot order of WeaponManager.swiftCommandChangeWeapon.
-		static readonly string[] fpsWeapons = { "BallisticKnife", "Blaser R93", "Deagle", "M67 Grenade", "M79", "M87T", "MP5KA4", "RPG", "STW-25" };
+		// The player's weapons, in the slot order of WeaponManager.swiftCommandChangeWeapon: the object
+		// name (what WeaponManager and BBProtocolController match), the weapon's name (what a weapon on
+		// the ground is called), its kind (M: machine gun, S: shotgun, G: grenade launcher) and its clip.
+		static readonly string[][] fpsWeapons = {
+			new[] { "BallisticKnife", "Knife", "M", "0" }, new[] { "Blaser R93", "Sniper Rifle", "M", "5" },
+			new[] { "Deagle", "Desert Eagle", "M", "7" }, new[] { "M67 Grenade", "Hand Grenade", "G", "0" },
+			new[] { "M79", "Grenade Launcher", "G", "0" }, new[] { "M87T", "Shotgun", "S", "8" },
+			new[] { "MP5KA4", "Submachine Gun", "M", "30" }, new[] { "RPG", "Rocket Launcher", "G", "0" },
+			new[] { "STW-25", "Assault Rifle", "M", "30" } };
 
 		static partial void RegisterFps()
 		{
@@ -191,21 +198,27 @@ namespace Player
 			WeaponPickUp pickUp = Add<WeaponPickUp>(player);
 			pickUp.weapManager = manager;
 			pickUp.spawnObject = weapons.transform;
-			foreach (string name in fpsWeapons) {
-				WeaponScript w = Add<WeaponScript>(Obj(name, weapons));
-				w.weaponName = name;
+			GameObject ground = Obj("WeaponsOnGround", null);
+			ground.transform.position = new Vector3(6, 0, -6);
+			foreach (string[] d in fpsWeapons) {
+				WeaponScript w = Add<WeaponScript>(Obj(d[0], weapons));
+				w.weaponName = d[1];
 				w.bulletsLeftText = left; w.clipsText = clip; w.weaponNameText = weaponText;
-				if (name == "M67 Grenade" || name == "M79" || name == "RPG") {
+				int perClip = int.Parse(d[3]);
+				WeaponScript.MachineGunSettings gun = new WeaponScript.MachineGunSettings { bulletsPerClip = perClip, bulletsLeft = perClip, clips = perClip * 3 };
+				if (d[2] == "G") {
 					w.GunType = WeaponScript.gunType.GRENADE_LAUNCHER;
 					w.grenadeLauncher.projectile = playerRocket;
-				} else if (name == "M87T") {
+				} else if (d[2] == "S") {
 					w.GunType = WeaponScript.gunType.SHOTGUN;
-				} else if (name == "BallisticKnife") {
-					w.machineGun = new WeaponScript.MachineGunSettings { bulletsPerClip = 0, clips = 0, bulletsLeft = 0 };
+					w.ShotGun = gun;
+				} else {
+					w.machineGun = gun;
 				}
 				manager.allWeapons.Add(w);
-				// the same weapon lying on the ground, to pick up or to be thrown away
-				pickUp.weapons.Add(Engine.BuildPrefab(() => FpsGroundWeapon(name)));
+				// the same weapon lying on the ground: to throw away, and one to pick up
+				pickUp.weapons.Add(Engine.BuildPrefab(() => FpsGroundWeapon(d[1])));
+				FpsGroundWeapon(d[1]).transform.SetParent(ground.transform, false);
 			}
 
 			gc.mobileController = Obj("MobileController", null, false);

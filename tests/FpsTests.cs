@@ -91,4 +91,278 @@ public class FpsTests : GameTest
 		Assert.Equal("[ERROR][Position Not Found] : 50", Log(1));
 		Assert.Equal("_player_code#2#deagle#green#300", ES2.Load<string>("playerData_" + Id));
 	}
+
+	[Theory]
+	[InlineData("create bulding 5 red", "bulding")]
+	[InlineData("Create building 5 red", "Create")]
+	[InlineData("create building 71 red", "71")]
+	[InlineData("create enemy 3 rifle pink walk", "pink")]
+	[InlineData("set player 2 deagle green 250", "250")]
+	public void AWordNoListHoldsIsRefused(string command, string word)
+	{
+		OpenEditor();
+		Type(command);
+		Assert.Equal("[ERROR][Wrong Command]-> " + word, Log(1));
+		Assert.False(ES2.Exists("bulildingList_" + Id) || ES2.Exists("enemyList_" + Id));
+	}
+
+	[Fact]
+	public void OneWordOrSevenWordsAreDroppedSilently()
+	{
+		OpenEditor();
+		Type("create");
+		Type("create building range 1 2 red 5");
+		Assert.Equal("[Server]->[create building range 1 2 red 5]", Log(0));
+		Assert.Equal("[Server]->[create]", Log(1));
+		Assert.False(ES2.Exists("bulildingList_" + Id));
+	}
+
+	[Fact]
+	public void RemoveFormsDropOnlyTheirRecord()
+	{
+		OpenEditor();
+		foreach (string c in new[] { "create building 10 red", "create building 1 blue", "create enemy 13 gun red run", "create enemy 1 rifle blue walk",
+			"create enemy tank 1 green 10", "create enemy helicopter 1 red 5" })
+			Type(c);
+		// soldier 2 may stand beside tank 2, and an unknown weapon is refused
+		Type("create enemy tank 2 green 10");
+		Type("create enemy 2 gun red run");
+		Type("create enemy 3 deagle red run");
+		Assert.Equal("[ERROR][Wrong Command]-> enemy weapon : deagle", Log(1));
+		Type("remove building 1");
+		Type("remove enemy 1");
+		Type("remove enemy tank 1");
+		Type("remove enemy helicopter 1");
+		Assert.Equal(new[] { "_Building_code#10#red#01" }, Saved("bulildingList_"));
+		Assert.Equal(new[] { "_enemy_code#13#gun#red#run", "_enemy_tank_code#2#green#10", "_enemy_code#2#gun#red#run" }, Saved("enemyList_"));
+		Assert.False(Get<MeshRenderer>("_Building_code#1").enabled);
+		Assert.True(Find("building_1").transform.Find("Cube").gameObject.activeSelf);
+		Assert.Equal(Color.red, Code("building_1"));
+		Assert.Equal("n.a : n.a : n.a", Find("fakeCharacterEnemy_1").transform.Find("TextCodeSettings").GetComponent<Text>().text);
+		Assert.Equal("fakeEnemyMatRed", Find("fakeCharacterEnemyBody_1").GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
+		Assert.Equal("Game-Concept-04-Red", Find("fakeTankEnemyBody_1").GetComponent<MeshRenderer>().sharedMaterial.name);
+		Assert.Equal(Color.red, Code("fakehelicopterEnemy_1"));
+		Type("remove building 1");
+		Assert.Equal("[ERROR][Position Not Found] : 1", Log(1));
+	}
+
+	[Fact]
+	public void SettingsTakeEffectAtOnce()
+	{
+		OpenEditor();
+		Type("set skybox 4");
+		Assert.Equal("Skybox_4", RenderSettings.skybox.name);
+		Assert.Equal(BBStaticData.hexToColor("ea5125"), Get<Light>("SceneLight").color);
+		Type("set shadows hard");
+		Assert.Equal(LightShadows.Hard, Get<Light>("SceneLight").shadows);
+		Type("set quality simple");
+		Assert.Equal("[SUCCESS][Command Executed] Graphic Quality : 2", Log(1));
+		Type("set enemies damage 10");
+		Assert.Equal(10, BBStaticData.bulletEnemyDamage);
+		Type("set global color orange");
+		Assert.Equal(new[] { "Game-Concept-02-Orange", "Game-Concept-03-Orange", "Game-Concept-Texture-06-Transparent-Orange-1024", "Game-Concept-07-Orange" },
+			Find("OtherModelsOnScene").GetComponentsInChildren<MeshRenderer>().Select(r => r.material.name));
+		Type("set skybox 2");
+		Type("set global color red");
+		Assert.Equal(new[] { "isMultilevelGame#0#0", "_setting_shadows_#hard", "_setting_quality_#simple", "_general_enemyBulletDamage#10", "_setting_skybox_#2", "globalColorSetting#red" },
+			Saved("generalSettingsList_"));
+	}
+
+	[Fact]
+	public void ShowFiltersAndTheBillboard()
+	{
+		OpenEditor();
+		Type("show enemy only");
+		Assert.False(Find("building_0").activeSelf);
+		Assert.True(Find("fakeCharacterEnemy_31").activeSelf);
+		Assert.False(Find("PlayerPositionList_6").activeSelf);
+		Type("show building all");
+		Assert.True(Find("building_70").activeSelf && Find("personalBoard_9").activeSelf && Find("PlayerPositionList_6").activeSelf);
+		// a billboard shows the personal image saved on the server
+		Type("create billboard 2");
+		Assert.Equal("[ERROR][Wrong Command]-> No Picture Saved Found...", Log(1));
+		ES2.Save(new List<string> { "tmpPersonalImage#2" }, "alice_listOfPersonalImages");
+		Texture2D image = new Texture2D(3, 2);
+		image.SetPixel(1, 1, Color.yellow);
+		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(serverDir, "es2"));
+		System.IO.File.WriteAllBytes(System.IO.Path.Combine(serverDir, "es2", System.Uri.EscapeDataString("alice#PersImgId#tmpPersonalImage#2.png")), image.EncodeToPNG());
+		OpenEditor();
+		Type("create billboard 2");
+		Do("frames 2");
+		Assert.Equal(Color.green, Code("personalBoard_2"));
+		Texture2D shown = (Texture2D)Find("_Billboard_code#2").transform.Find("_image_1").GetComponent<MeshRenderer>().material.mainTexture;
+		Assert.Equal(3, shown.width);
+		Assert.Equal(Color.yellow, shown.GetPixel(1, 1));
+	}
+
+	[Fact]
+	public void ReopeningTheGameReplaysItsRecords()
+	{
+		OpenEditor();
+		foreach (string c in new[] { "create building 5 red", "create enemy 3 rifle blue walk", "create enemy tank 2 green 10", "create enemy helicopter 1 red 5",
+			"set player 4 stw yellow 500", "set player bullets stw 60", "set skybox 3", "set global color white" })
+			Type(c);
+		Do("key Escape", "frames 3");
+		Assert.Equal("MainMenu", Scene);
+		BBStaticData.playerBulletsNumbers = new BBStaticData.PlayerBulletsNumbers();
+		OpenEditor();
+		Assert.True(Get<MeshRenderer>("_Building_code#5").enabled);
+		Assert.True(Get<MeshCollider>("_Building_code#5").enabled);
+		Assert.Equal("Game-Concept-01-Red", Get<MeshRenderer>("_Building_code#5").sharedMaterial.name);
+		foreach (string button in new[] { "ButtonPanelSet_building_5", "ButtonPanelSet_enemy_soldier_3", "ButtonPanelSet_enemy_tank_2", "ButtonPanelSet_enemy_heli_1" }) {
+			Assert.Equal(Color.green, Get<Image>(button).color);
+			Assert.Equal("Remove", Find(button).GetComponentInChildren<Text>().text);
+		}
+		Assert.Equal("rifle : blue : walk", Find("fakeCharacterEnemy_3").transform.Find("TextCodeSettings").GetComponent<Text>().text);
+		Assert.Equal("Game-Concept-04-Green", Find("fakehelicopterEnemyBody_1").GetComponent<MeshRenderer>().sharedMaterial.name);
+		Assert.Equal(Color.green, Code("PlayerPositionList_4"));
+		Assert.Equal(Color.green, Get<Image>("ButtonPanelSet_player_4").color);
+		Assert.Equal(500, BBStaticData.currentTotalPlayerLife);
+		Assert.Equal("enemyMat_yellow", BBStaticData.playerBodyMaterial.name);
+		Assert.Equal(new[] { "STW-25", "BallisticKnife" }, Get<BBProtocolController>("GameController").weaponsListPC);
+		Assert.Equal(60, BBStaticData.playerBulletsNumbers.stw);
+		Assert.Equal("Skybox_3", RenderSettings.skybox.name);
+		Assert.Equal("Game-Concept-02-White", Find("Prop_0").GetComponent<MeshRenderer>().material.name);
+	}
+
+	[Fact]
+	public void TheMultilevelEntryFollowsThePrefsOnEachOpen()
+	{
+		OpenEditor();
+		Type("set skybox 1");
+		PlayerPrefs.SetInt("isMultilevelGame", 1);
+		PlayerPrefs.SetInt("multilevelMaxLev", 2);
+		OpenEditor();
+		// the controller read the file before it was rewritten, so the total follows on the next open
+		Assert.Equal(0, BBStaticData.currentMultilevelTotalLevels);
+		Assert.Equal(new[] { "_setting_skybox_#1", "isMultilevelGame#1#2" }, Saved("generalSettingsList_"));
+		OpenEditor();
+		Assert.Equal(2, BBStaticData.currentMultilevelTotalLevels);
+	}
+
+	[Fact]
+	public void ThePanelsSendTheCommands()
+	{
+		OpenEditor();
+		Do("click ButtonPanelSet_building_7");
+		Assert.Equal("Pos ID : 7", Find("PanelSettingsBuildings").transform.Find("Text_position").GetComponent<Text>().text);
+		Do("click BuildingColor_green");
+		Assert.Equal(new[] { "_Building_code#7#green#03" }, Saved("bulildingList_"));
+		Assert.Equal("Remove", Find("ButtonPanelSet_building_7").GetComponentInChildren<Text>().text);
+		Assert.False(Find("PanelSettingsBuildings").activeSelf);
+		Do("click ButtonPanelSet_building_7");
+		Assert.Empty(Saved("bulildingList_"));
+		Assert.Equal(Color.red, Get<Image>("ButtonPanelSet_building_7").color);
+
+		Do("click ButtonPanelSet_enemy_soldier_4", "choose DropdownWeapon 2", "choose DropdownColor 5", "choose DropdownMove 2", "click ButtonSetEnemySoldier");
+		Do("click ButtonPanelSet_enemy_heli_3", "choose DropdownColor 1", "choose DropdownHELIFireRate 2", "click ButtonSetEnemyHeli");
+		Do("click ButtonPanelSet_enemy_tank_6", "choose DropdownTANKFireRate 0", "click ButtonSetEnemyTank");
+		Assert.Equal(new[] { "_enemy_code#4#rpg#yellow#run", "_enemy_helicopter_code#3#green#50", "_enemy_tank_code#6#blue#5" }, Saved("enemyList_"));
+		Do("click ButtonPanelSet_enemy_tank_6");
+		Assert.Equal(2, Saved("enemyList_").Count);
+		Do("click ButtonPanelSet_player_5", "choose DropdownPlayerWeapon 4", "choose DropdownColor 3", "choose DropdownPlayerLife 4", "click ButtonSetPlayer");
+		Assert.Equal("_player_code#5#mp5k#red#1000", ES2.Load<string>("playerData_" + Id));
+		Assert.Equal(new[] { "MP5KA4", "BallisticKnife" }, Get<BBProtocolController>("GameController").weaponsListPC);
+
+		Do("click ButtonOpenPanelGeneralSettings", "choose DropdownEnemyDamage 1", "choose DropdownColor 4", "click ButtonShowSkyBoxPanel", "click ButtonSkyBox#1");
+		Assert.Equal(new[] { "isMultilevelGame#0#0", "_general_enemyBulletDamage#5", "globalColorSetting#white", "_setting_skybox_#2" }, Saved("generalSettingsList_"));
+		Assert.False(Find("PanelGeneralSettings").activeSelf);
+		// reopened, the panel shows the saved colour; a change closes it two seconds later
+		Do("click ButtonOpenPanelGeneralSettings");
+		Assert.Equal(4, Get<Dropdown>("DropdownColor").value);
+		Do("choose DropdownColor 0", "wait 2.1");
+		Assert.False(Find("PanelGeneralSettings").activeSelf);
+		Assert.Equal("globalColorSetting#blue", Saved("generalSettingsList_").Last());
+	}
+	[Fact]
+	public void ConsoleTools()
+	{
+		OpenEditor();
+		Do("click ButtonHelp");
+		Assert.True(Find("PanelGeneralHelp").activeSelf);
+		Assert.False(Find("ScrollViewAllCommand").activeSelf);
+		Do("click OnHelp#create#enemy#tank#0#red#10");
+		Assert.False(Find("PanelGeneralHelp").activeSelf);
+		Assert.Equal(" create enemy tank 0 red 10", Get<InputField>("InputFieldSendMessage").text);
+		Do("key Return");
+		Assert.Equal(new[] { "_enemy_tank_code#0#red#10" }, Saved("enemyList_"));
+		Do("click Copy#set#skybox#1");
+		Assert.Equal(" set skybox 1", Get<InputField>("InputFieldSendMessage").text);
+		Assert.True(Find("ScrollViewAllCommand").activeSelf);
+
+		Do("click ButtonHidePanel");
+		Assert.False(Find("DevelopPanel").activeSelf);
+		Assert.True(Find("DragButtonsPanelImage").activeSelf);
+		Assert.Equal("Show Console", Find("ButtonHidePanel").GetComponentInChildren<Text>().text);
+		Do("click ButtonHidePanel");
+		Assert.True(Find("DevelopPanel").activeSelf);
+		Assert.Equal("Hide Console", Find("ButtonHidePanel").GetComponentInChildren<Text>().text);
+		Do("click ButtonViewScenePanel");
+		Assert.False(Find("CameraDevelop").activeSelf || Find("DevelopPanel").activeSelf);
+		Assert.True(Find("CameraPlayer").activeSelf);
+		Assert.False(Get<Button>("ButtonHidePanel").interactable);
+		Assert.Equal("Go Back...", Find("ButtonViewScenePanel").GetComponentInChildren<Text>().text);
+		Do("click ButtonViewScenePanel");
+		Assert.True(Find("CameraDevelop").activeSelf && Find("DevelopPanel").activeSelf && Get<Button>("ButtonHidePanel").interactable);
+
+		Do("slide SliderTILT 2.5", "slide SliderLookAtSensitivity 0.5", "slide SliderMoveHorizontal 40");
+		Assert.Equal("2.5", Get<Text>("SliderTiltText").text);
+		Assert.Equal(2.5f, PlayerPrefs.GetFloat("deviceTiltFactor"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("LookAtSensitivityValue"));
+		Assert.Equal(40f, Find("CameraDevelop").transform.position.x);
+		Do("toggle ToggleDontShowAgainStartingHelp on", "click ButtonCloseStartingHelp");
+		Assert.False(Find("PanelStartingHelp").activeSelf);
+		BBStaticData.tiltValue = 1f;
+		OpenEditor();
+		Assert.Equal(2.5f, BBStaticData.tiltValue);
+		Assert.False(Find("PanelStartingHelp").activeSelf);
+	}
+
+	[Fact]
+	public void BuildNamesTheMissingRecords()
+	{
+		OpenEditor();
+		Type("build game");
+		Assert.Equal("[ERROR][Game not ready to build] missing : Enemies", Log(1));
+		Assert.Equal("[ERROR][Game not ready to build] missing : Building", Log(2));
+		Assert.False(ES2.Exists("completeBuildNamesList_alice_FPS"));
+	}
+
+	[Theory]
+	[InlineData(true, "[SUCCESS]Saveing Builded Game...")]
+	[InlineData(false, "[ERROR]Saveing Builded Game...")]
+	public void BuildSavesTheCompleteListAndReportsTheServer(bool listed, string answer)
+	{
+		if (listed)
+			ServerFile("tables/playersgames.txt", "name=alice&gameName=Game1&gameType=FPS&levelCode=0&isBuilded=0&isPublished=0\n");
+		OpenEditor();
+		Type("create building 5 red");
+		Type("create enemy 3 rifle blue walk");
+		Do("click ButtonOpenPanelGeneralSettings", "click ButtonBuildGame", "frames 3");
+		Assert.Equal(answer, Log(0));
+		string name = "completeBuildList_alice_Game1 _0_FPS_FPSScene0";
+		Assert.Equal(new[] { name }, ES2.LoadList<string>("completeBuildNamesList_alice_FPS"));
+		Assert.Equal(new[] { "isMultilevelGame#0#0", "_Building_code#5#red#01", "_enemy_code#3#rifle#blue#walk", "_player_code#0#gun#red#200",
+			"_nickname#alice", "_gameName#Game1", "_gameSceneToLoadName#FPSScene0", "_gameLeve#0", "_gameType#FPS", "_gamePublishName#Game1",
+			"_gameIconFileName#FPS_gameIcon_alice.png" }, ES2.LoadList<string>(name));
+		Assert.Equal(256, ES2.LoadImage("FPS_gameIcon_alice.png").width);
+		if (listed)
+			Assert.Contains("isBuilded=1", System.IO.File.ReadAllText(System.IO.Path.Combine(serverDir, "tables", "playersgames.txt")));
+	}
+	[Fact]
+	public void Explore()
+	{
+		OpenEditor();
+		foreach (string c in new[] { "create building 66 red", "create enemy 0 rifle red walk", "create enemy tank 1 green 5", "create enemy helicopter 2 blue 10",
+			"set player 0 deagle blue 200", "set player bullets deagle 20" }) Type(c);
+		Do("key Escape", "frames 3");
+		System.Console.WriteLine("SCENE " + Scene);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
+		BBStaticData.sceneToLoad = "FPSScene0";
+		Do("frames 3");
+		Do("show fakeCharacterEnemy_0", "show fakeCharacterEnemyBody_0", "show Enemies");
+		Do("click ButtonPlayGamePanel", "frames 2", "show", "show enemySoldier(Clone)", "show Player");
+		Do("wait 3", "show enemySoldier(Clone)", "show enemyTank(Clone)", "show Weapons", "key Fire1", "show");
+		System.IO.File.WriteAllText("/tmp/fps-explore.txt", Printed);
+	}
 }

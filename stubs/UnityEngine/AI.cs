@@ -19,8 +19,16 @@ namespace UnityEngine.AI
 		public void Stop() { isStopped = true; }
 		public void Resume() { isStopped = false; }
 		public void ResetPath() { hasPath = false; }
-		// No obstacles here: a straight line always reaches its end.
-		public bool Raycast(Vector3 targetPosition, out NavMeshHit hit) { hit = new NavMeshHit { position = targetPosition, distance = Vector3.Distance(transform.position, targetPosition) }; return false; }
+		// The navmesh is baked around the scene's colliders: one across the straight line (other than
+		// the one at the target) cuts it short.
+		public bool Raycast(Vector3 targetPosition, out NavMeshHit hit)
+		{
+			Vector3 from = transform.position, to = targetPosition - from;
+			RaycastHit h;
+			bool blocked = Physics.Raycast(from, to, out h, to.magnitude) && !h.collider.bounds.Contains(targetPosition);
+			hit = new NavMeshHit { position = blocked ? h.point : targetPosition, distance = blocked ? h.distance : to.magnitude, hit = blocked };
+			return blocked;
+		}
 		public bool Warp(Vector3 p) { transform.position = p; return true; }
 
 		// Moves toward the destination each frame, as the engine's navigation would.

@@ -164,10 +164,11 @@ namespace UnityEngine
 			try {
 				root = CloneTree(src, map);
 				root.name = src.name + "(Clone)";
+				// The copied fields include the Transform's, so the new place comes after them.
+				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 				if (parent != null) root.transform.SetParent(parent, false);
 				if (pos.HasValue) root.transform.position = pos.Value;
 				if (rot.HasValue) root.transform.rotation = rot.Value;
-				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			} finally { building--; }
 			if (!wasPrefab && building == 0) FlushAwake();
 			return original is GameObject ? root : map[original];
