@@ -164,11 +164,9 @@ namespace UnityEngine
 			try {
 				root = CloneTree(src, map);
 				root.name = src.name + "(Clone)";
-				// the copied fields (the transform's too) first, so the given place and rotation stay
+				// The copied fields include the Transform's, so the new place comes after them.
 				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 				if (parent != null) root.transform.SetParent(parent, false);
-				foreach (var pair in map) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
-				// after the copied fields, which hold the original's place
 				if (pos.HasValue) root.transform.position = pos.Value;
 				if (rot.HasValue) root.transform.rotation = rot.Value;
 			} finally { building--; }
