@@ -244,11 +244,6 @@ public class BBCreateGameController : MonoBehaviour {
 
 			Debug.Log ("----->> : " + DropdownYourIcon.value.ToString());
 
-			// Create is disabled before the insert starts so that repeat clicks cannot send a
-			// second request.
-			_go.GetComponent<BBUIButtonMessageForUUI> ().enabled = false;
-			_go.GetComponent<Button> ().interactable = false;
-
 			executeInsertNewGame ();
 			break;
 
@@ -332,6 +327,11 @@ public class BBCreateGameController : MonoBehaviour {
 
 			TextMessageInfo.text = string.Empty;
 
+			// Create is disabled once the fields pass, so that repeat clicks cannot send a second
+			// request; a failed insert enables it again for the retry its message asks for.
+			ButtonCreateGame.GetComponent<BBUIButtonMessageForUUI> ().enabled = false;
+			ButtonCreateGame.GetComponent<Button> ().interactable = false;
+
 
 
 
@@ -409,8 +409,7 @@ public class BBCreateGameController : MonoBehaviour {
 							Debug.Log ("insertNewGame Result---> : " + resp);
 			
 							// On success, start edit replaces create and the values are kept for
-							// executeStartEdit. On failure only a message shows, and create stays
-							// disabled from the click.
+							// executeStartEdit. On failure a message shows and create works again.
 							if (resp) {
 				
 								TextMessageInfo.text = "SUCCESS New Game Created...";
@@ -427,6 +426,8 @@ public class BBCreateGameController : MonoBehaviour {
 							} else {
 				
 								TextMessageInfo.text = "CREATE GAME FAIL Try Again...";
+								ButtonCreateGame.GetComponent<BBUIButtonMessageForUUI> ().enabled = true;
+								ButtonCreateGame.GetComponent<Button> ().interactable = true;
 							}
 
 

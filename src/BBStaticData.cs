@@ -350,14 +350,15 @@ public static class BBStaticData
 		yield return tableRequest("insert", ratingsTable, (reply) => { }, "f_nick", nick, "f_kind", kind, "f_gameType", gameType.ToString(), "f_value", value.ToString());
 	}
 
-	// Deletes the local player's rows of one game level; 1 when at least one row went.
+	// Deletes the local player's rows of one game level; 1 when the server carried the delete out,
+	// matched rows or not (a multilevel game is deleted level by level, 0 to 6).
 	public static IEnumerator deleteGame(string gameName, string gameType, string levelCode, Action<int> retValue)
 	{
 		string reply = null;
 		yield return tableRequest("delete", gamesTable, (value) => { reply = value; },
 			"w_name", PlayerPrefs.GetString("PlayerNickName"), "w_gameName", gameName, "w_gameType", gameType, "w_levelCode", levelCode);
 		int deleted = 0;
-		retValue(reply != null && int.TryParse(reply.Trim(), out deleted) && deleted > 0 ? 1 : 0);
+		retValue(reply != null && int.TryParse(reply.Trim(), out deleted) ? 1 : 0);
 	}
 
 	// The number of votes for one player's game of one kind, and the stars of their average.
