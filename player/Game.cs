@@ -30,7 +30,9 @@ namespace Player
 			bool packaged = args.Length >= 3 && args[0] == "--compiled";
 			if (packaged) Scenes.RegisterPackaged(args[1], args[2]);
 			Scenes.Register();
-			Engine.LoadSceneNow(packaged ? Scenes.PackagedScene : Engine.SceneNames.First());
+			// a framework's demo scene, which no menu reaches, opens as in the editor
+			bool demo = args.Length >= 2 && args[0] == "--scene" && Scenes.DemoScenes.Contains(args[1]);
+			Engine.LoadSceneNow(packaged ? Scenes.PackagedScene : demo ? args[1] : Engine.SceneNames.First());
 			Engine.Frame();
 		}
 
@@ -50,6 +52,7 @@ namespace Player
 				case "slide": Target(a[1]).GetComponent<Slider>().value = float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture); break;
 				case "key": Input.Press(a[1]); break;
 				case "axis": Input.SetAxis(a[1], float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "pinch": Input.Pinch(float.Parse(a[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "drag": Drag(Target(a[1]), Target(a[2])); break;
 				case "touch": Touch(Target(a[1]), Target(a[2])); break;
 				case "send":
@@ -95,6 +98,10 @@ namespace Player
 		static GameObject Target(string name)
 		{
 			GameObject g = Engine.Named(name).FirstOrDefault(o => o.activeInHierarchy);
+			// a path "Parent/Child" reaches a child whose name others share
+			int slash = name.IndexOf('/');
+			Transform child = g == null && slash > 0 ? Target(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1)) : null;
+			if (child != null && child.gameObject.activeInHierarchy) g = child.gameObject;
 			if (g == null) throw new CommandError("no active object named " + name);
 			return g;
 		}
@@ -117,7 +124,10 @@ namespace Player
 			e.position = onto.transform.position;
 			EventSystem.Execute<IDragHandler>(item, h => h.OnDrag(e));
 			e.pointerEnter = onto;
-			EventSystem.Execute<IDropHandler>(onto, h => h.OnDrop(e));
+			// nothing there takes it: a child drawn over it does (a slot's cell)
+			if (!EventSystem.Execute<IDropHandler>(onto, h => h.OnDrop(e)))
+				foreach (Transform c in onto.GetComponentsInChildren<Transform>().Skip(1))
+					if (EventSystem.Execute<IDropHandler>(c.gameObject, h => h.OnDrop(e))) break;
 			EventSystem.Execute<IEndDragHandler>(item, h => h.OnEndDrag(e));
 		}
 
