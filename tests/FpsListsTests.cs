@@ -184,4 +184,179 @@ public class FpsListsTests : GameTest
 		Assert.All(LevelFiles("0"), f => Assert.True(ES2.Exists(f)));
 		Assert.Contains("gameName=Castle", ServerRows);
 	}
+
+	// ---------------------------------------------------------------- sharing
+
+	const string Es2Url = "http://www.gameserver.example/apps/socialgameing/ES2.php?webfilename=";
+	static readonly string[] DesertLevel = { "isMultilevelGame#0#0", "_general_enemyBulletDamage#5", "_Building_code#3#red#01", "_enemy_tank_code#2#green#10", "_player_code#1#deagle#red#200", "_nickname#bob" };
+
+	static void Run(System.Collections.IEnumerator e) { while (e.MoveNext()) { } }
+
+	// A published level: its row and its file, uploaded through ES2.php as the editor does.
+	static string Published(string nick, string game, int level, string multilevel, params string[] lines)
+	{
+		string file = "published_" + nick + "_" + game + "_" + level + "_FPS_FPSScene0";
+		if (lines.Length > 0) Run(new ES2Web(Es2Url + file + "&tag=" + file).Upload(lines.ToList()));
+		return Row(nick, game, level, multilevel).Replace("completeBuildNamesList_" + nick, file).Replace("isBuilded=0&isPublished=0", "isBuilded=1&isPublished=1");
+	}
+
+	void Type(string command) { Do("type InputFieldSendMessage \"" + command + "\"", "key Return"); }
+	string[] Log { get { return Enumerable.Range(0, 10).Select(i => Get<Text>("TextReceiveLog_" + i).text).ToArray(); } }
+	string ServerFilePath(string name) { return Path.Combine(serverDir, "es2", System.Uri.EscapeDataString(name)); }
+
+	[Fact]
+	public void PublishUploadsTheLevelAndItsImagesAndUnpublishTakesItBack()
+	{
+		OpenGames("erin");
+		Create("Fort", "\"A fort full of enemies\"");
+		Do("click ButtonStartEdit", "frames 5");
+		foreach (string c in new[] { "create building 5 red", "create enemy tank 2 green 10", "set player 2 deagle green 300", "build game" }) Type(c);
+		ES2.SaveImage(new Texture2D(4, 4), "erin#PersImgId#tmpPersonalImage#3.png");
+		Do("frames 5", "click ButtonOpenPanelGeneralSettings", "click ButtonPublishGame", "wait 2");
+		Assert.Contains("[SUCCESS]Game Published...", Log);
+		Assert.Contains("[SUCCESS]Done... : erin#PersImgId#tmpPersonalImage#3.png", Log);
+		Assert.Contains("es2FileIdentifier=published_erin_Fort_0_FPS_FPSScene0&isMultilevel=0&isBuilded=1&isPublished=1", ServerRows);
+		Assert.True(File.Exists(ServerFilePath("erin#PersImgId#tmpPersonalImage#3.png")));
+		// the ES2 round trip: uploaded list, downloaded, saved, loaded
+		ES2Web web = new ES2Web(Es2Url + "published_erin_Fort_0_FPS_FPSScene0");
+		Run(web.Download());
+		web.SaveToFile("copy");
+		Assert.Equal(ES2.LoadList<string>("published_erin_Fort_0_FPS_FPSScene0"), ES2.LoadList<string>("copy"));
+		Assert.Contains("_enemy_tank_code#2#green#10", ES2.LoadList<string>("copy"));
+		Do("click ButtonOpenPanelGeneralSettings", "click ButtonUNPublishGame", "frames 3");
+		Assert.Contains("es2FileIdentifier=&isMultilevel=0&isBuilded=1&isPublished=0", ServerRows);
+	}
+
+	// Level 1 of erin's multilevel game Fort (level 0 on the server, never built) is built, then
+	// published from the editor opened again: level 0 is refused, level 1 goes up.
+	[Fact]
+	public void PublishSaysWhichLevelHasNoBuild()
+	{
+		Rows(Row("erin", "Fort", 0, "1"));
+		OpenGames("erin");
+		Do("click ButtonCreateNewGameFPS", "frames 2", "click ButtonCreateGame", "frames 3", "click ButtonStartEdit", "frames 5");
+		foreach (string c in new[] { "create building 5 red", "create enemy tank 2 green 10", "set player 2 deagle green 300", "build game" }) Type(c);
+		Do("frames 5", "key Escape", "frames 3", "click ButtonClassicMenu", "click ButtonManageGames", "frames 3",
+			"click ButtonEditExsistingGameFPS", "frames 2", "click MgameItemButt_FPS_1_FPSScene0_Fort_erin", "frames 5");
+		Type("publish apply");
+		Do("wait 1");
+		Assert.Equal(new[] { "[SUCCESS]Game Published...", "[ERROR]Game NOT Published... No Enemy Found" }, Log.Take(2));
+		Assert.Contains("es2FileIdentifier=published_erin_Fort_1_FPS_FPSScene0", ServerRows.Split('\n').Single(r => r.Contains("levelCode=1")));
+		Assert.False(File.Exists(ServerFilePath("published_erin_Fort_0_FPS_FPSScene0")));
+	}
+
+	void AllGames(string filter = null)
+	{
+		OpenGames();
+		Do("click ButtonDownloadOtherGame");
+		if (filter != null) Do("toggle ToggleFilterUserName on", "type InputFieldFilterUserName " + filter);
+		Do("click ButtonGetData", "frames 3");
+	}
+
+	[Fact]
+	public void AllGamesListsThePublishedOnesWithFlagAndAvatar()
+	{
+		Rows(Published("bob", "Desert", 0, "0"), Published("carol", "Tower", 0, "1"), Published("carol", "Tower", 1, "1"),
+			Published("alice", "Castle", 0, "0"), Row("dave", "Draft", 0));
+		AllGames();
+		Assert.Equal(new[] { "MgameItemButt_FPS_0_FPSScene0_Tower_carol", "gameItemButt_FPS_0_FPSScene0_Desert_bob", "gameItemButt_FPS_0_FPSScene0_Castle_alice" },
+			GameObject.FindGameObjectsWithTag("scrollViewItem").Select(g => g.name));
+		GameObject bob = Find("gameItemButt_FPS_0_FPSScene0_Desert_bob");
+		Assert.Equal("Desert By: bob Type : FPS Level : 0", bob.transform.Find("TextOnPanel").GetComponent<Text>().text);
+		Assert.Equal("flag_IT", bob.transform.Find("ImageCountry").GetComponent<RawImage>().texture.name);
+		Assert.Equal("playerAvatar_2", bob.transform.Find("ImageGameIcon").GetComponent<RawImage>().texture.name);
+		Assert.Equal("Tower By: carol Type : FPS Level : Multilevel", Find("MgameItemButt_FPS_0_FPSScene0_Tower_carol").transform.Find("TextOnPanel").GetComponent<Text>().text);
+		Button own = Find("gameItemButt_FPS_0_FPSScene0_Castle_alice").GetComponentInChildren<Button>();
+		Assert.Equal("Your", own.GetComponentInChildren<Text>().text);
+		Assert.False(own.interactable);
+		Assert.False(Get<Button>("ButtonGetData").interactable);
+		Assert.Equal(4, Get<BBLoadGamesController>("LoadGamesController").allGamesFilteredList.Count);
+	}
+
+	[Theory]
+	[InlineData("bo", new[] { "Tower", "Desert" })]
+	[InlineData("zz", new[] { "Tower" })]
+	public void TheNickFilterLeavesMultilevelGamesIn(string filter, string[] games)
+	{
+		Rows(Published("bob", "Desert", 0, "0"), Published("carol", "Tower", 0, "1"), Published("alice", "Castle", 0, "0"));
+		AllGames(filter);
+		Assert.Equal(games, GameObject.FindGameObjectsWithTag("scrollViewItem").Select(g => g.name.Split('_')[4]));
+		Assert.Equal(games.Reverse(), Get<BBLoadGamesController>("LoadGamesController").allGamesFilteredList.Select(r => r.gameName));
+	}
+
+	[Fact]
+	public void AnotherPlayersGameIsDownloadedAndPlayed()
+	{
+		Rows(Published("bob", "Desert", 0, "0", DesertLevel));
+		Run(new ES2Web(Es2Url + "bob#PersImgId#tmpPersonalImage#1.png").UploadImage(new Texture2D(8, 8)));
+		AllGames();
+		Do("click gameItemButt_FPS_0_FPSScene0_Desert_bob", "frames 2");
+		Assert.True(Find("ImageLoadingBackGround").activeInHierarchy);
+		Assert.False(Find("ButtonsOnDownloadGame").activeInHierarchy);
+		Do("frames 12");
+		const string id = "_FPSScene0_FPS_0_Desert_bob";
+		Assert.Equal(new[] { "_Building_code#3#red#01" }, ES2.LoadList<string>("bulildingList_" + id));
+		Assert.Equal(new[] { "_enemy_tank_code#2#green#10" }, ES2.LoadList<string>("enemyList_" + id));
+		Assert.Equal("_player_code#1#deagle#red#200", ES2.Load<string>("playerData_" + id));
+		Assert.Equal(new[] { "_general_enemyBulletDamage#5", "isMultilevelGame#0#0" }, ES2.LoadList<string>("generalSettingsList_" + id));
+		Assert.True(ES2.Exists("bob#PersImgId#tmpPersonalImage#1.png"));
+		Assert.True(BBStaticData.playingOtherGame && BBStaticData.currentGameIsForPlay);
+		Assert.Equal("bob", BBStaticData.currentPlayerNick);
+		Assert.Equal("Desert", BBStaticData.currentGameName);
+		Do("frames 5");
+		Assert.Equal("FPSScene0", Scene);
+		Assert.True(Get<MeshRenderer>("_Building_code#3").enabled);
+		// the billboard of slot 1 shows bob's picture from the server
+		Assert.Equal(8, Find("_Billboard_code#1").transform.Find("_image_1").GetComponent<MeshRenderer>().material.mainTexture.width);
+	}
+
+	[Fact]
+	public void AMultilevelGameDownloadsEveryLevel()
+	{
+		Rows(Published("carol", "Tower", 0, "1", "isMultilevelGame#1#1", "_Building_code#4#red#01", "_enemy_tank_code#2#green#10", "_player_code#1#deagle#red#200"),
+			Published("carol", "Tower", 1, "1", "isMultilevelGame#1#1", "_Building_code#7#red#01", "_enemy_tank_code#3#green#10", "_player_code#1#deagle#red#200"));
+		AllGames();
+		Do("click MgameItemButt_FPS_0_FPSScene0_Tower_carol", "frames 20");
+		Assert.Equal(new[] { "_Building_code#7#red#01" }, ES2.LoadList<string>("bulildingList__FPSScene0_FPS_1_Tower_carol"));
+		Assert.Equal(new[] { "_Building_code#4#red#01" }, ES2.LoadList<string>("bulildingList__FPSScene0_FPS_0_Tower_carol"));
+		Assert.Equal(2, BBStaticData.numberOfLevelsOnPlayOtherGame);
+		Assert.Equal("FPSScene0", Scene);
+		Assert.Equal(1, BBStaticData.currentMultilevelTotalLevels);
+		Assert.True(Get<MeshRenderer>("_Building_code#4").enabled);
+		Assert.False(Get<MeshRenderer>("_Building_code#7").enabled);
+	}
+
+	[Fact]
+	public void AMissingFileReportsTheDownloadError()
+	{
+		Rows(Published("bob", "Desert", 0, "0"));
+		AllGames();
+		Do("click gameItemButt_FPS_0_FPSScene0_Desert_bob", "frames 3");
+		Assert.Contains("Error: 404:404 Not Found", Printed);
+		Assert.False(ES2.Exists("published_bob_Desert_0_FPS_FPSScene0"));
+		Assert.Empty(ES2.LoadList<string>("enemyList__FPSScene0_FPS_0_Desert_bob"));
+	}
+
+	// The built games of every player, played from the main menu or from the games scene.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ABuiltGameIsPlayedLocally(bool fromGamesScene)
+	{
+		Rows(Published("carol", "Tower", 0, "1"), Published("carol", "Tower", 1, "1"), Published("alice", "Castle", 2, "0"), Row("dave", "Draft", 0));
+		if (fromGamesScene) OpenGames(); else { SetNick("alice"); Start(); Do("click ButtonClassicMenu"); }
+		Do("click ButtonPlayLocalgame", "frames 3");
+		string[] items = GameObject.FindGameObjectsWithTag("scrollViewItem").Select(g => g.name).ToArray();
+		Assert.Equal(fromGamesScene ? 3 : 2, items.Length);
+		// the main menu shows a multilevel game once, the games scene each of its levels
+		Assert.Contains(fromGamesScene ? "gameItemButt_FPS_1_FPSScene0_Tower_carol" : "MgameItemButt_FPS_0_FPSScene0_Tower_carol", items);
+		Assert.Equal("Play", Find("gameItemButt_FPS_2_FPSScene0_Castle_alice").GetComponentInChildren<Text>().text);
+		Do("click gameItemButt_FPS_2_FPSScene0_Castle_alice", "frames 2");
+		Assert.True(BBStaticData.currentGameIsForPlay && BBStaticData.isDevelopRelease);
+		Assert.Equal(2, BBStaticData.creatinglevelCode);
+		Assert.Equal("Castle", BBStaticData.currentGameName);
+		Assert.Equal("alice", BBStaticData.currentPlayerNick);
+		Assert.Equal("FPSScene0", BBStaticData.sceneToLoad);
+		Assert.Contains("Loading scene : FPSScene0", Printed);
+	}
 }

@@ -35,6 +35,6 @@ public class ES2Web
 	public IEnumerator Upload<T>(List<T> list) { return Run("upload", ES2.Bytes(list)); }
 	public IEnumerator UploadImage(Texture2D tex) { return Run("upload", tex.EncodeToPNG()); }
 
-	/// <summary>Writes what was downloaded as the ES2 file of that name.</summary>
-	public void SaveToFile(string name) { File.WriteAllBytes(Path.Combine(Application.persistentDataPath, name), data); }
+	/// <summary>Writes what was downloaded as the ES2 file of that name; a failed download has nothing to write.</summary>
+	public void SaveToFile(string name) { if (!isError) File.WriteAllBytes(Path.Combine(Application.persistentDataPath, name), data); }
 }
