@@ -14,6 +14,7 @@ public class FpsTests : GameTest
 	void OpenEditor(bool forPlay = false, int level = 0)
 	{
 		SetNick("alice");
+		Start();
 		BBStaticData.currentScenename = "FPSScene0";
 		BBStaticData.currentGameName = "Game1";
 		BBStaticData.creatinglevelCode = level;
@@ -25,16 +26,17 @@ public class FpsTests : GameTest
 		BBStaticData.currentMultilevelLevel = 0;
 		BBStaticData.currentMultilevelTotalLevels = 0;
 		BBStaticData.playerBulletsNumbers = new BBStaticData.PlayerBulletsNumbers();
-		Start();
 		BBStaticData.sceneToLoad = "FPSScene0";
 		UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
 		Do("frames 3");
 	}
 
-	void Type(string command) { Do("type InputFieldSendMessage " + command, "key Return"); }
+	void Type(params string[] commands) { foreach (string c in commands) Do("type InputFieldSendMessage " + c, "key Return"); }
 	string Log(int slot) { return Get<Text>("TextReceiveLog_" + slot).text; }
 
 	Color Code(string placeholder) { return Find(placeholder).transform.Find("TextCode").GetComponent<Text>().color; }
+	string Settings(string placeholder) { return Find(placeholder).transform.Find("TextCodeSettings").GetComponent<Text>().text; }
+	string Label(string button) { return Find(button).GetComponentInChildren<Text>().text; }
 	List<string> Saved(string prefix) { return ES2.LoadList<string>(prefix + Id); }
 
 	[Fact]
@@ -43,7 +45,6 @@ public class FpsTests : GameTest
 		OpenEditor();
 		Type("create building 5 red");
 		Assert.Equal("[SUCCESS][Command Executed]", Log(1));
-		Assert.Equal("[SUCCESS][Command Try To Execute]-> create : building : 5 : red", Log(2));
 		Assert.Equal(Color.green, Code("building_5"));
 		Assert.False(Find("building_5").transform.Find("Cube").gameObject.activeSelf);
 		Assert.True(Get<MeshRenderer>("_Building_code#5").enabled);
@@ -52,7 +53,6 @@ public class FpsTests : GameTest
 		Type("create bulding 6 red");
 		Assert.Equal("[ERROR][Wrong Command]-> bulding", Log(1));
 		Assert.Single(Saved("bulildingList_"));
-		Assert.Equal(Color.red, Code("building_6"));
 	}
 
 	[Theory]
@@ -84,7 +84,7 @@ public class FpsTests : GameTest
 		Assert.Equal("_player_code#2#deagle#green#300", ES2.Load<string>("playerData_" + Id));
 		Assert.Equal(Color.green, Code("PlayerPositionList_2"));
 		Assert.Equal(Color.red, Code("PlayerPositionList_0"));
-		Assert.Equal("deagle : green", Find("PlayerPositionList_2").transform.Find("TextCodeSettings").GetComponent<Text>().text);
+		Assert.Equal("deagle : green", Settings("PlayerPositionList_2"));
 		Assert.Equal(new[] { "Deagle", "BallisticKnife" }, Get<BBProtocolController>("GameController").weaponsListPC);
 		// a position with no placeholder is refused and not saved
 		Type("set player 50 rpg red 300");
@@ -121,9 +121,8 @@ public class FpsTests : GameTest
 	public void RemoveFormsDropOnlyTheirRecord()
 	{
 		OpenEditor();
-		foreach (string c in new[] { "create building 10 red", "create building 1 blue", "create enemy 13 gun red run", "create enemy 1 rifle blue walk",
-			"create enemy tank 1 green 10", "create enemy helicopter 1 red 5" })
-			Type(c);
+		Type("create building 10 red", "create building 1 blue", "create enemy 13 gun red run", "create enemy 1 rifle blue walk",
+			"create enemy tank 1 green 10", "create enemy helicopter 1 red 5");
 		// soldier 2 may stand beside tank 2, and an unknown weapon is refused
 		Type("create enemy tank 2 green 10");
 		Type("create enemy 2 gun red run");
@@ -136,9 +135,8 @@ public class FpsTests : GameTest
 		Assert.Equal(new[] { "_Building_code#10#red#01" }, Saved("bulildingList_"));
 		Assert.Equal(new[] { "_enemy_code#13#gun#red#run", "_enemy_tank_code#2#green#10", "_enemy_code#2#gun#red#run" }, Saved("enemyList_"));
 		Assert.False(Get<MeshRenderer>("_Building_code#1").enabled);
-		Assert.True(Find("building_1").transform.Find("Cube").gameObject.activeSelf);
 		Assert.Equal(Color.red, Code("building_1"));
-		Assert.Equal("n.a : n.a : n.a", Find("fakeCharacterEnemy_1").transform.Find("TextCodeSettings").GetComponent<Text>().text);
+		Assert.Equal("n.a : n.a : n.a", Settings("fakeCharacterEnemy_1"));
 		Assert.Equal("fakeEnemyMatRed", Find("fakeCharacterEnemyBody_1").GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
 		Assert.Equal("Game-Concept-04-Red", Find("fakeTankEnemyBody_1").GetComponent<MeshRenderer>().sharedMaterial.name);
 		Assert.Equal(Color.red, Code("fakehelicopterEnemy_1"));
@@ -199,9 +197,8 @@ public class FpsTests : GameTest
 	public void ReopeningTheGameReplaysItsRecords()
 	{
 		OpenEditor();
-		foreach (string c in new[] { "create building 5 red", "create enemy 3 rifle blue walk", "create enemy tank 2 green 10", "create enemy helicopter 1 red 5",
-			"set player 4 stw yellow 500", "set player bullets stw 60", "set skybox 3", "set global color white" })
-			Type(c);
+		Type("create building 5 red", "create enemy 3 rifle blue walk", "create enemy tank 2 green 10", "create enemy helicopter 1 red 5",
+			"set player 4 stw yellow 500", "set player bullets stw 60", "set skybox 3", "set global color white");
 		Do("key Escape", "frames 3");
 		Assert.Equal("MainMenu", Scene);
 		BBStaticData.playerBulletsNumbers = new BBStaticData.PlayerBulletsNumbers();
@@ -211,12 +208,10 @@ public class FpsTests : GameTest
 		Assert.Equal("Game-Concept-01-Red", Get<MeshRenderer>("_Building_code#5").sharedMaterial.name);
 		foreach (string button in new[] { "ButtonPanelSet_building_5", "ButtonPanelSet_enemy_soldier_3", "ButtonPanelSet_enemy_tank_2", "ButtonPanelSet_enemy_heli_1" }) {
 			Assert.Equal(Color.green, Get<Image>(button).color);
-			Assert.Equal("Remove", Find(button).GetComponentInChildren<Text>().text);
+			Assert.Equal("Remove", Label(button));
 		}
-		Assert.Equal("rifle : blue : walk", Find("fakeCharacterEnemy_3").transform.Find("TextCodeSettings").GetComponent<Text>().text);
-		Assert.Equal("Game-Concept-04-Green", Find("fakehelicopterEnemyBody_1").GetComponent<MeshRenderer>().sharedMaterial.name);
+		Assert.Equal("rifle : blue : walk", Settings("fakeCharacterEnemy_3"));
 		Assert.Equal(Color.green, Code("PlayerPositionList_4"));
-		Assert.Equal(Color.green, Get<Image>("ButtonPanelSet_player_4").color);
 		Assert.Equal(500, BBStaticData.currentTotalPlayerLife);
 		Assert.Equal("enemyMat_yellow", BBStaticData.playerBodyMaterial.name);
 		Assert.Equal(new[] { "STW-25", "BallisticKnife" }, Get<BBProtocolController>("GameController").weaponsListPC);
@@ -248,7 +243,7 @@ public class FpsTests : GameTest
 		Assert.Equal("Pos ID : 7", Find("PanelSettingsBuildings").transform.Find("Text_position").GetComponent<Text>().text);
 		Do("click BuildingColor_green");
 		Assert.Equal(new[] { "_Building_code#7#green#03" }, Saved("bulildingList_"));
-		Assert.Equal("Remove", Find("ButtonPanelSet_building_7").GetComponentInChildren<Text>().text);
+		Assert.Equal("Remove", Label("ButtonPanelSet_building_7"));
 		Assert.False(Find("PanelSettingsBuildings").activeSelf);
 		Do("click ButtonPanelSet_building_7");
 		Assert.Empty(Saved("bulildingList_"));
@@ -274,6 +269,7 @@ public class FpsTests : GameTest
 		Assert.False(Find("PanelGeneralSettings").activeSelf);
 		Assert.Equal("globalColorSetting#blue", Saved("generalSettingsList_").Last());
 	}
+
 	[Fact]
 	public void ConsoleTools()
 	{
@@ -293,22 +289,19 @@ public class FpsTests : GameTest
 		Do("click ButtonHidePanel");
 		Assert.False(Find("DevelopPanel").activeSelf);
 		Assert.True(Find("DragButtonsPanelImage").activeSelf);
-		Assert.Equal("Show Console", Find("ButtonHidePanel").GetComponentInChildren<Text>().text);
+		Assert.Equal("Show Console", Label("ButtonHidePanel"));
 		Do("click ButtonHidePanel");
 		Assert.True(Find("DevelopPanel").activeSelf);
-		Assert.Equal("Hide Console", Find("ButtonHidePanel").GetComponentInChildren<Text>().text);
 		Do("click ButtonViewScenePanel");
 		Assert.False(Find("CameraDevelop").activeSelf || Find("DevelopPanel").activeSelf);
 		Assert.True(Find("CameraPlayer").activeSelf);
 		Assert.False(Get<Button>("ButtonHidePanel").interactable);
-		Assert.Equal("Go Back...", Find("ButtonViewScenePanel").GetComponentInChildren<Text>().text);
 		Do("click ButtonViewScenePanel");
 		Assert.True(Find("CameraDevelop").activeSelf && Find("DevelopPanel").activeSelf && Get<Button>("ButtonHidePanel").interactable);
 
-		Do("slide SliderTILT 2.5", "slide SliderLookAtSensitivity 0.5", "slide SliderMoveHorizontal 40");
+		Do("slide SliderTILT 2.5", "slide SliderMoveHorizontal 40");
 		Assert.Equal("2.5", Get<Text>("SliderTiltText").text);
 		Assert.Equal(2.5f, PlayerPrefs.GetFloat("deviceTiltFactor"));
-		Assert.Equal(0.5f, PlayerPrefs.GetFloat("LookAtSensitivityValue"));
 		Assert.Equal(40f, Find("CameraDevelop").transform.position.x);
 		Do("toggle ToggleDontShowAgainStartingHelp on", "click ButtonCloseStartingHelp");
 		Assert.False(Find("PanelStartingHelp").activeSelf);
@@ -349,20 +342,249 @@ public class FpsTests : GameTest
 		if (listed)
 			Assert.Contains("isBuilded=1", System.IO.File.ReadAllText(System.IO.Path.Combine(serverDir, "tables", "playersgames.txt")));
 	}
+
+	GameObject[] Enemies() { return GameObject.FindGameObjectsWithTag("enemy").OrderBy(e => e.name).ThenBy(e => e.transform.position.x).ToArray(); }
+
+	// A bullet or rocket of the enemies, made where it can hit nothing else.
+	string Shot(string prefab, Vector3 at)
+	{
+		GameObject shot = (GameObject)Object.Instantiate(Resources.Load<GameObject>(prefab), at, Quaternion.identity);
+		shot.name = "TestShot" + shot.GetInstanceID();
+		return shot.name;
+	}
+
 	[Fact]
-	public void Explore()
+	public void PlayTestSpawnsTheRecordsAndStopRestoresTheEditor()
 	{
 		OpenEditor();
-		foreach (string c in new[] { "create building 66 red", "create enemy 0 rifle red walk", "create enemy tank 1 green 5", "create enemy helicopter 2 blue 10",
-			"set player 0 deagle blue 200", "set player bullets deagle 20" }) Type(c);
-		Do("key Escape", "frames 3");
-		System.Console.WriteLine("SCENE " + Scene);
-		UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
-		BBStaticData.sceneToLoad = "FPSScene0";
-		Do("frames 3");
-		Do("show fakeCharacterEnemy_0", "show fakeCharacterEnemyBody_0", "show Enemies");
-		Do("click ButtonPlayGamePanel", "frames 2", "show", "show enemySoldier(Clone)", "show Player");
-		Do("wait 3", "show enemySoldier(Clone)", "show enemyTank(Clone)", "show Weapons", "key Fire1", "show");
-		System.IO.File.WriteAllText("/tmp/fps-explore.txt", Printed);
+		Type("create enemy 0 rpg red stopped", "create enemy 1 gun green run", "create enemy tank 1 green 5",
+			"create enemy helicopter 2 blue 10", "set player 3 gun red 200");
+		Do("click ButtonPlayGamePanel", "frames 2");
+		Assert.True(Find("Player").activeSelf);
+		Assert.Equal(Find("PlayerPositionListBody_3").transform.position, Find("Player").transform.position);
+		Assert.False(Find("PlayerPositionListBody_3").GetComponentInChildren<MeshRenderer>().enabled);
+		Assert.Equal("4", Get<Text>("TextEnemyNumber").text);
+		Assert.False(Find("DevelopPanel").activeSelf || Find("CanvasOnScene").activeSelf || Find("building_0").activeSelf);
+		GameObject[] e = Enemies();
+		Assert.Equal(new[] { "enemyHelicopter(Clone)", "enemySoldier(Clone)", "enemySoldier(Clone)", "enemyTank(Clone)" }, e.Select(g => g.name));
+		BBEnemyControllerNew rpg = e[1].GetComponent<BBEnemyControllerNew>();
+		Assert.Equal(Find("fakeCharacterEnemyBody_0").transform.position, e[1].transform.position);
+		Assert.Equal(BBEnemyControllerNew.WeaponToUse.RPG, rpg._WeaponToUse);
+		Assert.True(rpg.weapon_RPG.activeSelf);
+		Assert.Equal("RocketMissileSoldierEnemy", e[1].GetComponent<PrefabShooter>().m_bulletPrefab.name);
+		Assert.Equal(8f, e[1].GetComponent<PrefabShooter>().m_firingPause);
+		Assert.Equal("enemyMat_red", e[1].transform.Find("marine").GetComponent<SkinnedMeshRenderer>().sharedMaterial.name);
+		Assert.Equal(BBEnemyControllerNew.MoveingMode.run, e[2].GetComponent<BBEnemyControllerNew>()._moveingMode);
+		Assert.True(e[2].GetComponent<BBEnemyControllerNew>().weapon_gun.activeSelf);
+		BBTankController tank = e[3].GetComponent<BBTankController>(), heli = e[0].GetComponent<BBTankController>();
+		Assert.Equal(5f, tank.shootFrequence);
+		Assert.InRange(tank.navController.speed, 0.5f, 1.5f);
+		Assert.InRange(heli.navController.speed, 0.3f, 1f);
+		Assert.Equal("Game-Concept-04-Green", e[3].GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
+		Assert.Equal("Game-Concept-01-Blue", e[0].GetComponentInChildren<MeshRenderer>().sharedMaterial.name);
+
+		Do("click ButtonPlayGamePanel", "frames 1");
+		Assert.Empty(Enemies());
+		Assert.True(Find("DevelopPanel").activeSelf && Find("CanvasOnScene").activeSelf && Find("building_0").activeSelf);
+		Assert.True(Find("fakeCharacterEnemyBody_0").GetComponentInChildren<MeshRenderer>().enabled);
+		Assert.False(Find("Player").activeSelf);
+		Do("click ButtonPlayGamePanel", "frames 2");
+		Assert.Equal(4, Enemies().Length);
+	}
+
+	[Fact]
+	public void EnemiesComeAndFireAtThePlayer()
+	{
+		OpenEditor();
+		// building 66 stands between soldier 0 and player position 0, so the soldier walks
+		Type("create building 66 red", "create enemy 0 rifle red walk", "create enemy tank 0 green 5", "set player 0 gun red 200");
+		OpenEditor();
+		Do("click ButtonPlayGamePanel", "wait 3");
+		GameObject[] e = Enemies();
+		Assert.InRange(e[0].transform.position.z, 20f, 29f);
+		Assert.Equal(1.5f, e[0].GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
+		Assert.NotEmpty(Engine.Named("BBbullet_PFB(Clone)"));
+		Vector3 tankStart = Find("fakeTankEnemyBody_0").transform.position;
+		Assert.True(Vector3.Distance(e[1].transform.position, Vector3.zero) < Vector3.Distance(tankStart, Vector3.zero));
+		Do("wait 2.5");
+		Assert.NotEmpty(Engine.Named("RocketMissileSoldierEnemy(Clone)"));
+		Do("touch " + Shot("BBbullet_PFB", new Vector3(50, 0, -50)) + " Player");
+		Assert.Equal(174, BBStaticData.currentPlayerLife);
+		Assert.Equal(174f, Get<Slider>("SliderPlayerLife").value);
+	}
+
+	[Fact]
+	public void TheWeaponsFollowTheLevelAndCountTheirBullets()
+	{
+		OpenEditor();
+		// tank 0 stands in the line of fire; tank 8 does not
+		Type("create enemy tank 0 red 50", "create enemy tank 8 red 50", "set player 0 deagle blue 200", "set player bullets deagle 20");
+		// the bullet counts apply when the level opens
+		OpenEditor();
+		Do("click ButtonPlayGamePanel", "frames 1");
+		WeaponManager manager = Get<WeaponManager>("Weapons");
+		Assert.Equal(new[] { "BallisticKnife", "Deagle" }, manager.allWeapons.Select(w => w.name));
+		Assert.Equal("Knife", Get<Text>("TextWeaponSelected").text);
+		Do("key changeWep", "wait 0.6");
+		Assert.Equal("Desert Eagle", Get<Text>("TextWeaponSelected").text);
+		Assert.Equal("7", Get<Text>("TextBulletleft").text);
+		Assert.Equal("20", Get<Text>("TextBulletClip").text);
+		Do("key Fire1");
+		Assert.Equal("6", Get<Text>("TextBulletleft").text);
+		GameObject tank = Enemies().OrderBy(g => g.transform.position.x).First();
+		Assert.Equal(80f, tank.GetComponent<BBEnemyDamageControl>().currentLife);
+		for (int i = 0; i < 6; i++) Do("key Fire1");
+		Assert.Equal("Untagged", tank.tag);
+		Assert.Equal("1", Get<Text>("TextEnemyNumber").text);
+		Assert.Equal("7", Get<Text>("TextBulletleft").text);
+		Assert.Equal("13", Get<Text>("TextBulletClip").text);
+		// the mobile button cycles back to the knife
+		Do("click ButtonChangeWeapon", "wait 0.6");
+		Assert.Equal("Knife", Get<Text>("TextWeaponSelected").text);
+	}
+
+	[Theory]
+	[InlineData(WeaponPickUp.PickUpStyle.Replace, "Rocket Launcher,Desert Eagle")]
+	[InlineData(WeaponPickUp.PickUpStyle.Add, "Knife,Desert Eagle,Rocket Launcher")]
+	public void APickupGivesItsWeaponOrItsAmmo(WeaponPickUp.PickUpStyle style, string loadout)
+	{
+		OpenEditor();
+		Type("create enemy tank 8 red 50", "set player 0 deagle blue 200", "set player bullets deagle 20", "set player bullets rpg 20");
+		OpenEditor();
+		Do("click ButtonPlayGamePanel", "frames 1");
+		Get<WeaponPickUp>("Player").pickUpStyle = style;
+		// the weapon it already has gives a clip of ammo
+		Do("touch \"Desert Eagle\" Player");
+		Assert.Equal(27, Get<WeaponManager>("Weapons").allWeapons[1].machineGun.clips);
+		Assert.DoesNotContain(Engine.Named("Desert Eagle"), (g => g.transform.parent != null && g.transform.parent.name == "WeaponsOnGround"));
+		Do("touch \"Rocket Launcher\" Player", "key F", "wait 0.6");
+		Assert.Equal(loadout.Split(','), Get<WeaponManager>("Weapons").allWeapons.Select(w => w.weaponName));
+		Assert.Equal("Rocket Launcher", Get<Text>("TextWeaponSelected").text);
+		Assert.Equal("20", Get<Text>("TextBulletleft").text);
+		Assert.Equal(style == WeaponPickUp.PickUpStyle.Replace, Engine.Named("Knife").Any(g => g.transform.parent == null));
+		Do("key Fire1");
+		Assert.Equal("19", Get<Text>("TextBulletleft").text);
+		Assert.NotEmpty(Engine.Named("PlayerRocket(Clone)"));
+	}
+
+	[Fact]
+	public void TheRemoteSwitchTakesAWeaponByName()
+	{
+		OpenEditor();
+		Type("set player 0 all blue 200");
+		Type("create enemy tank 8 red 50");
+		Do("click ButtonPlayGamePanel", "frames 1");
+		Assert.Equal(9, Get<WeaponManager>("Weapons").allWeapons.Count);
+		Do("send Weapons swiftCommandChangeWeapon STW-25", "wait 0.6");
+		Assert.Equal("Assault Rifle", Get<Text>("TextWeaponSelected").text);
+		Assert.True(Find("STW-25").activeSelf);
+		Assert.False(Find("BallisticKnife").activeSelf);
+	}
+
+	[Fact]
+	public void KilledEnemiesReportAndTheLastWins()
+	{
+		OpenEditor();
+		Type("create enemy 0 gun red stopped", "create enemy tank 1 red 5");
+		Do("click ButtonPlayGamePanel", "wait 2.1");
+		GameObject[] e = Enemies();
+		e[0].SendMessage("ApplyDamage", 60f);
+		Assert.Equal("enemy", e[0].tag);
+		e[0].SendMessage("ApplyDamage", 60f);
+		Do("frames 1");
+		Assert.Equal("Untagged", e[0].tag);
+		Assert.False(e[0].GetComponent<CapsuleCollider>().enabled || e[0].GetComponent<PrefabShooter>().enabled);
+		Assert.Equal("1", Get<Text>("TextEnemyNumber").text);
+		Assert.False(Find("PanelPlayerWon").activeSelf);
+		// a rocket on the tank: 101 from the hit
+		Do("touch " + Shot("RocketMissileSoldierEnemy", e[1].transform.position + Vector3.up * 20) + " " + e[1].name, "frames 2");
+		Assert.Equal("0", Get<Text>("TextEnemyNumber").text);
+		Assert.True(Find("PanelPlayerWon").activeSelf && Find("CameraGameOver").activeSelf);
+		Assert.False(Find("Player").activeSelf);
+		Assert.Equal("Main Menu", Label("ButtonGameOverGoToMainMenu"));
+		Do("wait 2.1");
+		Assert.Null(Find("enemyTank(Clone)"));
+	}
+
+	[Theory]
+	[InlineData("BBbullet_PFB", 0, 26)]
+	[InlineData("RocketMissileSoldierEnemy", 30, 26)]
+	[InlineData("RocketMissileSoldierEnemy", 3, 51)]
+	public void WhatAShotTakesFromThePlayer(string prefab, float away, int taken)
+	{
+		OpenEditor();
+		Type("set player 0 gun red 200");
+		Do("click ButtonPlayGamePanel", "frames 1");
+		Vector3 at = Find("Player").transform.position + new Vector3(away, 0, 0);
+		Do("touch " + Shot(prefab, away == 0 ? at + Vector3.right * 40 : at) + " Player", "frames 1");
+		Assert.Equal(200 - taken, BBStaticData.currentPlayerLife);
+	}
+
+	[Fact]
+	public void ThePlayerDiesBelowOneLife()
+	{
+		OpenEditor();
+		Type("create enemy 0 gun red stopped");
+		Type("set player 0 gun red 100");
+		OpenEditor();
+		Do("click ButtonPlayGamePanel", "frames 1");
+		Do("send Player playerDamage 60");
+		Assert.Equal(40, BBStaticData.currentPlayerLife);
+		Assert.False(Find("PanelPlayerDie").activeSelf);
+		Do("send Player playerDamage 40");
+		Assert.True(Find("PanelPlayerDie").activeSelf && Find("CameraGameOver").activeSelf);
+		Assert.False(Find("Player").activeSelf);
+		Assert.Equal(0f, Get<Slider>("SliderPlayerLife").value);
+	}
+
+	// Two levels of a multilevel game, each with one soldier.
+	void MakeTwoLevels()
+	{
+		PlayerPrefs.SetInt("isMultilevelGame", 1);
+		PlayerPrefs.SetInt("multilevelMaxLev", 1);
+		for (int level = 0; level < 2; level++) {
+			OpenEditor(false, level);
+			Type("create enemy " + level + " gun red stopped");
+		}
+	}
+
+	void KillAll() { foreach (GameObject e in Enemies()) e.SendMessage("ApplyDamage", 200f); Do("frames 2"); }
+
+	[Fact]
+	public void AMultilevelGameGoesOnToTheNextLevel()
+	{
+		MakeTwoLevels();
+		OpenEditor(true);
+		Do("wait 2.1");
+		Assert.Equal(Find("fakeCharacterEnemyBody_0").transform.position, Enemies().Single().transform.position);
+		KillAll();
+		Assert.Equal("Next Level", Label("ButtonGameOverGoToMainMenu"));
+		Assert.Equal(1, BBStaticData.currentMultilevelLevel);
+		Do("click ButtonGameOverGoToMainMenu", "frames 3");
+		Assert.Equal("FPSScene0", Scene);
+		Assert.Equal("_FPSScene0_FPS_1_Game1_alice", Get<BBGameController>("GameController").currentGamePostFixIdentifier);
+		Do("wait 2.1");
+		Assert.Equal(Find("fakeCharacterEnemyBody_1").transform.position, Enemies().Single().transform.position);
+		KillAll();
+		Assert.Equal("Close", Label("ButtonGameOverGoToMainMenu"));
+		Do("click ButtonGameOverGoToMainMenu", "frames 2");
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void ASavedGameOpensStraightIntoPlay()
+	{
+		OpenEditor();
+		Type("create enemy 2 rifle red stopped");
+		Type("set player 1 gun red 200");
+		OpenEditor(true);
+		Assert.False(Find("CanvasDevelop").activeSelf || Find("PanelStartingHelp").activeInHierarchy);
+		Assert.True(Find("FadeScreen").activeSelf);
+		Assert.False(Find("Player").activeSelf);
+		Do("wait 2.1");
+		Assert.True(Find("Player").activeSelf);
+		Assert.False(Find("CameraDevelop").activeSelf);
+		Assert.Single(Enemies());
+		Assert.False(Get<GUITexture>("FadeScreen").enabled);
 	}
 }

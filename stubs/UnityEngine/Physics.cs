@@ -152,7 +152,10 @@ namespace UnityEngine
 			Collider c = other.GetComponent<Collider>();
 			if (c != null) {
 				self.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
-				self.SendMessage("OnCollisionEnter", new Collision { collider = c }, SendMessageOptions.DontRequireReceiver);
+				// one contact, on the other's surface nearest to this object
+				Vector3 p = c.ClosestPointOnBounds(self.transform.position);
+				ContactPoint contact = new ContactPoint { point = p, normal = (self.transform.position - p).normalized, thisCollider = self.GetComponent<Collider>(), otherCollider = c };
+				self.SendMessage("OnCollisionEnter", new Collision { collider = c, contacts = new[] { contact } }, SendMessageOptions.DontRequireReceiver);
 			}
 			Collider2D c2 = other.GetComponent<Collider2D>();
 			if (c2 != null) {
