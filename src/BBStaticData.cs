@@ -36,9 +36,10 @@ public static class BBStaticData
 		createfpsmess
 	}
 
-	// One row of a players' games table; isMultilevel is "0" or the number of stages.
+	// One row of a players' games table; isMultilevel is "0" or the number of stages. A struct:
+	// the editors start a row from default(PlayerGameTableAllRows) and set its fields.
 	[Serializable]
-	public class PlayerGameTableAllRows
+	public struct PlayerGameTableAllRows
 	{
 		public string name;
 		public string gameType;
@@ -350,14 +351,15 @@ public static class BBStaticData
 		yield return tableRequest("insert", ratingsTable, (reply) => { }, "f_nick", nick, "f_kind", kind, "f_gameType", gameType.ToString(), "f_value", value.ToString());
 	}
 
-	// Deletes the local player's rows of one game level; 1 when at least one row went.
+	// Deletes the local player's rows of one game level; 1 when the server carried the delete out,
+	// matched rows or not (a multilevel game is deleted level by level, 0 to 6).
 	public static IEnumerator deleteGame(string gameName, string gameType, string levelCode, Action<int> retValue)
 	{
 		string reply = null;
 		yield return tableRequest("delete", gamesTable, (value) => { reply = value; },
 			"w_name", PlayerPrefs.GetString("PlayerNickName"), "w_gameName", gameName, "w_gameType", gameType, "w_levelCode", levelCode);
 		int deleted = 0;
-		retValue(reply != null && int.TryParse(reply.Trim(), out deleted) && deleted > 0 ? 1 : 0);
+		retValue(reply != null && int.TryParse(reply.Trim(), out deleted) ? 1 : 0);
 	}
 
 	// The number of votes for one player's game of one kind, and the stars of their average.
@@ -439,10 +441,11 @@ public static class BBStaticData
 		}
 		PlayerGameTableAllRows[] result = new PlayerGameTableAllRows[rows.Count];
 		for (int i = 0; i < rows.Count; i++) {
-			result[i] = new PlayerGameTableAllRows();
+			object row = new PlayerGameTableAllRows();
 			foreach (FieldInfo f in typeof(PlayerGameTableAllRows).GetFields()) {
-				f.SetValue(result[i], rows[i].ContainsKey(f.Name) ? rows[i][f.Name] : string.Empty);
+				f.SetValue(row, rows[i].ContainsKey(f.Name) ? rows[i][f.Name] : string.Empty);
 			}
+			result[i] = (PlayerGameTableAllRows)row;
 		}
 		retValue(result);
 	}

@@ -434,8 +434,8 @@ public class GameController : MonoBehaviour {
                             }
                             tmpData2.countryImage = tmpData2.instantiatedCar.transform.Find("Canvas/ImageCountry").GetComponent<RawImage>();
                             tmpData2.countryImage.texture = tmpTex2d;
-                            Texture2D tmpTex2d2 = Resources.Load("playerAvatar_" + sdList[a].avatarCode) as Texture2D;
-                            tmpData2.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTex2d2;
+                            Texture2D tmpTexAvatarGhost = Resources.Load("playerAvatar_" + sdList[a].avatarCode) as Texture2D;
+                            tmpData2.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
 
                             MeshRenderer carMR = tmpData2.instantiatedCar.GetComponent<GhostCarController> ().bodyCarMeshRend;
                             // Material priority runs others, then first place, then the local
@@ -476,7 +476,7 @@ public class GameController : MonoBehaviour {
 
 
                             tmpUiPanel.Find("ImageCountry").GetComponent<RawImage>().texture = tmpTex2d;
-                            tmpUiPanel.Find("ImageAvatar").GetComponent<RawImage>().texture = tmpTex2d2;
+                            tmpUiPanel.Find("ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
                    
                             othersCarsList.Add(tmpData2);
 
@@ -651,8 +651,8 @@ public class GameController : MonoBehaviour {
                     tmpCarData.car = gostCarPrefab.transform;
                     tmpCarData.sxWheel = gostCarPrefab.GetComponent<GhostCarController> ().frontSXWheel;
                     tmpCarData.dxWheel = gostCarPrefab.GetComponent<GhostCarController>().frontDXWheel;
-                    // Loads a ghost from local files named with this prefix and the plain track
-                    // name, not the hex form used for downloads.
+                    // Loads a ghost from local files named with this prefix and the hex track
+                    // name, as the downloaded and saved runs are.
                     tmpCarData.prefixFileName = gostIdPrefix;
 
                     othersCarsList.Add(tmpCarData);
@@ -1031,14 +1031,14 @@ public class GameController : MonoBehaviour {
     {
         for (int a = 0; a < data.Count; a++)
         {
-            string tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_POS_" + raceTrack.name);
+            string tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_POS_" + CommonStaticData.ToHexString(raceTrack.name));
 
 
 
             List<Vector3> tmpDataListV3 = CommonData.getV3ListFromString(tmpData);
             data[a].raceDataCarPOS = tmpDataListV3;
 
-            tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_ROT_" + raceTrack.name);
+            tmpData = CommonData.loadSaveTextFile(data[a].prefixFileName + "_ROT_" + CommonStaticData.ToHexString(raceTrack.name));
             List<Quaternion> tmpDataListQ = CommonData.getQUAListFromString(tmpData);
             data[a].raceDataCarROT = tmpDataListQ;
 
