@@ -87,7 +87,9 @@ public static class BBStaticData
 	public static string currentPlayerNick = string.Empty;
 
 	public static bool currentGameIsForPlay = false;
-	public static bool isDevelopRelease = false;
+	// The game maker is the develop release (the scripts only ever set it true): the FPS editor
+	// marks the placeholders it fills.
+	public static bool isDevelopRelease = true;
 	public static bool playingOtherGame = false;
 	public static bool gotCreateNewGameAtStart = false;
 	public static bool alreadyShowedCreatefpsmess = false;

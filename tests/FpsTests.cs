@@ -20,7 +20,6 @@ public class FpsTests : GameTest
 		BBStaticData.creatinglevelCode = level;
 		BBStaticData.creatingGameType = BBStaticData.GameType.FPS;
 		BBStaticData.currentPlayerNick = "alice";
-		BBStaticData.isDevelopRelease = true;
 		BBStaticData.currentGameIsForPlay = forPlay;
 		BBStaticData.playingOtherGame = false;
 		BBStaticData.currentMultilevelLevel = 0;
