@@ -295,13 +295,13 @@ public static class BBStaticData
 		retValue(reply != null && int.TryParse(reply.Trim(), out updated) && updated > 0 ? 1 : 0);
 	}
 
-	// The personal image shown on billboard <id> of a player's game; null when there is none.
+	// The personal image shown on billboard <id> of a player's game: the image saved on this device
+	// (or downloaded with the game); null when there is none.
 	public static IEnumerator getTextureForBillboard(string id, string nick, Action<Texture2D> retValue)
 	{
-		WWW www = new WWW(serverUrl + "ES2.php?webfilename=" + nick + "#PersImgId#tmpPersonalImage#" + id + ".png");
-		yield return www;
-		Texture2D texture = new Texture2D(2, 2);
-		retValue(string.IsNullOrEmpty(www.error) && texture.LoadImage(www.bytes) ? texture : null);
+		string fileName = nick + "#PersImgId#tmpPersonalImage#" + id + ".png";
+		yield return null;
+		retValue(ES2.Exists(fileName) ? ES2.LoadImage(fileName) : null);
 	}
 
 	public static IEnumerator insertNewCarRaceGame(string fileName, PlayerGameTableAllRows row, Action<bool> retValue)

@@ -175,14 +175,13 @@ public class FpsTests : GameTest
 		Assert.False(Find("PlayerPositionList_6").activeSelf);
 		Type("show building all");
 		Assert.True(Find("building_70").activeSelf && Find("personalBoard_9").activeSelf && Find("PlayerPositionList_6").activeSelf);
-		// a billboard shows the personal image saved on the server
+		// a billboard shows the personal image saved for its slot
 		Type("create billboard 2");
 		Assert.Equal("[ERROR][Wrong Command]-> No Picture Saved Found...", Log(1));
 		ES2.Save(new List<string> { "tmpPersonalImage#2" }, "alice_listOfPersonalImages");
 		Texture2D image = new Texture2D(3, 2);
 		image.SetPixel(1, 1, Color.yellow);
-		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(serverDir, "es2"));
-		System.IO.File.WriteAllBytes(System.IO.Path.Combine(serverDir, "es2", System.Uri.EscapeDataString("alice#PersImgId#tmpPersonalImage#2.png")), image.EncodeToPNG());
+		ES2.SaveImage(image, "alice#PersImgId#tmpPersonalImage#2.png");
 		OpenEditor();
 		Type("create billboard 2");
 		Do("frames 2");
