@@ -306,7 +306,7 @@ public class FpsListsTests : GameTest
 		Do("frames 5");
 		Assert.Equal("FPSScene0", Scene);
 		Assert.True(Get<MeshRenderer>("_Building_code#3").enabled);
-		// the billboard of slot 1 shows bob's picture from the server
+		// the billboard of slot 1 shows the picture downloaded with the game
 		Assert.Equal(8, Find("_Billboard_code#1").transform.Find("_image_1").GetComponent<MeshRenderer>().material.mainTexture.width);
 	}
 
