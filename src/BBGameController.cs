@@ -1329,7 +1329,8 @@ public class BBGameController : MonoBehaviour {
 
 			string completeBuilNamesListFileName = "completeBuildNamesList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.creatingGameType;
 
-			List<string>tmpListTest = ES2.LoadList<string>(completeBuilNamesListFileName);
+			// Nothing built yet is an empty list, which ends in the no-built-level message below.
+			List<string>tmpListTest = ES2.Exists(completeBuilNamesListFileName) ? ES2.LoadList<string>(completeBuilNamesListFileName) : new List<string>();
 
 
 			List<string>completePublishedDataList = new List<string>();

@@ -166,6 +166,15 @@ public class FpsTests : GameTest
 	}
 
 	[Fact]
+	public void PublishingANeverBuiltGameSaysSo()
+	{
+		OpenEditor();
+		Type("publish apply");
+		Do("wait 1");
+		Assert.Contains("[ERROR]Game NOT Published... No Enemy Found", new[] { Log(0), Log(1) });
+	}
+
+	[Fact]
 	public void ShowFiltersAndTheBillboard()
 	{
 		OpenEditor();
