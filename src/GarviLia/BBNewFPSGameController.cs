@@ -568,7 +568,7 @@ namespace GarviLia
 										yield return StartCoroutine (web.UploadImage (tex));
 										Debug.Log ("=========================== personalIconFile Result---> : " + "http://www.gameserver.example/apps/socialgameing/ES2.php?webfilename=" + personalIconFile);
 								}
-								BBStaticData.PlayerGameTableAllRows allData = new BBStaticData.PlayerGameTableAllRows ();
+								BBStaticData.PlayerGameTableAllRows allData = default(BBStaticData.PlayerGameTableAllRows);
 								allData.name = PlayerPrefs.GetString ("PlayerNickName");
 								allData.country = PlayerPrefs.GetString ("countryCode");
 								allData.description = string.Empty;
