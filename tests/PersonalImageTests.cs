@@ -38,6 +38,15 @@ public class PersonalImageTests : GameTest
 		Assert.Equal(Color.blue, saved.GetPixel(700, 300));
 		Assert.Equal(new List<string> { "a_beach.png#3" }, ES2.LoadList<string>("listOfPersonalImages"));
 		Assert.Equal("Picture Already Saved Index Code : 3", Find("PictureID#0").transform.Find("TextOnPanel").GetComponent<Text>().text);
+		// the FPS editor's billboard 3 shows it
+		BBStaticData.currentScenename = BBStaticData.sceneToLoad = "FPSScene0";
+		BBStaticData.currentGameName = "Game1";
+		BBStaticData.currentPlayerNick = "alice";
+		BBStaticData.currentGameIsForPlay = false;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
+		Do("frames 4");
+		Texture shown = Find("_Billboard_code#3").transform.Find("_image_1").GetComponent<MeshRenderer>().material.mainTexture;
+		Assert.Equal(1024, shown.width);
 	}
 
 	[Fact]
