@@ -1345,9 +1345,8 @@ public class BBGameController : MonoBehaviour {
 
 				Debug.Log("completeBuilNamesListFileName data ->> : " + bb + " z : "+ x);
 
-				// Builds are matched on the loop index x, not tmpLevelCode, so a single-level game
-				// gathers the builds for level 0.
-				if(splittedBB[3] == x.ToString())
+				// Builds are matched on the level the file is named after.
+				if(splittedBB[3] == tmpLevelCode.ToString())
 				{
 					List<string>tmpList = ES2.LoadList<string>(bb);
 

@@ -245,6 +245,24 @@ public class FpsListsTests : GameTest
 		Assert.False(File.Exists(ServerFilePath("published_erin_Fort_0_FPS_FPSScene0")));
 	}
 
+	// Level 1 of a new multilevel game, published in its editor's first opening, takes its own builds.
+	[Fact]
+	public void PublishFromALevelsFirstOpeningTakesThatLevelsBuilds()
+	{
+		OpenGames();
+		Do("click ButtonCreateNewGameFPS", "frames 2", "toggle ToggleIsMultilevel on", "type InputFieldGameName war", "type InputFieldGameDescription \"a war game for all\"",
+			"click ButtonCreateGame", "frames 3", "click ButtonStartEdit", "frames 5");
+		foreach (string c in new[] { "create building 56 red", "create enemy 3 rifle blue walk", "create enemy tank 2 green 10", "build game" }) Type(c);
+		Do("frames 5", "key Escape", "frames 3", "click ButtonClassicMenu", "click ButtonManageGames", "frames 3",
+			"click ButtonCreateNewGameFPS", "frames 2", "click ButtonCreateGame", "frames 3", "click ButtonStartEdit", "frames 5");
+		foreach (string c in new[] { "create building 10 red", "create enemy 4 rifle blue walk", "create enemy helicopter 2 green 10", "build game", "publish apply" }) Type(c);
+		Do("wait 2");
+		List<string> published = ES2.LoadList<string>("published_alice_war_1_FPS_FPSScene0");
+		Assert.Contains("_Building_code#10#red#01", published);
+		Assert.DoesNotContain("_Building_code#56#red#01", published);
+		Assert.True(File.Exists(ServerFilePath("published_alice_war_1_FPS_FPSScene0")));
+	}
+
 	void AllGames(string filter = null)
 	{
 		OpenGames();
