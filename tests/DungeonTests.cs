@@ -40,7 +40,7 @@ public class DungeonTests : GameTest
 	static List<string> Level(string nick, int n) { return ES2.LoadList<string>("dungeonDataFile_" + nick + "_" + n); }
 	string Text(string name) { return Get<Text>(name).text; }
 	GameObject[] Zombies() { return Object.FindObjectsOfType<AnimatedEnemyController>().Select(z => z.gameObject).ToArray(); }
-	void KillAll() { foreach (GameObject z in Zombies()) z.SendMessage("ApplyDamage", 100f); }
+	void KillAll() { foreach (GameObject z in Zombies()) z.SendMessage("ApplyDamage", 1f); }
 
 	[Fact]
 	public void CreateWithoutASoldierShowsItsMessage()
@@ -93,12 +93,13 @@ public class DungeonTests : GameTest
 	public void EachDeathLowersTheCountAndTheLastWins()
 	{
 		OpenEditor();
-		Do("click LoadDEMOButton", "click ButtonSaveAndTestLevel", "send Zombi_1(Clone) ApplyDamage 60", "wait 1");
+		// a hit takes the level's player damage, 50, whatever the weapon sends
+		Do("click LoadDEMOButton", "slide SliderPlayerDamageToApply 50", "click ButtonSaveAndTestLevel", "send Zombi_1(Clone) ApplyDamage 1", "wait 1");
 		Assert.Equal("2", Text("TextEnemiesAlive"));
-		Do("send Zombi_1(Clone) ApplyDamage 60", "wait 1");
+		Do("send Zombi_1(Clone) ApplyDamage 1", "wait 1");
 		Assert.Equal("1", Text("TextEnemiesAlive"));
 		Assert.False(Find("PanelWON").activeSelf);
-		Do("send Zombi_3(Clone) ApplyDamage 100", "wait 1");
+		Do("send Zombi_3(Clone) ApplyDamage 1", "send Zombi_3(Clone) ApplyDamage 1", "wait 1");
 		Assert.Equal("0", Text("TextEnemiesAlive"));
 		Assert.True(Find("PanelWON").activeSelf);
 		Assert.Equal(0.001f, Time.timeScale);
@@ -215,8 +216,10 @@ public class DungeonTests : GameTest
 	[Fact]
 	public void PlayModePlaysTheLevelsInOrderToAllLevelsDone()
 	{
-		List<string> second = DemoLevel.Where(l => !l.Contains("TYPE#3")).Select(l => l.Replace("ZombiDamageToApply#20", "ZombiDamageToApply#5")).ToList();
-		ES2.Save(new List<string>(DemoLevel), "dungeonDataFile_alice_0");
+		// the player damage 100 kills at one hit
+		List<string> first = DemoLevel.Select(l => l.Replace("PlayerDamageToApply#40", "PlayerDamageToApply#100")).ToList();
+		List<string> second = first.Where(l => !l.Contains("TYPE#3")).Select(l => l.Replace("ZombiDamageToApply#20", "ZombiDamageToApply#5")).ToList();
+		ES2.Save(first, "dungeonDataFile_alice_0");
 		ES2.Save(second, "dungeonDataFile_alice_1");
 		SetNick("alice");
 		Start();

@@ -130,11 +130,13 @@ public class NewFpsTests : GameTest
 		Assert.Equal("3", Text("TextTankEnemyLeft"));
 		Assert.Equal("Level : 0 / ", Text("TextCurrentLevel"));
 		Assert.Equal("Made By : alice", Text("TextCurrentNick"));
-		Do("send " + Soldier + " ApplyDamage 60", "wait 2.1");
+		// a hit takes the level's player damage, 50, whatever the weapon sends
+		Do("send " + Soldier + " ApplyDamage 1", "wait 2.1");
 		Assert.Equal("3", Text("TextTankEnemyLeft"));
-		Do("send " + Soldier + " ApplyDamage 60", "wait 2.1");
+		Do("send " + Soldier + " ApplyDamage 1", "wait 2.1");
 		Assert.Equal("2", Text("TextTankEnemyLeft"));
-		Do("send " + Soldier + " ApplyDamage 100", "send " + Soldier + " ApplyDamage 100", "wait 2.1");
+		for (int i = 0; i < 4; i++) Do("send " + Soldier + " ApplyDamage 1");
+		Do("wait 2.1");
 		Assert.Equal("0", Text("TextTankEnemyLeft"));
 		Assert.True(Find("PanelPlayerWon").activeSelf);
 		Assert.False(Find("PanelPlayerLose").activeSelf);
@@ -198,22 +200,22 @@ public class NewFpsTests : GameTest
 	[Fact]
 	public void PlayModeGoesThroughTheLevelsInOrderWithTheirSettings()
 	{
-		SaveLevel(0, "E#0#enemy_soldier_deagle_stand_still", "E#1#enemy_soldier_deagle_stand_still", "SET#ENEDAM#0", "SET#PLADAM#50", "SET#USEFIRSTP#True");
-		SaveLevel(1, "E#2#enemy_soldier_RPG_stand_still", "SET#ENEDAM#0", "SET#PLADAM#50", "SET#USEFIRSTP#False");
+		SaveLevel(0, "E#0#enemy_soldier_deagle_stand_still", "E#1#enemy_soldier_deagle_stand_still", "SET#ENEDAM#0", "SET#PLADAM#100", "SET#USEFIRSTP#True");
+		SaveLevel(1, "E#2#enemy_soldier_RPG_stand_still", "SET#ENEDAM#0", "SET#PLADAM#100", "SET#USEFIRSTP#False");
 		SetNick("alice");
 		Start();
 		Do("click ButtonGoToWizard", "click ButtonPlayMultiplayerNO", "click ButtonPlayGame", "click ButtonPlayNewFPSIsle", "frames 4");
 		Assert.True(Find("PlayerFPS").activeSelf);
 		Assert.Equal(2, Soldiers().Length);
-		// both fall within the wait: the level is won once
-		Do("send " + Soldier + " ApplyDamage 100", "send " + Soldier + " ApplyDamage 100", "wait 2.1");
+		// the level's player damage, 100, kills at one hit; both fall within the wait: the level is won once
+		Do("send " + Soldier + " ApplyDamage 1", "send " + Soldier + " ApplyDamage 1", "wait 2.1");
 		Assert.True(Find("PanelPlayerWon").activeSelf);
 		Assert.Equal(1, GarviLiaStaticData.lastlevelPlayedForPlay);
 		Assert.Equal("Next Level", Find("ButtonRepeatOnPanelWon").GetComponentInChildren<Text>().text);
 		Do("click ButtonRepeatOnPanelWon", "frames 3");
 		Assert.True(Find("PlayerTouch").activeSelf);
 		Assert.Equal(Weapon.RPG, Soldiers()[0].GetComponent<BBEnemyControllerRoot>().weaponsInUse);
-		Do("send " + Soldier + " ApplyDamage 100", "wait 2.1");
+		Do("send " + Soldier + " ApplyDamage 1", "wait 2.1");
 		Assert.True(Find("PanelPlayerWon").activeSelf);
 		Assert.False(Find("ButtonRepeatOnPanelWon").activeSelf);
 	}

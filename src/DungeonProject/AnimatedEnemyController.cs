@@ -2,7 +2,7 @@
  * A zombie of the dungeon. It walks, or crawls (slower), straight to the player; within reach it
  * attacks him at a steady pace, each attack taking the level's zombie damage off the player's life,
  * and the attack that ends it tells the GameController (gotPlayerDie). A hit (ApplyDamage, from the
- * player's weapon) takes its damage off the zombie's life; with none left the zombie is no longer
+ * player's weapon) takes the level's player damage off the zombie's life; with none left the zombie is no longer
  * an "enemy", tells the GameController (gotEnemyDie) and goes after a while.
  */
 using UnityEngine;
@@ -72,7 +72,7 @@ namespace DungeonProject
 			if (dead) {
 				return;
 			}
-			life -= damage;
+			life -= BBStaticData.playerDamageToApply;
 			if (life <= 0) {
 				dead = true;
 				gameObject.tag = "Untagged";
