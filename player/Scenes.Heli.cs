@@ -39,13 +39,14 @@ namespace Player
 			return a;
 		}
 
-		// A spawned piece: its root (with the MeshRenderer the controller hides) holds the unit,
-		// inactive until the game starts.
+		// An enemy piece: its root (with the MeshRenderer the controller hides) holds the unit,
+		// inactive until the game starts, and the unit the "remote" target the autopilot flies to.
 		static GameObject Unit(string rootName, string name, Vector3 at, out GameObject unit, Vector3 size)
 		{
 			GameObject root = new GameObject(rootName);
 			Add<MeshRenderer>(root);
 			unit = Thing(name, root, at, false, "enemy");
+			Thing("RemoteTarget", unit, Vector3.zero, true, "remote");
 			Box(unit, size);
 			return root;
 		}

@@ -190,17 +190,27 @@ public class HeliTests : GameTest
 		Assert.Equal(RigidbodyConstraints.FreezePositionY, Get<Rigidbody>("PlayerHelicopter").constraints);
 		Assert.Equal(y, Find("PlayerHelicopter").transform.position.y, 3);
 		Assert.Equal("red", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+	}
 
-		// the autopilot needs a "remote" target and flies to it
-		Do("click ButtonAutoPilot", "frames 1");
-		Assert.Equal(Color.green, Get<Image>("ButtonAutoPilot").color);
-		GameObject remote = new GameObject("Remote");
-		remote.tag = "remote";
-		remote.transform.position = Find("PlayerHelicopter").transform.position + new Vector3(0, 0, 300);
-		float distance = Vector3.Distance(remote.transform.position, Find("PlayerHelicopter").transform.position);
-		Do("axis Vertical 0", "click ButtonAutoPilot", "wait 1");
+	// The autopilot turns to the closest enemy and flies to it, till in reach (100 m).
+	[Fact]
+	public void TheAutopilotFliesToTheEnemyTillInReach()
+	{
+		PlayOwn(TankLevel.Select(l => l.Replace("36", "119")).ToArray());
+		Transform heli = Find("PlayerHelicopter").transform, tank = Find("EnemyTank").transform;
+		float distance = Vector3.Distance(tank.position, heli.position);
+		Assert.True(distance > 130);
+		Do("click ButtonAutoPilot", "frames 10");
 		Assert.Equal(Color.red, Get<Image>("ButtonAutoPilot").color);
-		Assert.True(Vector3.Distance(remote.transform.position, Find("PlayerHelicopter").transform.position) < distance - 15);
+		Vector3 toTank = tank.position - heli.position;
+		Assert.True(Vector3.Dot(heli.forward, new Vector3(toTank.x, 0, toTank.z).normalized) > 0.95f);
+		Assert.True(Vector3.Distance(tank.position, heli.position) < distance - 5);
+		Do("wait 2");
+		Assert.Equal(Color.green, Get<Image>("ButtonAutoPilot").color);
+		Assert.True(Vector3.Distance(tank.position, heli.position) <= 100);
+		// with the enemy destroyed there is nothing to fly to
+		Do("send EnemyTank ApplyDamage 5", "wait 1.1", "click ButtonAutoPilot", "frames 1");
+		Assert.Equal(Color.green, Get<Image>("ButtonAutoPilot").color);
 	}
 
 	[Fact]
