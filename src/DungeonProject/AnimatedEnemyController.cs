@@ -2,8 +2,8 @@
  * A zombie of the dungeon. It walks, or crawls (slower), straight to the player; within reach it
  * attacks him at a steady pace, each attack taking the level's zombie damage off the player's life,
  * and the attack that ends it tells the GameController (gotPlayerDie). A hit (ApplyDamage, from the
- * player's weapon) takes the level's player damage off the zombie's life; with none left the zombie is no longer
- * an "enemy", tells the GameController (gotEnemyDie) and goes after a while.
+ * player's weapon) takes the level's player damage off the zombie's life; with none left the zombie
+ * is no longer an "enemy", tells the GameController (gotEnemyDie) and goes after a while.
  */
 using UnityEngine;
 

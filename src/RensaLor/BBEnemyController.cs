@@ -4,8 +4,8 @@
  * weapon's reach or holds its place. In reach it fires at its weapon's pace, each shot taking the
  * level's enemy damage (GarviLiaStaticData.bulletDamageEnemyToPlayer) off the player's life; the shot
  * that ends it tells the GameController (gotPlayerDie). A hit (ApplyDamage, from the player's weapon)
- * takes the level's player damage (GarviLiaStaticData.bulletDamagePlayerToEnemy) off the soldier's life; with none left it is no longer an "enemy", tells the
- * GameController (gotEnemyDie) and goes.
+ * takes the level's player damage (GarviLiaStaticData.bulletDamagePlayerToEnemy) off the soldier's
+ * life; with none left it is no longer an "enemy", tells the GameController (gotEnemyDie) and goes.
  */
 using UnityEngine;
 using GarviLia;
