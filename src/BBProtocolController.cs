@@ -345,6 +345,14 @@ public class BBProtocolController : MonoBehaviour {
 		// tmpRet is never set to true on a path that reaches this point, so this returns false.
 		return tmpRet;
 	}
+	/// A command with fewer words than its form needs is reported instead of read past its end.
+	private bool hasWords(string[] command, int count)
+	{
+		if (command.Length >= count)
+			return true;
+		this._BBGameController.gotInfomessage("[ERROR][Wrong Command]-> "+string.Join(" ", command));
+		return false;
+	}
 	/// <summary>
 	/// Execute the received command
 	/// </summary>
@@ -365,17 +373,22 @@ public class BBProtocolController : MonoBehaviour {
 		// does nothing.
 		switch (command [0]) {
 		case "create":
+			if (!this.hasWords (command, 3))
+				break;
 			switch (command [1]) {
 				case "building":
 				// For example, "create building range 3 7 red" creates buildings 3 through 7 in
 				// red.
 				if (command [2] == "range") {
-					this.createBuildingRange(command [3],command [4],command [5]);
-				} else {
+					if (this.hasWords (command, 6))
+						this.createBuildingRange(command [3],command [4],command [5]);
+				} else if (this.hasWords (command, 4)) {
 					this.createBuilding (command [2], command [3]);
 				}
 					break;
 				case "enemy":
+				if (!this.hasWords (command, 6))
+					break;
 				if (command [2] == "tank") {
 					this.createTank (command [3], command [4], command [5]);
 				} else if (command [2] == "helicopter") {
@@ -392,15 +405,19 @@ public class BBProtocolController : MonoBehaviour {
 			}
 			break;
 		case "remove":
+			if (!this.hasWords (command, 3))
+				break;
 			switch (command [1]) {
 				case "building":
 					this.removeBuilding (command [2]);
 					break;
 				case "enemy":
 				if (command [2] == "tank") {
-					this.removeTank (command [3]);
+					if (this.hasWords (command, 4))
+						this.removeTank (command [3]);
 				} else if(command [2] == "helicopter"){
-					this.removeHelicopter(command [3]);
+					if (this.hasWords (command, 4))
+						this.removeHelicopter(command [3]);
 				}else {
 					this.removeEnemy (command [2]);
 				}
@@ -408,6 +425,8 @@ public class BBProtocolController : MonoBehaviour {
 			}
 			break;
 		case "set":
+			if (!this.hasWords (command, 3))
+				break;
 			switch (command [1]) {
 				case "player":
 				Debug.Log ("######################------->>>>>>> executeCommand : "+command [2]);
@@ -415,15 +434,17 @@ public class BBProtocolController : MonoBehaviour {
 					// contains "bullets". Any other third word is read as a spawn position.
 					if (command [2].Contains ("bullets")) {
 						Debug.Log ("######################--2----->>>>>>> executeCommand : "+command [2]);
-						setPlayerBullets (command [3], command [4]);
-					} else {
+						if (this.hasWords (command, 5))
+							setPlayerBullets (command [3], command [4]);
+					} else if (this.hasWords (command, 6)) {
 						this.setPlayer (command [2], command [3], command [4], command [5]);
 					}
 					break;
 				case "enemies":
 					switch(command[2]){
 					case "damage": 
-						this.setEnemiesBulletDamage(command[3]);
+						if (this.hasWords (command, 4))
+							this.setEnemiesBulletDamage(command[3]);
 						break;
 					}
 					break;
@@ -463,7 +484,8 @@ public class BBProtocolController : MonoBehaviour {
 				case "global":
 					switch (command [2]) {
 					case "color":
-							this.insertInGeneralDataListGlobalColor(command [3]);
+							if (this.hasWords (command, 4))
+								this.insertInGeneralDataListGlobalColor(command [3]);
 							break;
 					}
 					break;
@@ -490,7 +512,8 @@ public class BBProtocolController : MonoBehaviour {
 			break;
 		case "show":
 			// The second word is the object type; the third word is "all" or anything else.
-			this.filterObjectsToShow(command[1], command[2]);
+			if (this.hasWords (command, 3))
+				this.filterObjectsToShow(command[1], command[2]);
 			break;
 		}
 	}
@@ -887,6 +910,12 @@ public class BBProtocolController : MonoBehaviour {
 	private void setEnemiesBulletDamage(string enemyBulletDamage)
 	{
 		Debug.Log ("[BBProtocolController][setEnemiesBulletDamage]damage : "+enemyBulletDamage);
+		// A word that is no number is refused before anything is saved.
+		int damage;
+		if (!int.TryParse (enemyBulletDamage, out damage)) {
+			this._BBGameController.gotInfomessage("[ERROR][Wrong Command]-> enemies damage : "+enemyBulletDamage);
+			return;
+		}
 		// Uses the same replace-then-append pattern as setGeneraSettingslDataTwo, keyed by any
 		// entry containing "enemyBulletDamage".
 		string toSave = "_general_enemyBulletDamage#" + enemyBulletDamage;
@@ -910,7 +939,7 @@ public class BBProtocolController : MonoBehaviour {
 			ES2.Save(this.generalSettingsCreatedList, completeFileName);
 		}
 		//setting enemy bullet damage globally
-		BBStaticData.bulletEnemyDamage = int.Parse(enemyBulletDamage);
+		BBStaticData.bulletEnemyDamage = damage;
 
 		this._BBGameController.gotInfomessage("[SUCCESS][Command Executed]");
 	}

@@ -117,6 +117,19 @@ public class FpsTests : GameTest
 	}
 
 	[Fact]
+	public void AShortCommandOrAWordForANumberIsRefused()
+	{
+		OpenEditor();
+		foreach (string command in new[] { "create building 5", "show building", "remove enemy tank" }) {
+			Type(command);
+			Assert.Equal("[ERROR][Wrong Command]-> " + command, Log(1));
+		}
+		Type("set enemies damage red");
+		Assert.Equal("[ERROR][Wrong Command]-> enemies damage : red", Log(1));
+		Assert.Equal(new[] { "isMultilevelGame#0#0" }, Saved("generalSettingsList_"));
+	}
+
+	[Fact]
 	public void RemoveFormsDropOnlyTheirRecord()
 	{
 		OpenEditor();
