@@ -958,6 +958,7 @@ public class BBProtocolController : MonoBehaviour {
 		// and the renderer reference, and the weapon list is rebuilt from the weapon.
 		if (panelPositionObj == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found] : "+position);
+			return;
 		} else {
 			// Saved only for a known position, which the next Start replays.
 			playerDataToSave = proto_player_data;
@@ -1002,7 +1003,7 @@ public class BBProtocolController : MonoBehaviour {
 					GameObject textCodePositionSetObjActive = panelPositionActive.transform.Find ("TextCodeSettings").GetComponent<Text> ().gameObject;
 					Text textCodePositionSetActive = textCodePositionSetObjActive.GetComponent<Text> ();
 					textCodePositionSetActive.color = Color.red;
-					textCodePositionSetActive.text = weapon + " : " + Color.red;
+					textCodePositionSetActive.text = weapon + " : " + _color;
 
 					//making color all buttons to red
 					GameObject buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_player_"+i.ToString ()).GetComponent<Image> ().gameObject;
@@ -1096,7 +1097,7 @@ public class BBProtocolController : MonoBehaviour {
 		//creating building from proto
 		//checking material
 		GameObject cubeToCheckMat = GameObject.Find("_Building_code#" + position);
-		string matName = cubeToCheckMat.GetComponent<MeshRenderer>().materials[0].name;
+		string matName = cubeToCheckMat.GetComponent<MeshRenderer>().sharedMaterials[0].name;
 		string[] splitName = matName.Split ('-');
 		Debug.Log ("[BBProtocolController][createBuilding] mat 0: "+splitName[0]);
 		Debug.Log ("[BBProtocolController][createBuilding] mat 1: "+splitName[1]);
