@@ -126,10 +126,12 @@ public class BBPanelCommandController : MonoBehaviour {
                 {
                     int idx = getIdxByColorCode(sTmp);
                     Dropdown dropColore = panelGeneralSettings.transform.Find("DropdownColor").GetComponent<Dropdown>();
-                    // This assignment raises the dropdown's change event and so sends "set global
-                    // color" again.
+                    // A new value raises the dropdown's change event and so sends "set global color"
+                    // again.
                     dropColore.value = idx;
                 }
+                // Cleared here too, as an unchanged value raises no change event.
+                isDropChangeOnOpen = false;
             break;
 
             case "ButtonCloseGeneralSettings":
