@@ -62,11 +62,12 @@ namespace Player
 			Add<Camera>(ctrl.MainCamera);
 			Add<UnityEngine.EventSystems.EventSystem>(Obj("EventSystem", null));
 
-			// prefab code = index: 0 the player, 1-3 the enemies (left empty: a placed kind fills its entry), 4+ scenery
+			// prefab code = index: 0 the player, 1-3 the enemies, 4+ scenery
 			ctrl.gamePartsPrefabListMobile = new GameObject[4 + toyWarScenery.Length];
 			GameObject gameCanvas = Obj("CanvasGame", null);
 			Add<Canvas>(gameCanvas);
 			ctrl.gamePartsPrefabListMobile[0] = ToyWarPlayer(gameCanvas);
+			for (int i = 0; i < toyWarEnemies.Length; i++) ctrl.gamePartsPrefabListMobile[1 + i] = Resources.Load<GameObject>("ToyWar" + toyWarEnemies[i]);
 			for (int i = 0; i < toyWarScenery.Length; i++) ctrl.gamePartsPrefabListMobile[4 + i] = Resources.Load<GameObject>("ToyWar" + toyWarScenery[i]);
 
 			// the planes the level is built on, one a slot, and the enemy managers (off until a level starts)

@@ -88,6 +88,11 @@ public class BBToyWarGameController : MonoBehaviour {
     // popolateRealGamePlane replace entries of gamePartsPrefabListMobile itself for the rest of
     // this scene.
     partsToInstantiate = gamePartsPrefabListMobile;
+    // Slots 1 to 3 mark the enemy kinds placed on the planes (no enemy is instantiated from them),
+    // so they start empty whatever the list holds there.
+    partsToInstantiate[1] = null;
+    partsToInstantiate[2] = null;
+    partsToInstantiate[3] = null;
 
     // Only ids 0 to 9 are probed, and a dropdown index matches a level id only while saved ids run
     // without gaps from 0.

@@ -88,6 +88,7 @@ public class ToyWarTests : GameTest
 		Assert.True(Find("Player(Clone)").activeInHierarchy);
 		Assert.Equal(new Vector3(50, 0, 0), Find("Player(Clone)").transform.position);
 		Assert.Single(Find("Plane (8)").GetComponentsInChildren<MeshRenderer>());
+		// the prefab list holds all three enemies; only the placed kind spawns
 		Assert.True(Manager("ZomBunny").enabled);
 		Assert.False(Manager("ZomBear").enabled);
 		Assert.False(Manager("Hellephant").enabled);
