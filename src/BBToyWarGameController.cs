@@ -118,6 +118,8 @@ public class BBToyWarGameController : MonoBehaviour {
       // gets id 3.
       onCreateNewLevelId = DropdownLoadLevels.options.Count;
       DropdownLoadLevels.value = 0;
+      // A new level past id 9 would be saved where the probe above never looks.
+      activateButtonCreateNewLevel(onCreateNewLevelId < 10);
     }
 
     DropdownLoadLevels.RefreshShownValue();

@@ -145,6 +145,15 @@ public class ToyWarTests : GameTest
 	}
 
 	[Fact]
+	public void NoLevelIsCreatedPastTheTenTheEditorLists()
+	{
+		OpenEditor();
+		for (int i = 0; i < 11; i++) CreateLevel();
+		Assert.False(ES2.Exists("ToyWarSavedDataGeneralInfo_alice_10"));
+		Assert.False(Get<Button>("ButtonCreateNewLevel").interactable);
+	}
+
+	[Fact]
 	public void DeleteRemovesTheLastLevelUntilNoneIsLeft()
 	{
 		OpenEditor();
