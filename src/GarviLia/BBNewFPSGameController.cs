@@ -457,7 +457,8 @@ namespace GarviLia
 								currentLevel = 0;
 						}
 								DropdownLoadLevels.value = 0;
-								setButtons (true, true, false, true,true);
+								// a level past id 5 would be saved where the scan above and publish never look
+								setButtons (true, true, false, onCreateNewLevelId < 6,true);
 							GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = t;
 						}
 						DropdownLoadLevels.RefreshShownValue ();
@@ -519,7 +520,7 @@ namespace GarviLia
 						break;
 					}
 
-					StartCoroutine (BBStaticData.deleteToyWarGame (gt, PlayerPrefs.GetString ("PlayerNickName"), 0));
+					yield return StartCoroutine (BBStaticData.deleteToyWarGame (gt, PlayerPrefs.GetString ("PlayerNickName"), 0));
 					GameObject.Find ("TextMessageOnCommandView").GetComponent<Text> ().text = "Done...";
 
 				}
@@ -556,6 +557,10 @@ namespace GarviLia
 										if(string.IsNullOrEmpty(web.error)){
 				
 												uploadFileSuccess = true;
+										} else {
+												// a level missing on the server: the game is not published
+												uploadFileSuccess = false;
+												break;
 										}
 								}
 
@@ -592,11 +597,13 @@ namespace GarviLia
 												Debug.Log ("CREATE GAME FAIL Try Again...");
 												TextMessageOnCommandView.text = "PUBLISH GAME FAIL ...";
 												TextMessageOnCommandView.color = Color.red;
+												setButton (GameObject.Find ("ButtonPublishGame"), true);
 										}
 								}));
 						} else {
 								TextMessageOnCommandView.text = "FAIL To Publish, Try Again...";
 								TextMessageOnCommandView.color = Color.red;
+								setButton (GameObject.Find ("ButtonPublishGame"), true);
 					}
 				}
 				void saveStringList(List<string> dataList,string fileName){
