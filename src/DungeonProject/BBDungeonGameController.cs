@@ -990,7 +990,8 @@ namespace DungeonProject
 				
 								DropdownLevelsController.value = 0;
 				
-								setButtons (true, true, false, true,true);
+								// a level past id 5 would be saved where the scan above and publish never look
+								setButtons (true, true, false, onCreateNewLevelId < 6,true);
 				
 								BBStaticData.numberOfTotalLevelesPlayedForPlay = loadedNumber;
 				
@@ -1069,7 +1070,7 @@ namespace DungeonProject
 						//delete the game 
 				
 						global::BBStaticData.GameType gameType = global::BBStaticData.GameType.DUZOMBI;
-						StartCoroutine (global::BBStaticData.deleteToyWarGame (gameType, PlayerPrefs.GetString ("PlayerNickName"), 0));
+						yield return StartCoroutine (global::BBStaticData.deleteToyWarGame (gameType, PlayerPrefs.GetString ("PlayerNickName"), 0));
 						GameObject.Find ("TextMessageOnCommandView").GetComponent<Text> ().text = "Done...";
 				}
 
@@ -1114,6 +1115,10 @@ namespace DungeonProject
 												Debug.Log ("web.Upload : " + toCheck + " res : " + web.text + " web error : " + web.error);
 												if (string.IsNullOrEmpty (web.error)) {
 														uploadFileSuccess = true;
+												} else {
+														// a level missing on the server: the game is not published
+														uploadFileSuccess = false;
+														break;
 												}
 							
 										}
@@ -1182,6 +1187,8 @@ namespace DungeonProject
 												Debug.Log ("CREATE GAME FAIL Try Again...");
 												TextMessageOnCommandView.text = "PUBLISH GAME FAIL ...";
 												TextMessageOnCommandView.color = Color.red;
+												GameObject.Find ("ButtonPublish").GetComponent<Button> ().interactable = true;
+												GameObject.Find ("ButtonPublish").GetComponent<BBUIButtonMessageForUUI> ().enabled = true;
 										}
 								
 								}));
@@ -1195,6 +1202,8 @@ namespace DungeonProject
 						}else{
 							TextMessageOnCommandView.text = "FAIL To Publish, Try Again...";
 							TextMessageOnCommandView.color = Color.red;
+							GameObject.Find ("ButtonPublish").GetComponent<Button> ().interactable = true;
+							GameObject.Find ("ButtonPublish").GetComponent<BBUIButtonMessageForUUI> ().enabled = true;
 						}
 			
 				}
