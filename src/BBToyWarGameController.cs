@@ -88,6 +88,11 @@ public class BBToyWarGameController : MonoBehaviour {
     // popolateRealGamePlane replace entries of gamePartsPrefabListMobile itself for the rest of
     // this scene.
     partsToInstantiate = gamePartsPrefabListMobile;
+    // Slots 1 to 3 mark the enemy kinds placed on the planes (no enemy is instantiated from them),
+    // so they start empty whatever the list holds there.
+    partsToInstantiate[1] = null;
+    partsToInstantiate[2] = null;
+    partsToInstantiate[3] = null;
 
     // Only ids 0 to 9 are probed, and a dropdown index matches a level id only while saved ids run
     // without gaps from 0.
@@ -113,6 +118,8 @@ public class BBToyWarGameController : MonoBehaviour {
       // gets id 3.
       onCreateNewLevelId = DropdownLoadLevels.options.Count;
       DropdownLoadLevels.value = 0;
+      // A new level past id 9 would be saved where the probe above never looks.
+      activateButtonCreateNewLevel(onCreateNewLevelId < 10);
     }
 
     DropdownLoadLevels.RefreshShownValue();

@@ -88,6 +88,7 @@ public class ToyWarTests : GameTest
 		Assert.True(Find("Player(Clone)").activeInHierarchy);
 		Assert.Equal(new Vector3(50, 0, 0), Find("Player(Clone)").transform.position);
 		Assert.Single(Find("Plane (8)").GetComponentsInChildren<MeshRenderer>());
+		// the prefab list holds all three enemies; only the placed kind spawns
 		Assert.True(Manager("ZomBunny").enabled);
 		Assert.False(Manager("ZomBear").enabled);
 		Assert.False(Manager("Hellephant").enabled);
@@ -141,6 +142,15 @@ public class ToyWarTests : GameTest
 		Do("click ButtonSaveAndTestLevel");
 		Assert.True(Manager("Hellephant").enabled);
 		Assert.False(Manager("ZomBunny").enabled);
+	}
+
+	[Fact]
+	public void NoLevelIsCreatedPastTheTenTheEditorLists()
+	{
+		OpenEditor();
+		for (int i = 0; i < 11; i++) CreateLevel();
+		Assert.False(ES2.Exists("ToyWarSavedDataGeneralInfo_alice_10"));
+		Assert.False(Get<Button>("ButtonCreateNewLevel").interactable);
 	}
 
 	[Fact]
