@@ -49,13 +49,12 @@ public class BBCreateGameController : MonoBehaviour {
 		// to pick the next code.
 		List<int> levelCode = new List<int>();
 
-		// These end up holding the last row's name and description, whatever that row's type, and
-		// are copied into the locked fields below.
+		// These end up holding the name and description of the last row of this type, and are
+		// copied into the locked fields below.
 		string tmpGameName = string.Empty;
 		string tmpGamedescription = string.Empty;
 
-		// Becomes true if any saved row has a flag other than "0", even a row of another game
-		// type.
+		// Becomes true if a saved row of this type has a flag other than "0".
 		bool tmpIsMultilevel = false;
 
 			StartCoroutine (BBStaticData.getLocalPlayerGamesList ((value) => {
@@ -77,6 +76,12 @@ public class BBCreateGameController : MonoBehaviour {
 							Debug.Log ("retVal es2FileIdentifier: " + retVal [i].es2FileIdentifier);
 							Debug.Log ("retVal isMultilevel: " + retVal [i].isMultilevel);
 							Debug.Log ("----------------------------");
+
+							// Only rows of the type being created give the next code, the
+							// multilevel flag and the name and description that get locked.
+							if (retVal [i].gameType != BBStaticData.creatingGameType.ToString ()) {
+								continue;
+							}
 
 							tmpGameName = retVal [i].gameName;
 							tmpGamedescription = retVal [i].description;
@@ -328,7 +333,8 @@ public class BBCreateGameController : MonoBehaviour {
 			TextMessageInfo.text = string.Empty;
 
 			// Create is disabled once the fields pass, so that repeat clicks cannot send a second
-			// request; a failed insert enables it again for the retry its message asks for.
+			// request; a refused nickname or a failed insert enables it again for the retry its
+			// message asks for.
 			ButtonCreateGame.GetComponent<BBUIButtonMessageForUUI> ().enabled = false;
 			ButtonCreateGame.GetComponent<Button> ().interactable = false;
 
@@ -346,11 +352,15 @@ public class BBCreateGameController : MonoBehaviour {
 
 						if (nickRetval.Contains ("EXIST")) {
 							TextMessageInfo.text = "[ERROR] > NickName Already Exisits Please Change It...";
+							ButtonCreateGame.GetComponent<BBUIButtonMessageForUUI> ().enabled = true;
+							ButtonCreateGame.GetComponent<Button> ().interactable = true;
 							return; 
 						}
 
 						if (nickRetval.Contains ("COMERROR")) {
 								TextMessageInfo.text = "[ERROR] > Saveing nickname On Web Comunication...";
+							ButtonCreateGame.GetComponent<BBUIButtonMessageForUUI> ().enabled = true;
+							ButtonCreateGame.GetComponent<Button> ().interactable = true;
 							return; 
 						}
 

@@ -81,6 +81,29 @@ public class FpsListsTests : GameTest
 		Assert.Equal("SUCCESS New Game Created...", Info);
 	}
 
+	[Fact]
+	public void ATakenNickCanBeChangedForARetry()
+	{
+		ServerFile("tables/nicknames.txt", "name=bob&country=IT\n");
+		Start();
+		Do("click ButtonNewStartPanelNO", "click ButtonClassicMenu", "click ButtonManageGames", "frames 3", "click ButtonCreateNewGameFPS", "frames 2", "type InputFieldGameNickName bob");
+		Create("Castle", "\"A castle full of enemies\"");
+		Assert.Equal("[ERROR] > NickName Already Exisits Please Change It...", Info);
+		Do("type InputFieldGameNickName zed", "click ButtonCreateGame", "frames 3");
+		Assert.Equal("SUCCESS New Game Created...", Info);
+	}
+
+	// A multilevel game of another kind neither opens a new level of this kind nor lends its name.
+	[Fact]
+	public void OnlyGamesOfThisKindLockTheForm()
+	{
+		Rows(Row("alice", "Castle", 0), Row("alice", "Soldiers", 0, "1").Replace("gameType=FPS", "gameType=TOYWAR"));
+		OpenGames();
+		Do("click ButtonCreateNewGameFPS", "frames 2");
+		Assert.Equal("Not Multi Level Game Max One Level Allowed! You Can Delete And Create New One...", Info);
+		Assert.Equal("Castle", Get<InputField>("InputFieldGameName").text);
+	}
+
 	// The next level code and the locks the player's saved games put on the form.
 	[Theory]
 	[InlineData("0", new[] { 0 }, false, "Not Multi Level Game Max One Level Allowed! You Can Delete And Create New One...", null)]
