@@ -204,6 +204,10 @@ public class BBLoadGamesController : MonoBehaviour {
 			
 			if(workingOnAllGamesPlanel)
 			{
+				// The counters are this download's own: a game starts on its own files only.
+				waitingForMultyFileNumber = 0;
+				waitingForMultyFileNumberGotCounter = 0;
+				tempDownloadedFiles = 0;
 				if(isMultilevel)
 				{
 					// seacrh for data on allGamesFilteredList and DownLoadFileFromWeb(r.es2FileIdentifier) each games
@@ -223,10 +227,8 @@ public class BBLoadGamesController : MonoBehaviour {
 								{
 								}));
 								Debug.Log ("********************TROVATO****************r.es2FileIdentifier.Contains(toFind)********************************************* : " + r.es2FileIdentifier );
-								// Each downloaded stage writes the same count here from its row,
-								// so the last match decides how many stage files the download
-								// waits for.
-								waitingForMultyFileNumber = int.Parse(r.isMultilevel);
+								// Each stage found is one more file the download waits for.
+								waitingForMultyFileNumber++;
 								break;
 							}
 						}
@@ -337,6 +339,7 @@ public class BBLoadGamesController : MonoBehaviour {
 							}
 
 							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "Delete Game Success";
+							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().color = Color.green;
 							}
 
 							GameObject[] scrollViewItem_temp = GameObject.FindGameObjectsWithTag("scrollViewItem");
@@ -377,15 +380,18 @@ public class BBLoadGamesController : MonoBehaviour {
 							}
 							
 							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "Delete Game Success";
+							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().color = Color.green;
 							}
 
 							GameObject[] scrollViewItem_temp = GameObject.FindGameObjectsWithTag("scrollViewItem");
 							foreach(var _go1 in scrollViewItem_temp)
 							{
 							// After a single-stage delete, only the list item whose name matches
-							// the deleted entry is removed.
+							// the deleted entry is removed; the others can be chosen again.
 							if(_go1.name == data)
 								Destroy(_go1);
+							else
+								_go1.GetComponentInChildren<Button>().interactable = true;
 							}
 							AlertDeletingGame.SetActive(false);
 							}));
@@ -485,9 +491,16 @@ public class BBLoadGamesController : MonoBehaviour {
 			ES2Web web = new ES2Web(myURL);   
 			yield return StartCoroutine(web.Download());
 			
-			if(web.isError)Debug.LogError(web.errorCode+":"+web.error);
-			// The response is saved even after a download error is logged, and a missing local
-			// file then gives an empty list below.
+			// A file that did not come down is not saved, built or played: the download's other
+			// files stop and the list says so.
+			if(web.isError)
+			{
+				Debug.LogError(web.errorCode+":"+web.error);
+				StopAllCoroutines();
+				ImageLoadingBackGround.SetActive(false);
+				GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "Download Game Fail...";
+				yield break;
+			}
 			web.SaveToFile(fileName);
 		}
 
@@ -510,8 +523,7 @@ public class BBLoadGamesController : MonoBehaviour {
 
 	private IEnumerator createDownloadedGameFile(string fileNameLine, List<string> dataInTheFile)
 	{
-		// This counter is only ever increased; it counts every file handled while this controller
-		// is alive.
+		// This counter counts the files of the current download handled so far.
 		tempDownloadedFiles++;
 		Debug.Log("()()()()()()()()()()()()()()()()()()()()()()()()()()()()()()()()tempDownloadedFiles : " + tempDownloadedFiles);
 
@@ -582,7 +594,7 @@ public class BBLoadGamesController : MonoBehaviour {
 		for (int i = 0; i < 9; i++) 
 		{
 			string toCheck = nick + "#PersImgId#tmpPersonalImage#" + i.ToString() + ".png";
-			string myURL = "http://www.gameserver.example/apps/socialgameing/ES2.php" + "?webfilename=" + toCheck;
+			string myURL = "http://www.gameserver.example/apps/socialgameing/ES2.php" + "?webfilename=" + WWW.EscapeURL(toCheck);
 			{
 				ES2Web web = new ES2Web(myURL);   
 				yield return StartCoroutine(web.Download());		
@@ -631,10 +643,9 @@ public class BBLoadGamesController : MonoBehaviour {
 			+ fileNameLine + " waitingFor : " + waitingForMultyFileNumber 
 			+ " waitingForMultyFileNumberGotCounter : " + waitingForMultyFileNumberGotCounter);
 
-			// Play starts once the counter passes the expected stage count, or when this is the
-			// first file downloaded since the controller was created. With tempDownloadedFiles
-			// equal to 1, a multi-stage game can therefore start after its first stage arrives.
-			if(waitingForMultyFileNumberGotCounter > waitingForMultyFileNumber || tempDownloadedFiles == 1)
+			// Play starts once every stage file of this download is in; a single game has only
+			// its own file.
+			if(waitingForMultyFileNumberGotCounter >= waitingForMultyFileNumber)
 			{
 				Debug.Log("====================SUCCESS ON createDownloadedGameFile========DONE READY TO GO================");
 
@@ -662,9 +673,8 @@ public class BBLoadGamesController : MonoBehaviour {
 					
 					if(isMultilevelGame)
 					{
-						// The number of files downloaded so far becomes the level count passed to
-						// the played game. It is not reset, so repeated downloads in one session
-						// keep adding to it.
+						// The number of files of this download becomes the level count passed to
+						// the played game.
 						BBStaticData.numberOfLevelsOnPlayOtherGame = tempDownloadedFiles;
 						BBStaticData.currentPlayerNick = nick;
 						BBStaticData.sceneToLoad = sceneToLoad; // as the last downloaded file

@@ -184,6 +184,7 @@ public class FpsListsTests : GameTest
 		Assert.Equal("Delete Game Success", Get<Text>("TextAlertDeleteGameResult").text);
 		Assert.False(Find("AlertDeletingGame").activeInHierarchy);
 		Assert.Null(Find(item));
+		if (multilevel == "0") Assert.True(Find("gameItemButt_FPS_0_FPSScene0_Other_alice").GetComponentInChildren<Button>().interactable);
 		Assert.DoesNotContain("levelCode=1", ServerRows);
 		Assert.Contains("gameName=Other", ServerRows);
 		Assert.Equal(multilevel == "1", !ServerRows.Contains("gameName=Castle"));
@@ -372,10 +373,30 @@ public class FpsListsTests : GameTest
 	{
 		Rows(Published("bob", "Desert", 0, "0"));
 		AllGames();
-		Do("click gameItemButt_FPS_0_FPSScene0_Desert_bob", "frames 3");
+		Do("click gameItemButt_FPS_0_FPSScene0_Desert_bob", "frames 15");
 		Assert.Contains("Error: 404:404 Not Found", Printed);
+		Assert.Equal("Download Game Fail...", Get<Text>("TextAlertDeleteGameResult").text);
 		Assert.False(ES2.Exists("published_bob_Desert_0_FPS_FPSScene0"));
-		Assert.Empty(ES2.LoadList<string>("enemyList__FPSScene0_FPS_0_Desert_bob"));
+		Assert.False(ES2.Exists("enemyList__FPSScene0_FPS_0_Desert_bob"));
+		Assert.Equal("LoadPlayGame", Scene);
+	}
+
+	// A level missing on the server stops its game's download; the next game starts once, on all its levels.
+	[Fact]
+	public void AGameStartsOnceAllItsLevelsAreIn()
+	{
+		string[] level = { "isMultilevelGame#1#2", "_enemy_tank_code#2#green#10", "_player_code#1#deagle#red#200" };
+		Rows(Published("carol", "Tower", 0, "1", level), Published("carol", "Tower", 1, "1"),
+			Published("dave", "Keep", 0, "1", level), Published("dave", "Keep", 1, "1", level), Published("dave", "Keep", 2, "1", level));
+		AllGames();
+		Do("click MgameItemButt_FPS_0_FPSScene0_Tower_carol", "frames 15");
+		Assert.Equal("LoadPlayGame", Scene);
+		Assert.False(Find("ImageLoadingBackGround").activeInHierarchy);
+		Assert.False(ES2.Exists("enemyList__FPSScene0_FPS_0_Tower_carol"));
+		Do("click MgameItemButt_FPS_0_FPSScene0_Keep_dave", "frames 20");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Printed, "DONE READY TO GO"));
+		Assert.Equal(3, BBStaticData.numberOfLevelsOnPlayOtherGame);
+		Assert.Equal("FPSScene0", Scene);
 	}
 
 	// The built games of every player, played from the main menu or from the games scene.
