@@ -135,6 +135,12 @@ public class BBAllGamesViewController : MonoBehaviour {
 			case WorkingOnGame.beans:
 				getAllToyWarPublishedGamesFromWeb();
 				break;
+			case WorkingOnGame.newFPSdesert:
+			case WorkingOnGame.newFPSIsle:
+			case WorkingOnGame.heli3d:
+			case WorkingOnGame.zombi:
+				getAllToyWarPublishedGamesFromWeb();
+				break;
 				
 			}
 			break;
@@ -616,6 +622,7 @@ public class BBAllGamesViewController : MonoBehaviour {
 				{
 					executeAddMultilevelItem(tmpListForMultilevel);
 				}
+				GameObject.Find("LabelLoading").GetComponent<Text>().text = "Done...";
 			}else
 			{
 				GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "No Data Found...";
