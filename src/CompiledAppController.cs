@@ -44,12 +44,12 @@ public class CompiledAppController : MonoBehaviour {
 			if(canRequestGame(BBStaticData.GameType.FLAPPY)){ 
 
 				// The button is turned off before the upload starts so a second click cannot start
-				// a second request; nothing shown turns it back on.
+				// a second request; it is turned back on when no level reached the server.
 				_go.GetComponent<Button>().interactable = false;
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.FLAPPY;
 
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 
 
 			}else{
@@ -66,7 +66,7 @@ public class CompiledAppController : MonoBehaviour {
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.BEAR;
 				
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 
 
 			}else{
@@ -83,7 +83,7 @@ public class CompiledAppController : MonoBehaviour {
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.DUZOMBI;
 				
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 				
 				
 			}else{
@@ -101,7 +101,7 @@ public class CompiledAppController : MonoBehaviour {
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.NEWFPSDESERT;
 				
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 				
 				
 			}else{
@@ -120,7 +120,7 @@ public class CompiledAppController : MonoBehaviour {
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.NEWFPSISLE;
 				
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 				
 				
 			}else{
@@ -137,7 +137,7 @@ public class CompiledAppController : MonoBehaviour {
 				_go.GetComponent<BBUIButtonMessageForUUI>().enabled = false;
 				workingOnGameType = BBStaticData.GameType.HELY3D;
 				
-				StartCoroutine(executeApkrequest());
+				StartCoroutine(executeApkrequest(_go));
 				
 				
 			}else{
@@ -413,7 +413,7 @@ public class CompiledAppController : MonoBehaviour {
 		
 	}
 
-	IEnumerator executeApkrequest(){
+	IEnumerator executeApkrequest(GameObject _go){
 
 		
 		bool uploadFileSuccess = false;
@@ -654,6 +654,8 @@ public class CompiledAppController : MonoBehaviour {
 			
 		}else{
 			GameObject.Find("TextMessageOnCommandView").GetComponent<Text>().text ="FAIL To Publish, Try Again...";
+			_go.GetComponent<Button>().interactable = true;
+			_go.GetComponent<BBUIButtonMessageForUUI>().enabled = true;
 		}
 		
 		
