@@ -124,6 +124,20 @@ public class HeliTests : GameTest
 	}
 
 	[Fact]
+	public void APieceNoSlotTakesGoesBackToItsSlot()
+	{
+		OpenEditor();
+		Place("Tank 1", 36, "ButtonOnPanelSettingsEnemyTank");
+		foreach (string piece in new[] { "Slot (Tank 2)", "slot#players# (36)" }) {
+			Do("drag \"" + piece + "/staticPartImage\" TextEditorHelp");
+			Transform t = Find(piece).transform.Find("staticPartImage");
+			Assert.True(t.GetComponent<CanvasGroup>().blocksRaycasts);
+		}
+		Assert.False(Find("PanelAskForEnemyTankSettings").activeInHierarchy);
+		Assert.DoesNotContain("Exception", Printed);
+	}
+
+	[Fact]
 	public void SavedLevelsAndTheDemoLoadOntoTheBoard()
 	{
 		SetNick("alice");

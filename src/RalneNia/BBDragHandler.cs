@@ -46,7 +46,7 @@ namespace RalneNia
 		public void OnEndDrag (PointerEventData eventData)
 		{
 			Debug.Log ("........ OnEndDrag......eventData.pointerDrag........ : " + eventData.pointerDrag.name);
-			Debug.Log ("........ OnEndDrag......eventData.pointerEnter........ : " + eventData.pointerEnter.name);
+			Debug.Log ("........ OnEndDrag......eventData.pointerEnter........ : " + (eventData.pointerEnter ? eventData.pointerEnter.name : "nothing"));
 			Debug.Log ("........ OnEndDrag.............. transform.parent.name : " + transform.parent.name + " transform : " + transform.name + " transform sprite name : " + transform.GetComponent<Image> ().sprite.name);
 		
 			// Sprite names are '#'-separated. Field 1 is the piece type, and for static pieces
@@ -54,7 +54,11 @@ namespace RalneNia
 			// six fields throws here on a static piece.
 			string[] spriteNameArray = transform.GetComponent<Image> ().sprite.name.Split ('#');
 
-			if (spriteNameArray [1] == "static" && spriteNameArray [5] == "1") {
+			if (transform.parent == transform.root) {
+				// No slot took the piece, so it is still under the root where OnBeginDrag put it. It
+				// goes back to its slot and snaps back below, with no settings prompt.
+				transform.SetParent (startParent);
+			} else if (spriteNameArray [1] == "static" && spriteNameArray [5] == "1") {
 				GameObject.FindGameObjectWithTag ("GameController").GetComponent<BBGameController> ().panelAskForWantDestructible.SetActive (true);
 				// The slot number comes from the "(n)" in the parent name, so dropping onto a
 				// parent without a parenthesised number makes int.Parse throw.
@@ -146,9 +150,8 @@ namespace RalneNia
 			// Restores raycasts that OnBeginDrag turned off, so the piece can be grabbed again.
 			GetComponent<CanvasGroup> ().blocksRaycasts = true;
 
-			// The parent only equals startParent when no drop target re-parented the piece, so it
-			// snaps back. Otherwise it stays at the drop position, because OnBeginDrag moved it to
-			// the root.
+			// The parent equals startParent when the piece went back to its own slot, dropped there
+			// or taken by no slot, so it snaps back. Otherwise it stays in the slot that took it.
 			if (transform.parent == startParent) {
 				transform.position = startPosition;
 			}
