@@ -291,6 +291,22 @@ public class HeliTests : GameTest
 		}
 	}
 
+	// The last two enemies down together win the level once: the next is the second level.
+	[Fact]
+	public void TwoEnemiesDownTogetherWinTheLevelOnce()
+	{
+		string[] level = TankLevel.Concat(TurretLevel.Skip(2)).ToArray();
+		PlayOwn(level, level);
+		Do("send EnemyTank ApplyDamage 5", "send EnemyTurret ApplyDamage 5", "wait 1.1", "click ButtonRepeatOnPanelWon", "wait 4.5");
+		Assert.Equal("Level : 2", Get<Text>("TextCurrentLevel").text);
+		// an enemy down just before the last hit, that ends the game and its other enemies: not won
+		Do("send EnemyTank ApplyDamage 5");
+		for (int i = 0; i < 10; i++) Do("send GameController playerGotHit missile");
+		Do("wait 1.1");
+		Assert.True(Find("panelGameOver").activeInHierarchy);
+		Assert.False(Find("panelPlayerWon").activeInHierarchy);
+	}
+
 	[Theory]
 	[InlineData(5, "playerGotHitClip", false)]
 	[InlineData(6, "playerNeedAMedic", false)]
@@ -386,7 +402,7 @@ public class HeliTests : GameTest
 		Assert.Equal("carol", Get<Text>("TextCurrentNick").text);
 		Assert.Equal("Level : 1", Get<Text>("TextCurrentLevel").text);
 		Do("send EnemyTank ApplyDamage 5", "wait 1.1");
-		Assert.Equal("Next Level : 1", Find("ButtonRepeatOnPanelWon").GetComponentInChildren<Text>().text);
+		Assert.Equal("Next Level : 2", Find("ButtonRepeatOnPanelWon").GetComponentInChildren<Text>().text);
 		Do("click ButtonRepeatOnPanelWon", "wait 4.5");
 		Assert.Equal("Level : 2", Get<Text>("TextCurrentLevel").text);
 		Assert.NotNull(Find("EnemyTurret"));

@@ -615,7 +615,8 @@ namespace RalneNia
 			TextTankEnemyLeft.text = tankCounter.ToString(); 
 			TextTurretEnemyLeft.text = turretCounter.ToString(); 
 			
-			if((heliCounter + tankCounter + turretCounter ) < 1){
+			// two enemies down within the second both find none left: the level is won once, and not after a game over
+			if((heliCounter + tankCounter + turretCounter ) < 1 && !panelPlayerWon.activeSelf && !panelGameOver.activeSelf){
 				panelPlayerWon.SetActive(true);	
 				externalSoundController.transform.Find("victory").GetComponent<AudioSource>().Play();
 				
@@ -624,7 +625,7 @@ namespace RalneNia
 					
 					if(BBStaticData.lastLevelPlayedForPlay < (BBStaticData.numberOfTotalLevelesPlayedForPlay -1))
 					{
-						panelPlayerWon.transform.Find("ButtonRepeatOnPanelWon/Text").GetComponent<Text>().text = "Next Level : " + (BBStaticData.lastLevelPlayedForPlay+1) ;
+						panelPlayerWon.transform.Find("ButtonRepeatOnPanelWon/Text").GetComponent<Text>().text = "Next Level : " + (BBStaticData.lastLevelPlayedForPlay+2) ;
 					}
 					
 					BBStaticData.lastLevelPlayedForPlay ++;
@@ -693,7 +694,6 @@ namespace RalneNia
 		
 		private bool popolateGame()
 		{
-			
 			instantiatedBaseGame = Instantiate(baseGamePrefab);
 			
 			gameDataList.Clear();//clear the string list
