@@ -137,6 +137,18 @@ public class HeliTests : GameTest
 		Assert.DoesNotContain("Exception", Printed);
 	}
 
+	// A populated board populated again (ButtonPopolateGameScene, then a try) keeps one base game.
+	[Fact]
+	public void APopulatedBoardTriedHasOneBaseGame()
+	{
+		OpenEditor();
+		Place("Player 1", 0, "ButtonOnPanelSettingsHeliPlayer");
+		Place("Tank 1", 36, "ButtonOnPanelSettingsEnemyTank");
+		Place("House 1", 26, "ButtonOnPanelWantDestructible_NO");
+		Do("click ButtonPopolateGameScene", "click ButtonSaveAndTryGame", "wait 1.1");
+		foreach (string n in new[] { "BaseGame(Clone)", "EnemyTank", "House(Clone)", "PlayerHelicopter" }) Assert.Single(Engine.Named(n));
+	}
+
 	[Fact]
 	public void SavedLevelsAndTheDemoLoadOntoTheBoard()
 	{

@@ -694,6 +694,12 @@ namespace RalneNia
 		
 		private bool popolateGame()
 		{
+			// the base game of a populate before this one goes at once, so the planes found below are the new one's
+			if(instantiatedBaseGame)
+			{
+				DestroyImmediate(instantiatedBaseGame);
+			}
+			
 			instantiatedBaseGame = Instantiate(baseGamePrefab);
 			
 			gameDataList.Clear();//clear the string list
