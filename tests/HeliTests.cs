@@ -209,13 +209,29 @@ public class HeliTests : GameTest
 		Do("wait 1", "axis Vertical 1", "frames 2");
 		Assert.Equal(1f, Heli.v);
 
-		// altitude hold
+		// altitude hold, with the rotor power it needs (0.52)
+		Do("send PlayerHelicopter gotVerticalDOWN", "wait 26");
+		Find("PlayerHelicopter").transform.position = new Vector3(0, 20, 0);
 		Do("send PlayerHelicopter MUI_keepQuote", "frames 1");
 		y = Find("PlayerHelicopter").transform.position.y;
 		Do("frames 20");
 		Assert.Equal(RigidbodyConstraints.FreezePositionY, Get<Rigidbody>("PlayerHelicopter").constraints);
 		Assert.Equal(y, Find("PlayerHelicopter").transform.position.y, 3);
 		Assert.Equal("red", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		// the autopilot lets go of it, and so does the power falling under 0.52
+		Do("click ButtonAutoPilot", "frames 1");
+		Assert.Equal(RigidbodyConstraints.None, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Assert.Equal("green", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		Do("click ButtonAutoPilot", "send PlayerHelicopter MUI_keepQuote");
+		Assert.Equal(RigidbodyConstraints.FreezePositionY, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Do("send PlayerHelicopter gotVerticalUP", "wait 4");
+		Assert.True(Heli.aerodynamicForce < 0.52f);
+		Assert.Equal(RigidbodyConstraints.None, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Assert.Equal("green", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		// a 2D helicopter keeps to its plane in the air
+		Heli.is2DGame = true;
+		Do("frames 2");
+		Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ, Get<Rigidbody>("PlayerHelicopter").constraints);
 	}
 
 	// The autopilot turns to the closest enemy and flies to it, till in reach (100 m).

@@ -176,7 +176,7 @@ namespace RalneNia
 		
 		/// <summary>
 		/// Toggles the autopilot, but only while at least one "remote" object exists; otherwise it
-		/// is forced off. Turning it on also clears the altitude hold.
+		/// is forced off. Turning it on also lets go of the altitude hold.
 		/// </summary>
 		void gotAutoPilotButton (GameObject _go)
 		{
@@ -197,7 +197,9 @@ namespace RalneNia
 						ImageKeepQuote.color = Color.green;
 					}
 					
-					keepLastY = false;
+					if (keepLastY) {
+						MUI_keepQuote ();
+					}
 
 				} else {
 					autoPilotButtonImage.color = Color.green;
@@ -541,8 +543,10 @@ namespace RalneNia
 					}
 				}
 			} else {
-				if (is2DGame) {
-					GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
+				// Above it a 2D helicopter flies on its plane, as when the altitude hold lets go; a
+				// hold keeps its own constraints.
+				if (is2DGame && !keepLastY) {
+					GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 				}
 
 			}
@@ -677,7 +681,7 @@ namespace RalneNia
 			
 			//check if we should disable keep quote because we have NOT enough power
 			if (keepLastY && aerodynamicForce < 0.52f) {
-				keepLastY = false;
+				MUI_keepQuote ();
 			}
 
 			
