@@ -335,6 +335,17 @@ public class HeliTests : GameTest
 		Assert.False(Find("panelPlayerWon").activeInHierarchy);
 	}
 
+	// A tank whose target is destroyed (a crash destroys the helicopter) stops firing at it.
+	[Fact]
+	public void ATankStopsFiringAtADestroyedHelicopter()
+	{
+		PlayOwn(TankLevel);
+		Object.Destroy(Find("PlayerHelicopter"));
+		Do("wait 5.5");
+		Assert.Null(Find("missileFrom_EnemyTank"));
+		Assert.DoesNotContain("Exception", Printed);
+	}
+
 	[Theory]
 	[InlineData(5, "playerGotHitClip", false)]
 	[InlineData(6, "playerNeedAMedic", false)]

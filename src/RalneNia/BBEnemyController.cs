@@ -73,6 +73,10 @@ namespace RalneNia
 
 		void missileLauncher ()
 		{
+			// Once the target is destroyed there is nothing to aim at.
+			if (!currentTargetMove) {
+				return;
+			}
 
 			// Range is measured to the finder child, but the aim uses the tagged object itself.
 			float distance = Vector3.Distance (currentTargetMove.transform.position, transform.position);
@@ -100,7 +104,6 @@ namespace RalneNia
 		void checkForEnemyTarget ()
 		{
 			// The check for currentTargetMove stops the path update once the target is destroyed.
-			// missileLauncher has no such check.
 			if(currentTargetMove){
 				navMesh.SetDestination (currentTargetMove.transform.position);
 
