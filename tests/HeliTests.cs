@@ -124,6 +124,32 @@ public class HeliTests : GameTest
 	}
 
 	[Fact]
+	public void APieceNoSlotTakesGoesBackToItsSlot()
+	{
+		OpenEditor();
+		Place("Tank 1", 36, "ButtonOnPanelSettingsEnemyTank");
+		foreach (string piece in new[] { "Slot (Tank 2)", "slot#players# (36)" }) {
+			Do("drag \"" + piece + "/staticPartImage\" TextEditorHelp");
+			Transform t = Find(piece).transform.Find("staticPartImage");
+			Assert.True(t.GetComponent<CanvasGroup>().blocksRaycasts);
+		}
+		Assert.False(Find("PanelAskForEnemyTankSettings").activeInHierarchy);
+		Assert.DoesNotContain("Exception", Printed);
+	}
+
+	// A populated board populated again (ButtonPopolateGameScene, then a try) keeps one base game.
+	[Fact]
+	public void APopulatedBoardTriedHasOneBaseGame()
+	{
+		OpenEditor();
+		Place("Player 1", 0, "ButtonOnPanelSettingsHeliPlayer");
+		Place("Tank 1", 36, "ButtonOnPanelSettingsEnemyTank");
+		Place("House 1", 26, "ButtonOnPanelWantDestructible_NO");
+		Do("click ButtonPopolateGameScene", "click ButtonSaveAndTryGame", "wait 1.1");
+		foreach (string n in new[] { "BaseGame(Clone)", "EnemyTank", "House(Clone)", "PlayerHelicopter" }) Assert.Single(Engine.Named(n));
+	}
+
+	[Fact]
 	public void SavedLevelsAndTheDemoLoadOntoTheBoard()
 	{
 		SetNick("alice");
@@ -183,13 +209,29 @@ public class HeliTests : GameTest
 		Do("wait 1", "axis Vertical 1", "frames 2");
 		Assert.Equal(1f, Heli.v);
 
-		// altitude hold
+		// altitude hold, with the rotor power it needs (0.52)
+		Do("send PlayerHelicopter gotVerticalDOWN", "wait 26");
+		Find("PlayerHelicopter").transform.position = new Vector3(0, 20, 0);
 		Do("send PlayerHelicopter MUI_keepQuote", "frames 1");
 		y = Find("PlayerHelicopter").transform.position.y;
 		Do("frames 20");
 		Assert.Equal(RigidbodyConstraints.FreezePositionY, Get<Rigidbody>("PlayerHelicopter").constraints);
 		Assert.Equal(y, Find("PlayerHelicopter").transform.position.y, 3);
 		Assert.Equal("red", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		// the autopilot lets go of it, and so does the power falling under 0.52
+		Do("click ButtonAutoPilot", "frames 1");
+		Assert.Equal(RigidbodyConstraints.None, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Assert.Equal("green", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		Do("click ButtonAutoPilot", "send PlayerHelicopter MUI_keepQuote");
+		Assert.Equal(RigidbodyConstraints.FreezePositionY, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Do("send PlayerHelicopter gotVerticalUP", "wait 4");
+		Assert.True(Heli.aerodynamicForce < 0.52f);
+		Assert.Equal(RigidbodyConstraints.None, Get<Rigidbody>("PlayerHelicopter").constraints);
+		Assert.Equal("green", Get<MeshRenderer>("lightRedGreen").sharedMaterial.name);
+		// a 2D helicopter keeps to its plane in the air
+		Heli.is2DGame = true;
+		Do("frames 2");
+		Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ, Get<Rigidbody>("PlayerHelicopter").constraints);
 	}
 
 	// The autopilot turns to the closest enemy and flies to it, till in reach (100 m).
@@ -275,6 +317,33 @@ public class HeliTests : GameTest
 			Assert.Null(Find("EnemyTurret"));
 			Assert.True(Find("panelPlayerWon").activeInHierarchy);
 		}
+	}
+
+	// The last two enemies down together win the level once: the next is the second level.
+	[Fact]
+	public void TwoEnemiesDownTogetherWinTheLevelOnce()
+	{
+		string[] level = TankLevel.Concat(TurretLevel.Skip(2)).ToArray();
+		PlayOwn(level, level);
+		Do("send EnemyTank ApplyDamage 5", "send EnemyTurret ApplyDamage 5", "wait 1.1", "click ButtonRepeatOnPanelWon", "wait 4.5");
+		Assert.Equal("Level : 2", Get<Text>("TextCurrentLevel").text);
+		// an enemy down just before the last hit, that ends the game and its other enemies: not won
+		Do("send EnemyTank ApplyDamage 5");
+		for (int i = 0; i < 10; i++) Do("send GameController playerGotHit missile");
+		Do("wait 1.1");
+		Assert.True(Find("panelGameOver").activeInHierarchy);
+		Assert.False(Find("panelPlayerWon").activeInHierarchy);
+	}
+
+	// A tank whose target is destroyed (a crash destroys the helicopter) stops firing at it.
+	[Fact]
+	public void ATankStopsFiringAtADestroyedHelicopter()
+	{
+		PlayOwn(TankLevel);
+		Object.Destroy(Find("PlayerHelicopter"));
+		Do("wait 5.5");
+		Assert.Null(Find("missileFrom_EnemyTank"));
+		Assert.DoesNotContain("Exception", Printed);
 	}
 
 	[Theory]
@@ -372,7 +441,7 @@ public class HeliTests : GameTest
 		Assert.Equal("carol", Get<Text>("TextCurrentNick").text);
 		Assert.Equal("Level : 1", Get<Text>("TextCurrentLevel").text);
 		Do("send EnemyTank ApplyDamage 5", "wait 1.1");
-		Assert.Equal("Next Level : 1", Find("ButtonRepeatOnPanelWon").GetComponentInChildren<Text>().text);
+		Assert.Equal("Next Level : 2", Find("ButtonRepeatOnPanelWon").GetComponentInChildren<Text>().text);
 		Do("click ButtonRepeatOnPanelWon", "wait 4.5");
 		Assert.Equal("Level : 2", Get<Text>("TextCurrentLevel").text);
 		Assert.NotNull(Find("EnemyTurret"));

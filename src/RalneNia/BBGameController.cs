@@ -615,7 +615,8 @@ namespace RalneNia
 			TextTankEnemyLeft.text = tankCounter.ToString(); 
 			TextTurretEnemyLeft.text = turretCounter.ToString(); 
 			
-			if((heliCounter + tankCounter + turretCounter ) < 1){
+			// two enemies down within the second both find none left: the level is won once, and not after a game over
+			if((heliCounter + tankCounter + turretCounter ) < 1 && !panelPlayerWon.activeSelf && !panelGameOver.activeSelf){
 				panelPlayerWon.SetActive(true);	
 				externalSoundController.transform.Find("victory").GetComponent<AudioSource>().Play();
 				
@@ -624,7 +625,7 @@ namespace RalneNia
 					
 					if(BBStaticData.lastLevelPlayedForPlay < (BBStaticData.numberOfTotalLevelesPlayedForPlay -1))
 					{
-						panelPlayerWon.transform.Find("ButtonRepeatOnPanelWon/Text").GetComponent<Text>().text = "Next Level : " + (BBStaticData.lastLevelPlayedForPlay+1) ;
+						panelPlayerWon.transform.Find("ButtonRepeatOnPanelWon/Text").GetComponent<Text>().text = "Next Level : " + (BBStaticData.lastLevelPlayedForPlay+2) ;
 					}
 					
 					BBStaticData.lastLevelPlayedForPlay ++;
@@ -693,6 +694,11 @@ namespace RalneNia
 		
 		private bool popolateGame()
 		{
+			// the base game of a populate before this one goes at once, so the planes found below are the new one's
+			if(instantiatedBaseGame)
+			{
+				DestroyImmediate(instantiatedBaseGame);
+			}
 			
 			instantiatedBaseGame = Instantiate(baseGamePrefab);
 			
