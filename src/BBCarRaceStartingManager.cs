@@ -81,7 +81,7 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 
 	IEnumerator getOtherPlayerCarRaceData(string data){
 		string[] splitted	= data.Split(new Char[] { '_' }); 
-		string nick 		= splitted[5];
+		string nick 		= string.Join("_", splitted, 5, splitted.Length - 5);
 		string level 		= splitted[2];
 		
 		string toPublishCompleteDataFileName_name	= "carRaceName_"    +nick+"_"+level;
@@ -156,12 +156,12 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 				string[] splitted = fileName.Split(new Char[] { '_' }); 
 				
 				
-				if(  fileName.Contains("General")  )
+				if(  splitted[0] == "carRaceGeneral"  )
 				{
-					_tosave = "trackGeneralSettings_"  +splitted[1]+"_"+splitted[2];					
+					_tosave = "trackGeneralSettings_"  +string.Join("_", splitted, 1, splitted.Length - 1);					
 				}
 				else{
-					_tosave = "trackName_"  +splitted[1]+"_"+splitted[2];
+					_tosave = "trackName_"  +string.Join("_", splitted, 1, splitted.Length - 1);
 				}
 				
 				
@@ -244,7 +244,7 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 
 					BBStaticData.currentGameIsForPlay = true;
 					BBStaticData.currentNickname = PlayerPrefs.GetString("PlayerNickName");
-					BBStaticData.currentTrackID	= DropdownLevelToPlayChoice.value;
+					BBStaticData.currentTrackID	= System.Int32.Parse(DropdownLevelToPlayChoice.options[DropdownLevelToPlayChoice.value].text);
 					BBStaticData.sceneToLoad	= "PlayCarRace";
 					
 					Application.LoadLevel("loading");

@@ -368,8 +368,7 @@ public class BBCrategameController : MonoBehaviour {
 		
 	/// <summary>
 	/// Tracks are stored under keys "trackName_&lt;nick&gt;_&lt;0..4&gt;", with a limit of 5 per
-	/// player. The new id equals the number of saved tracks, so a gap, such as deleting track 1 of
-	/// 0..2, gives a new id that overwrites an existing key.
+	/// player. The list runs from 0 to the highest saved id, so the new id is the next one after it.
 	/// </summary>
 	private int getTrackID(){
 
@@ -381,10 +380,13 @@ public class BBCrategameController : MonoBehaviour {
 
 			string name = "trackName_" + BBStaticData.currentNickname + "_" + i.ToString ();
 
-			// The dropdown index is the track id: in play mode the list runs up to the chosen id,
-			// which may be the only one saved here (another player's downloaded track).
+			// The dropdown index is the track id: the list runs up to each saved id, gaps included,
+			// and in play mode up to the chosen id, which may be the only one saved here (another
+			// player's downloaded track).
 			if (ES2.Exists (name) || (BBStaticData.currentGameIsForPlay && i <= BBStaticData.currentTrackID)) {
-				trackCodeList.Add (i.ToString ());
+				while (trackCodeList.Count <= i) {
+					trackCodeList.Add (trackCodeList.Count.ToString ());
+				}
 			}
 		}
 

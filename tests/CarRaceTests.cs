@@ -305,8 +305,7 @@ public class CarRaceTests : GameTest
 	public void PublishedTracksArePlayedDownloadedAndRatedByOthersAndUnpublished()
 	{
 		SetNick("alice");
-		ES2.Save(new List<string>(Get0Demo()), "trackName_alice_2");
-		ES2.Save(new List<string> { "raceLapsNumber#2" }, "trackGeneralSettings_alice_2");
+		SaveDemo("alice_2");
 		Lobby();
 		Do("click ButtonPublishCarRacingGames", "frames 3");
 		Assert.Equal("PUBLISH GAME SUCCESS ...", Text("TextMessageOnCommandView"));
@@ -335,6 +334,45 @@ public class CarRaceTests : GameTest
 		Assert.Equal("UN-PUBLISH GAME SUCCESS ...", Text("TextMessageOnCommandView"));
 		Assert.False(File.Exists(Path.Combine(serverDir, "es2", "carRaceName_alice_2")));
 		Assert.Equal("", File.ReadAllText(Path.Combine(serverDir, "tables", "playerscarracegames.txt")).Trim());
+	}
+
+	[Fact]
+	public void ATrackSavedOnlyInALaterSlotIsPlayedFromTheLobbyAndLoadedInTheEditor()
+	{
+		SetNick("alice");
+		SaveDemo("alice_3");
+		Lobby();
+		Do("click ButtonPlayGameCARRace", "click ButtonPlayCarRace", "frames 4", "wait 3");
+		Assert.NotNull(Find(Player0));
+		Assert.Equal(2, BBStaticData.currentRaceLapsNumber);
+		OpenEditor();
+		Do("choose DropdownLoadTrack " + Get<Dropdown>("DropdownLoadTrack").options.FindIndex(o => o.text == "3"), "click ButtonLoadTrackData");
+		Assert.Equal("new_2_3", Find("TextTrakPos_15").transform.GetChild(0).name);
+	}
+
+	[Fact]
+	public void ATrackOfANickWithAnUnderscoreIsDownloadedUnderItsOwnNames()
+	{
+		SetNick("General_Lee");
+		SaveDemo("General_Lee_1");
+		Lobby("General_Lee");
+		Do("click ButtonPublishCarRacingGames", "frames 3");
+		ES2.Delete("trackName_General_Lee_1");
+		ES2.Delete("trackGeneralSettings_General_Lee_1");
+		Lobby("bob");
+		Do("click ButtonViewCarRacePublished", "click ButtonGetData", "frames 3",
+			"click \"gameItemButt_RACING_1_LoadPlayGameCarRace_Racing Game_General_Lee\"", "wait 6");
+		Assert.Equal("PlayCarRace", Scene);
+		Assert.Equal(14, Saved("trackName_General_Lee_1").Count);
+		Assert.Equal(2, BBStaticData.currentRaceLapsNumber);
+		Assert.NotNull(Find(Player0));
+	}
+
+	// The demo track with two laps, saved as the track "<nick>_<slot>".
+	static void SaveDemo(string track)
+	{
+		ES2.Save(new List<string>(Get0Demo()), "trackName_" + track);
+		ES2.Save(new List<string> { "raceLapsNumber#2" }, "trackGeneralSettings_" + track);
 	}
 
 	static string[] Get0Demo()
