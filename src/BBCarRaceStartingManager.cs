@@ -388,7 +388,14 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 				ES2Web web = new ES2Web(myURL + "&tag="+toPublishCompleteDataFileName_name);
 				
 				
-				StartCoroutine(web.Delete());
+				yield return StartCoroutine(web.Delete());
+				
+				// The game's row is removed only when its files are; a failed delete shows the failure.
+				if(web.isError){
+					checkForDelete = false;
+					TextMessageOnCommandView.text = "UN-PUBLISH GAME FAIL ...";
+					TextMessageOnCommandView.color = Color.red;
+				}
 				
 				
 				
@@ -406,7 +413,13 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 				
 				ES2Web web = new ES2Web(myURL + "&tag="+toPublishCompleteDataFileName_general);
 				
-				StartCoroutine(web.Delete());
+				yield return StartCoroutine(web.Delete());
+				
+				if(web.isError){
+					checkForDelete = false;
+					TextMessageOnCommandView.text = "UN-PUBLISH GAME FAIL ...";
+					TextMessageOnCommandView.color = Color.red;
+				}
 				
 			} 
 			
