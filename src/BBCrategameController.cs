@@ -1216,7 +1216,7 @@ public class BBCrategameController : MonoBehaviour {
 
 			// The part with the highest number has no successor, so possibleNext stays 0 and the
 			// part is measured against part 0, which closes the loop.
-			if (current == allTRackParts.Length - 1) {
+			if (current == tmpProgrList.Count - 1) {
 				//WHEN is the last one in progressive 0 will be next
 				//WE can leave it
 			}else if (current == -1) {

@@ -62,7 +62,7 @@ namespace GallaDex.TrackAndTrainFramework
 				controlCanvas.enabled = false;
 			}
 
-			startingGoAheadAngle = Vector3.Angle(transform.forward, angleReference.position);
+			startingGoAheadAngle = Vector3.Angle(transform.forward, angleReference.position - transform.position);
 
 		}
 
