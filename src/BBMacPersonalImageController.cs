@@ -42,6 +42,8 @@ public class BBMacPersonalImageController : MonoBehaviour
 		{
 			case "ButtonLoadDataPaneldAllGamesView":
 
+				// The dialog opens here, and the coroutine waits for its pick.
+				_BBMacBundleAccess.requestOpenFileDialogAndSaveAndResize(this.imageSize.x, this.imageSize.y);
 				StartCoroutine(
 					BBMacBundleController.openFileDialogToSaveAndResize(this.imageSize.x, this.imageSize.y, value =>
 					{
@@ -50,8 +52,6 @@ public class BBMacPersonalImageController : MonoBehaviour
 						// the save button.
 						if (value != null)
 						{
-							_BBMacBundleAccess.requestOpenFileDialogAndSaveAndResize(this.imageSize.x, this.imageSize.y);
-
 							PanelSelectPersonalImageID.SetActive(true);
 							RawImageZoomed.texture = value;
 							currentSavedPersonalImage = value;
@@ -68,6 +68,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 				GameObject[] goLisDeleteItem = GameObject.FindGameObjectsWithTag("scrollViewItem");
 				foreach (GameObject go in goLisDeleteItem)
 				{
+					if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 					Destroy(go);
 				}
 				break;
@@ -75,6 +76,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 				GameObject[] goLisDeleteItem2 = GameObject.FindGameObjectsWithTag("scrollViewItem");
 				foreach (GameObject go in goLisDeleteItem2)
 				{
+					if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 					Destroy(go);
 				}
 				panelmainMenu.SetActive(true);
@@ -84,6 +86,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 				GameObject[] goLisDeleteItem3 = GameObject.FindGameObjectsWithTag("scrollViewItem");
 				foreach (GameObject go in goLisDeleteItem3)
 				{
+					if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 					Destroy(go);
 				}
 				StartCoroutine(showSavedPersonalImages());
@@ -160,8 +163,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 		{ //Have Data
 			GameObject goPicture = Resources.Load("ItemPictureViewOnMac") as GameObject;
 			GameObject panData = panelScrollDataRoot;
-			Texture2D tempZoom = new Texture2D(2, 2);
-			tempZoom = ES2.LoadImage(picturePath);
+			Texture2D tempZoom = ES2.LoadImage(picturePath);
 			GameObject goIns = (GameObject)Instantiate(goPicture);
 			goIns.transform.SetParent(panData.transform, false);
 			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().texture = (Texture)tempZoom;
@@ -257,6 +259,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 			GameObject[] goLisDeleteItem = GameObject.FindGameObjectsWithTag("scrollViewItem");
 			foreach (GameObject go in goLisDeleteItem)
 			{
+				if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 				Destroy(go);
 			}
 			StartCoroutine(showSavedPersonalImages());

@@ -1,6 +1,7 @@
-// Stand-in for the macOS/iOS native bundle: its open-file dialog opens the picture file named by the
-// setting GAME_OPEN_FILE, answers null when that file is over 1 MB (or missing, or not a picture),
-// and otherwise hands back the picture resized to the asked size.
+// Stand-in for the macOS/iOS native bundle: requestOpenFileDialogAndSaveAndResize opens the open-file
+// dialog, which picks the picture file named by the setting GAME_OPEN_FILE; the coroutine
+// openFileDialogToSaveAndResize waits for that pick and answers null when the file is over 1 MB
+// (or missing, or not a picture), and otherwise the picture resized to the asked size.
 using System;
 using System.Collections;
 using System.IO;
@@ -11,19 +12,23 @@ public class BBMacBundleAccess : MonoBehaviour
 	public void requestOpenFileDialogAndSaveAndResize(float width, float height)
 	{
 		Debug.Log("BBMacBundleAccess open file dialog " + width + "x" + height + " : " + Environment.GetEnvironmentVariable("GAME_OPEN_FILE"));
+		BBMacBundleController.picked = Environment.GetEnvironmentVariable("GAME_OPEN_FILE") ?? "";
 	}
 }
 
 public static class BBMacBundleController
 {
 	const long maxBytes = 1024 * 1024;
+	// the open dialog's pick, until the coroutine takes it
+	internal static string picked;
 
 	public static IEnumerator openFileDialogToSaveAndResize(float width, float height, Action<Texture2D> retValue)
 	{
-		yield return null;
-		string path = Environment.GetEnvironmentVariable("GAME_OPEN_FILE");
+		do yield return null; while (picked == null);
+		string path = picked;
+		picked = null;
 		Texture2D picture = new Texture2D(2, 2);
-		if (path == null || !File.Exists(path) || new FileInfo(path).Length > maxBytes || !picture.LoadImage(File.ReadAllBytes(path))) {
+		if (!File.Exists(path) || new FileInfo(path).Length > maxBytes || !picture.LoadImage(File.ReadAllBytes(path))) {
 			retValue(null);
 			yield break;
 		}
