@@ -396,9 +396,8 @@ public class BBMainMenuWizard : MonoBehaviour {
 			Dropdown dp = GameObject.Find("DropdownCarRaceLevel").GetComponent<Dropdown>();
 			BBStaticData.currentGameIsForPlay = true;
 			BBStaticData.currentNickname = PlayerPrefs.GetString("PlayerNickName");
-			// The dropdown index, not the option label, becomes the track ID, so it matches the
-			// slot number only when the saved slots have no gaps.
-			BBStaticData.currentTrackID = dp.value;
+			// The chosen option's label is the track's slot number, which becomes the track ID.
+			BBStaticData.currentTrackID = int.Parse(dp.options[dp.value].text);
 			BBStaticData.sceneToLoad = "PlayCarRace";
 			Application.LoadLevel("loading");
 			break;
@@ -522,8 +521,8 @@ public class BBMainMenuWizard : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Adds one option per saved track slot from 0 to 4, labelled with the slot number. Options are
-	/// appended, so running this twice in one scene repeats them.
+	/// Lists one option per saved track slot from 0 to 4, labelled with the slot number, in place
+	/// of the options of an earlier run.
 	/// </summary>
 	void setCarRaceDropDown(){
 		List<string> options = new List<string>();
@@ -537,6 +536,7 @@ public class BBMainMenuWizard : MonoBehaviour {
 			}
 		}
 		if(options.Count > 0){
+			DropdownCarRaceLevels.ClearOptions();
 			DropdownCarRaceLevels.AddOptions(options);
 
 		}else{
@@ -683,10 +683,12 @@ public class BBMainMenuWizard : MonoBehaviour {
 					}
 				}
 				if(successCounter > 0){
-					// Only the nickname and play flag are set here; unlike the local FPS play
-					// path, the level counters are not reset before loading.
+					// As on the local FPS play path, the level counters are reset so the game
+					// starts from its first level.
 					GarviLia.GarviLiaStaticData.currentNickName = splitted[5];
 					GarviLia.GarviLiaStaticData.isGameForPlay = true;
+					GarviLia.GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = 0;
+					GarviLia.GarviLiaStaticData.lastlevelPlayedForPlay = 0;
 					BBStaticData.sceneToLoad = "NewDesert";
 					Application.LoadLevel("loading");
 				}else{
@@ -714,6 +716,8 @@ public class BBMainMenuWizard : MonoBehaviour {
 				if(successCounter > 0){
 					GarviLia.GarviLiaStaticData.currentNickName = splitted[5];
 					GarviLia.GarviLiaStaticData.isGameForPlay = true;
+					GarviLia.GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = 0;
+					GarviLia.GarviLiaStaticData.lastlevelPlayedForPlay = 0;
 					BBStaticData.sceneToLoad = "NewIsleAutumn";
 					Application.LoadLevel("loading");
 				}else{
@@ -768,6 +772,8 @@ public class BBMainMenuWizard : MonoBehaviour {
 				if(successCounter > 0){
 					DungeonProject.BBStaticData.currentNickName = splitted[5];
 					DungeonProject.BBStaticData.isGameForPlay = true;
+					DungeonProject.BBStaticData.numberOfTotalLevelesPlayedForPlay = 0;
+					DungeonProject.BBStaticData.lastlevelPlayedForPlay = 0;
 					BBStaticData.sceneToLoad = "DungeonCompleteScene";
 					Application.LoadLevel("loading");
 				}else{

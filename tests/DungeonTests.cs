@@ -206,6 +206,26 @@ public class DungeonTests : GameTest
 	}
 
 	[Fact]
+	public void AnotherPlayersGameStartsAtItsFirstLevelAfterOwnPlay()
+	{
+		ES2.Save(new List<string>(DemoLevel), "dungeonDataFile_alice_0");
+		OpenEditor();
+		Do("click ButtonPublish", "frames 3");
+		// bob wins the first of his two levels, goes back to the menu and opens alice's one-level game
+		List<string> first = DemoLevel.Select(l => l.Replace("PlayerDamageToApply#40", "PlayerDamageToApply#100")).ToList();
+		ES2.Save(first, "dungeonDataFile_bob_0");
+		ES2.Save(first, "dungeonDataFile_bob_1");
+		SetNick("bob");
+		Start();
+		Do("click ButtonGoToWizard", "click ButtonPlayMultiplayerNO", "click ButtonPlayGame", "click ButtonPlayZombi", "frames 4");
+		KillAll();
+		Do("wait 1", "click ButtonMenuOnPanelWon", "frames 3", "click ButtonGoToWizard", "click ButtonPlayMultiplayerNO", "click ButtonPlayOthersGame",
+			"click ButtonZombiDungeonViewOthers", "frames 3", "click gameItemButt_DUZOMBI_0_DungeonCompleteScene_Zombi_alice", "frames 8");
+		Assert.Equal("Level : 0", Text("TextCurrentLevelNum"));
+		Assert.Equal("2", Text("TextEnemiesAlive"));
+	}
+
+	[Fact]
 	public void PublishWithNoLevelFails()
 	{
 		OpenEditor();

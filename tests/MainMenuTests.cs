@@ -87,6 +87,17 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheCarRaceDropdownPlaysTheChosenSlot()
+	{
+		SetNick("alice");
+		ES2.Save(new System.Collections.Generic.List<string> { "track" }, "trackName_alice_0");
+		ES2.Save(new System.Collections.Generic.List<string> { "track" }, "trackName_alice_3");
+		Start();
+		Do("click ButtonGoToWizard", "click ButtonPlayMultiplayerNO", "click ButtonPlayGame", "choose DropdownCarRaceLevel 1", "click ButtonPlayCarRace");
+		Assert.Equal(3, BBStaticData.currentTrackID);
+	}
+
+	[Fact]
 	public void ThePaidAreaOpensOnlyForABoughtKind()
 	{
 		SetNick("alice");
