@@ -77,6 +77,7 @@ public class BBPictureView : MonoBehaviour {
         GameObject toParent = panelScrollDataRoot;
         Texture2D t = new Texture2D(2,2);
         WWW www=new WWW(picturePath[0]);
+        yield return www;
         // The texture starts at 2x2 and LoadImageIntoTexture resizes it to the loaded image.
         www.LoadImageIntoTexture(t);
 		string tagName="PictureID#"+idx;
@@ -141,6 +142,7 @@ public class BBPictureView : MonoBehaviour {
 
 	private void gotSaveClicked(string link){
 
+		if (imageZoomed.texture != imageTextureNewToSaveAsPersonal) Destroy(imageZoomed.texture);
 		imageZoomed.texture = null;
 		string[] linkDataSaveClicked = link.Split('#');
 		string tmpLink = _ImagePickerPlugin.GetImagePathFromId (linkDataSaveClicked[0]);
@@ -161,10 +163,11 @@ public class BBPictureView : MonoBehaviour {
 		Debug.Log ("========1====================>> imageTexture  : "+tmpText.width+" : "+tmpText.height);
 		Debug.Log("=======2=====================>> gotTumbClicked link : "+link+" completeData : "+completeData+" fileName : "+fileName);
 
-		// This 128x128 texture is replaced at once by the resized result.
-		imageTextureNewToSaveAsPersonal=new Texture2D(128,128);
+		// The copy kept from an earlier pick is released before the resized result replaces it.
+		Destroy(imageTextureNewToSaveAsPersonal);
 		// The stored copy is resized to 1024x512 whatever the source size.
 		imageTextureNewToSaveAsPersonal=BBStaticData.Resize(tmpText,1024,512);
+		Destroy(tmpText);
 		
 		byte[] az=imageTextureNewToSaveAsPersonal.GetRawTextureData();
 		Debug.Log ("======= *****tSize***** =====================>> imageTextureNewToSaveAsPersonal.GetRawTextureData : "+az.Length+" : "+imageTextureNewToSaveAsPersonal.width+" : "+imageTextureNewToSaveAsPersonal.height);
@@ -175,6 +178,7 @@ public class BBPictureView : MonoBehaviour {
 
 	private void gotTumbClicked(string link){
 		LabelLoading.text=string.Empty;
+		if (imageZoomed.texture != imageTextureNewToSaveAsPersonal) Destroy(imageZoomed.texture);
 		imageZoomed.texture = null;
 		string tmpLink = _ImagePickerPlugin.GetImagePathFromId (link);
 		string link2 = "file://"+tmpLink;
@@ -192,7 +196,7 @@ public class BBPictureView : MonoBehaviour {
     {
         try
         {
-            FileStream StreamObj = new FileStream(path, FileMode.Open);
+            FileStream StreamObj = new FileStream(path, FileMode.Open, FileAccess.Read);
             BinaryReader binaryReadObj = new BinaryReader(StreamObj);
             byte[] byteVar = binaryReadObj.ReadBytes((int)binaryReadObj.BaseStream.Length);
             Debug.Log("LoadBytes : " + byteVar.Length);
@@ -262,6 +266,7 @@ public class BBPictureView : MonoBehaviour {
 			// Removes every tagged item before rebuilding, so thumbnails are not doubled.
 			GameObject[] allViewItems = GameObject.FindGameObjectsWithTag ("scrollViewItem");
 			foreach(GameObject _gos in allViewItems) {
+				if (_gos.transform.parent == panelScrollDataRoot.transform) Destroy(_gos.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 				Destroy(_gos);
 			}
 				for (int i=0; i< _BBAndroidActivityAccess.allPicturesThumb.Count ; i++) {

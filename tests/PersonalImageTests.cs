@@ -30,8 +30,14 @@ public class PersonalImageTests : GameTest
 		Assert.Equal("Done Loaded : 2 Images", Get<Text>("LabelLoading").text);
 		Assert.Equal("Picture Counter = < 1 >", Find("PictureID#1").transform.Find("TextOnPanel").GetComponent<Text>().text);
 		Do("click ButtonZoom");
-		Assert.Equal(8, ((Texture2D)Get<RawImage>("RawImageZoomed").texture).width);
+		Texture zoomed = Get<RawImage>("RawImageZoomed").texture;
+		Assert.Equal(8, zoomed.width);
+		// a new zoom and the rows' rebuild release the textures they replace
+		Texture thumb = Find("PictureID#0").transform.Find("ImagePicture").GetComponent<RawImage>().texture;
+		Do("click PictureID#1/ButtonZoom");
+		Assert.False(zoomed);
 		Do("click ButtonSave", "choose DropdownPersonalImgID 3", "click ButtonSavePersonalImage", "frames 3");
+		Assert.False(thumb);
 		Texture2D saved = ES2.LoadImage("alice#PersImgId#tmpPersonalImage#3.png");
 		Assert.Equal(1024, saved.width);
 		Assert.Equal(512, saved.height);
