@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System;
@@ -78,9 +79,9 @@ public class BBAndroidActivityAccess : MonoBehaviour {
 
                     Debug.Log("=============================> : " + dataIndex + " : " + imageIdIndex + " : " + fullPathImage  + " : " + image_id );
 
-                    // Only png/jpg/jpeg are kept, whatever the letter case; a null path makes
-                    // GetExtension return null and ToLower throw, which ends the whole scan.
-                    if (validExtensions.Contains(Path.GetExtension(fullPathImage).ToLower()))
+                    // Only png/jpg/jpeg are kept, whatever the letter case; a row without a path
+                    // is skipped.
+                    if (fullPathImage != null && validExtensions.Contains(Path.GetExtension(fullPathImage).ToLower()))
                     {
 
                         string fullPathImageS = "file:///" + fullPathImage;
@@ -171,7 +172,7 @@ public class BBAndroidActivityAccess : MonoBehaviour {
                     Debug.Log("+++++++++++++++++++++++++++++++++++++++++++++++ dataThumb : " + dataThumb);
 
 
-                    if (validExtensions.Contains(Path.GetExtension(data).ToLower()))
+                    if (data != null && validExtensions.Contains(Path.GetExtension(data).ToLower()))
                     {
 
                         string s = "file:///" + data;
@@ -185,23 +186,26 @@ public class BBAndroidActivityAccess : MonoBehaviour {
 
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            Debug.Log("ERROR+++++++++++++++++++++++++++++++ : " + ex.Message);
         }
 
         return retVal;
     }
 
     /// <summary>
-    /// Loads the first gallery image into m_image; an empty list makes paths[0] throw.
+    /// Loads the first gallery image into m_image, once downloaded; an empty gallery loads nothing.
     /// </summary>
-    public void SetImage()
+    public IEnumerator SetImage()
     {
         List<string> paths = GetAllGalleryImagePaths();
+        if (paths.Count == 0) yield break;
 
         Texture2D tex = new Texture2D(2, 2);
 
         WWW www = new WWW(paths[0]);
+        yield return www;
 
         // The texture starts at 2x2, a placeholder size; the loaded image replaces its size and
         // content.
