@@ -82,8 +82,8 @@ public class BBEnemyControllerNew : MonoBehaviour
     void Start ()
     {
         _navmeshAgent = GetComponent<NavMeshAgent>();
-        // Speed stays 0 until updateEnemyControl sets it from the moving mode, so the agent does
-        // not move before the delayed start.
+        // Speed stays 0 until enemyControl sets it from the moving mode, so the agent does not
+        // move before the delayed start.
         _navmeshAgent.speed = 0;
         // The agent stops 4 units short of the target point, which keeps the soldier at firing
         // range instead of on top of the player.
@@ -134,6 +134,9 @@ public class BBEnemyControllerNew : MonoBehaviour
         currenteTargetToShootForAimer = currenteTargetForNavmeshAgent;
         _Aimer.m_targetObject = currenteTargetToShootForAimer;
         _PrefabShooter.m_autoFire = true;
+        // The moving mode's speed, so a soldier with a clear line to the target at once still
+        // walks or runs toward it.
+        _navmeshAgent.speed = _moveingMode == MoveingMode.run ? runAnimationSpeed : (_moveingMode == MoveingMode.walk ? walkAnimationSpeed : 0);
         // The check stops a second start from doubling the control loop; updateLookAt has no such
         // check, so each extra call adds another repeating invoke.
         if (!IsInvoking("updateEnemyControl"))
@@ -196,8 +199,8 @@ public class BBEnemyControllerNew : MonoBehaviour
         bool targetIsReached = false;
         NavMeshHit navMeshHit;
         // NavMeshAgent.Raycast returns true when it hits a navmesh edge, so a false result means a
-        // clear straight path, treated here as target reached.
-        bool noWalls = _navmeshAgent.Raycast(currenteTargetForNavmeshAgent.transform.position, out navMeshHit);
+        // clear straight path, treated here as target reached. With no target it is not cast.
+        bool noWalls = currenteTargetForNavmeshAgent && _navmeshAgent.Raycast(currenteTargetForNavmeshAgent.transform.position, out navMeshHit);
         if (!noWalls)
         {
             targetIsReached = true;

@@ -542,6 +542,9 @@ public class FpsTests : GameTest
 		Assert.True(Find("PanelPlayerDie").activeSelf && Find("CameraGameOver").activeSelf);
 		Assert.False(Find("Player").activeSelf);
 		Assert.Equal(0f, Get<Slider>("SliderPlayerLife").value);
+		// the soldier starts after the death: it finds no player to go for and fails at nothing
+		Do("wait 3");
+		Assert.DoesNotContain("NullReferenceException", Printed);
 	}
 
 	// Two levels of a multilevel game, each with one soldier.
