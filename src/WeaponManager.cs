@@ -272,12 +272,18 @@ public class WeaponManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Index-based version of SwitchWeapons used for remote commands; both indices must be valid
-    /// for the current allWeapons.
+    /// Index-based version of SwitchWeapons used for remote commands: activeWeaponIDX is a place in
+    /// the current allWeapons, newWeaponIDX a fixed slot of the full list, looked up in the
+    /// current allWeapons. A weapon the loadout does not hold is not switched to.
     /// </summary>
     public IEnumerator BBSwitchWeapons(int activeWeaponIDX, int newWeaponIDX)
     {
         Debug.Log("***BBSwitchWeapons*** activeWeaponIDX : "+ activeWeaponIDX + "  newWeaponIDX : "+ newWeaponIDX);
+        newWeaponIDX = allWeapons.IndexOf(allWeaponsDefault[newWeaponIDX]);
+        if (newWeaponIDX < 0)
+            yield break;
+        // The cycling keys go on from the weapon taken here.
+        index = newWeaponIDX;
         canSwitch = false;
         if (allWeapons[activeWeaponIDX].gameObject.activeSelf)
         {
@@ -293,8 +299,8 @@ public class WeaponManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Maps a weapon name to a fixed slot (0 knife, 1 Blaser ... 8 STW-25). This matches positions
-    /// only when allWeapons holds the full unfiltered list in that order. The current slot is the
+    /// Maps a weapon name to a fixed slot (0 knife, 1 Blaser ... 8 STW-25) of the full list in that
+    /// order, which BBSwitchWeapons finds in the current allWeapons. The current place is the
     /// first active weapon, or 0 if none is active.
     /// </summary>
     private void swiftCommandChangeWeapon(string _weapon)

@@ -489,6 +489,21 @@ public class FpsTests : GameTest
 	}
 
 	[Fact]
+	public void TheRemoteSwitchFindsItsWeaponInTheLevelsLoadout()
+	{
+		OpenEditor();
+		Type("set player 0 deagle blue 200", "create enemy tank 8 red 50");
+		Do("click ButtonPlayGamePanel", "frames 1");
+		// the loadout is the knife and the Deagle: the rocket launcher is not taken
+		Do("send Weapons swiftCommandChangeWeapon RPG", "wait 0.6", "send Weapons swiftCommandChangeWeapon Deagle", "wait 0.6");
+		Assert.Equal("Desert Eagle", Get<Text>("TextWeaponSelected").text);
+		Assert.False(Find("BallisticKnife").activeSelf || Find("RPG").activeSelf);
+		Do("key changeWep", "wait 0.6");
+		Assert.Equal("Knife", Get<Text>("TextWeaponSelected").text);
+		Assert.False(Find("Deagle").activeSelf);
+	}
+
+	[Fact]
 	public void KilledEnemiesReportAndTheLastWins()
 	{
 		OpenEditor();
