@@ -424,6 +424,8 @@ public class BBSoldierControl_3 : MonoBehaviour {
 			_Aimer.m_targetObject 				= currenteTargetToShootForAimer;
 			_PrefabShooter.m_autoFire 			= true;
 		} 
+		// Retargets every 0.5 s, and idles when no enemy is left.
+		InvokeRepeating ("updateStaffControl", 1, 0.5f);
 		InvokeRepeating("updateLookAt", 1,5f);
 	}
 

@@ -612,4 +612,41 @@ public class FpsTests : GameTest
 		Assert.Single(Enemies());
 		Assert.False(Get<GUITexture>("FadeScreen").enabled);
 	}
+
+	// An object named NAME under PARENT (the soldier scripts find their parts by name).
+	static GameObject Child(string name, GameObject parent) { GameObject g = new GameObject(name); g.transform.SetParent(parent.transform, false); return g; }
+
+	// A soldier of the player's side, set up as its code expects, goes for the nearest enemy.
+	[Fact]
+	public void AStaffSoldierGoesForTheNextEnemyAndIdlesWhenNoneIsLeft()
+	{
+		GameObject staff = new GameObject("Staff");
+		staff.SetActive(false);
+		staff.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		staff.AddComponent<Animation>();
+		Aimer aimer = staff.AddComponent<Aimer>();
+		PrefabShooter shooter = staff.AddComponent<PrefabShooter>();
+		BBSoldierControl_3 soldier = staff.AddComponent<BBSoldierControl_3>();
+		soldier._SoldierType = BBSoldierControl_3.SoldierType.isPlayerStaff;
+		soldier.particleRoot = staff;
+		GameObject particles = Child("Particles", staff);
+		foreach (string n in new[] { "Exit Smoke", "Muzzle Flash", "Smoke Torus" }) Child(n, particles);
+		Child("damageColliderSoldier", staff);
+		GameObject[] enemies = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			enemies[i] = new GameObject("Enemy" + i) { tag = "enemy" };
+			enemies[i].transform.position = new Vector3(0, 0, 10 + i * 10);
+			Child("damageColliderSoldier", enemies[i]);
+		}
+		staff.SetActive(true);
+		staff.SendMessage("_startMoveStaff", true);
+		Do("wait 10");
+		Object.Destroy(enemies[0]);
+		Do("wait 1");
+		Assert.Same(enemies[1].transform.Find("damageColliderSoldier").gameObject, aimer.m_targetObject);
+		Object.Destroy(enemies[1]);
+		Do("wait 1");
+		Assert.False(shooter.m_autoFire);
+		Assert.True(staff.GetComponent<Animation>().IsPlaying("IDLE"));
+	}
 }
