@@ -222,7 +222,7 @@ public class followCharNew : MonoBehaviour
                 InvokeRepeating("checkForNewTarget", 2, 2);
             }
         }
-        else
+        else if (go)
         {
             target = go.transform;
         }
@@ -279,7 +279,11 @@ public class followCharNew : MonoBehaviour
             }
         }else if (_AttakAT == AttakAT.levelObjective)
         {
-            target = go.transform;
+            go = GameObject.FindGameObjectWithTag(levelObjectiveTAG);
+            if (go)
+            {
+                target = go.transform;
+            }
         }
 
     }
@@ -298,7 +302,8 @@ public class followCharNew : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (!isStarted || useNavMesh)
+        // A helicopter with no target yet waits for checkForNewTarget to supply one.
+        if (!isStarted || useNavMesh || (isHELI && !target))
         {
             return;
         }
@@ -314,7 +319,7 @@ public class followCharNew : MonoBehaviour
             {
                 myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
 
-                // If the ground is 3 units below, GetHeliHeight returns 8, which is raised to 10
+                // If the ground is at height 3, GetHeliHeight returns 8, which is raised to 10
                 // and used as the new y.
                 float ha = GetHeliHeight();
 
@@ -364,8 +369,8 @@ public class followCharNew : MonoBehaviour
     }
 
     /// <summary>
-    /// Casts down from this object's own transform, not from myTransform. It returns 0 when the ray
-    /// hits nothing.
+    /// Casts down from this object's own transform, not from myTransform, and gives the height 5
+    /// units above the ground hit. It returns 0 when the ray hits nothing.
     /// </summary>
     float GetHeliHeight()
     {
@@ -374,7 +379,7 @@ public class followCharNew : MonoBehaviour
 
         if (Physics.Raycast(downRay, out hit))
         {
-            float newHeight = hit.distance + 5.0f;
+            float newHeight = hit.point.y + 5.0f;
 
             return newHeight;
         }

@@ -649,4 +649,48 @@ public class FpsTests : GameTest
 		Assert.False(shooter.m_autoFire);
 		Assert.True(staff.GetComponent<Animation>().IsPlaying("IDLE"));
 	}
+
+	// A unit of the attack script, set up as its code expects: a helicopter moves its father.
+	static followCharNew Attacker(GameObject g, followCharNew.AttakAT attack)
+	{
+		g.SetActive(false);
+		g.AddComponent<Aimer>();
+		g.AddComponent<PrefabShooter>();
+		followCharNew f = g.AddComponent<followCharNew>();
+		f.autoStart = true;
+		f._AttakAT = attack;
+		f.moveSpeed = 10;
+		f.rotationSpeed = 2;
+		return f;
+	}
+
+	[Fact]
+	public void AttackersWithNothingToAttackYetFlyOnOrWait()
+	{
+		GameObject ground = new GameObject("Ground");
+		ground.AddComponent<BoxCollider>().size = new Vector3(2000, 2, 2000);
+		ground.transform.position = new Vector3(0, -1, 0);
+		GameObject father = new GameObject("HeliFather");
+		father.transform.position = new Vector3(0, 10, 0);
+		followCharNew heli = Attacker(Child("Heli", father), followCharNew.AttakAT.levelObjective);
+		heli.isHELI = true;
+		heli.HeliFatherTransform = father.transform;
+		heli.choperRoot = Child("Choper", heli.gameObject);
+		GameObject jet = new GameObject("Jet");
+		Attacker(jet, followCharNew.AttakAT.turretEnemy);
+		heli.gameObject.SetActive(true);
+		jet.SetActive(true);
+		Do("wait 12");
+		GameObject objective = new GameObject("Objective") { tag = "levelObjective" };
+		objective.transform.position = new Vector3(0, 0, 500);
+		Do("wait 28");
+		// the helicopter took the objective and flies at it 10 over the ground
+		Assert.Same(objective.transform, heli.target);
+		Assert.True(father.transform.position.z > 10f);
+		Assert.Equal(10f, father.transform.position.y);
+		// the jet found no turret and flies on, firing ahead
+		Assert.True(jet.GetComponent<PrefabShooter>().m_autoFire);
+		Assert.Equal(35f, jet.transform.position.y);
+		Assert.DoesNotContain("NullReferenceException", Printed);
+	}
 }
