@@ -964,9 +964,12 @@ public class BBGameController : MonoBehaviour {
 
 				foreach(string str in  _BBProtocolController.enemyCreatedList)
 				{
+					// Play hides the placeholders of the soldiers only; tanks and helicopters keep theirs.
+					if(str.Contains ("tank") || str.Contains("helicopter"))
+					{
+						continue;
+					}
 					string [] enemyInfo = str.Split('#');				
-					// The placeholder lookup uses the soldier naming for every entry, so tank and
-					// helicopter entries also resolve through this name.
 					GameObject tmpEnemyGO = GameObject.Find("fakeCharacterEnemyBody_"+ enemyInfo[1] + "/marine");
 					tmpEnemyGO.GetComponent<MeshRenderer>().enabled = true;
 				}
@@ -1270,8 +1273,9 @@ public class BBGameController : MonoBehaviour {
 		Texture2D _img = new Texture2D(2,2);
 		_img = ES2.LoadImage(img);
 		
-		string myURL = "http://www.gamestore.example/apps/socialgameing/ES2.php?webfilename=" + img;
-		ES2Web web = new ES2Web(myURL + "&tag=" + img);
+		// The name holds '#', which would start the address's fragment unescaped.
+		string myURL = "http://www.gamestore.example/apps/socialgameing/ES2.php?webfilename=" + WWW.EscapeURL(img);
+		ES2Web web = new ES2Web(myURL + "&tag=" + WWW.EscapeURL(img));
 		
 		Debug.Log("-----------------------Uploading Personal Images----------------------------------->> : " + myURL + "&tag=" + img);
 		
