@@ -443,9 +443,8 @@ public class BBGameController : MonoBehaviour {
 	{
 		string cleanMessage = string.Empty;
 
-		// Counts every character below a space anywhere in the payload, then drops that many
-		// characters from the front. The result matches the intent only when all such characters
-		// sit at the start, as in "\r\nCMD" becoming "CMD".
+		// Counts every character below a space anywhere in the payload, then drops each of them,
+		// so "\r\nCMD" and "CMD\r\n" both become "CMD".
 		int numOfNonStandardChars = 0;
 		for(int x=0; x < message[1].Length; x++)
 		{
@@ -457,7 +456,7 @@ public class BBGameController : MonoBehaviour {
 
 		if(numOfNonStandardChars > 0)
 		{
-			cleanMessage = message[1].Substring(numOfNonStandardChars);
+			cleanMessage = System.Text.RegularExpressions.Regex.Replace(message[1], @"[\x00-\x1F]", "");
 		}
 		else
 		{
@@ -1430,24 +1429,27 @@ public class BBGameController : MonoBehaviour {
 			if(chechForEnemyExsits)
 			{
 				// The server records the file name first. The data upload starts only when it
-				// answers 1.
+				// answers 1, and its result is the message.
+				ES2Web web = null;
 				yield return StartCoroutine(BBStaticData.setPublishedGameFileName(toPublishCompleteDataFileName, BBStaticData.currentGameName, BBStaticData.creatingGameType.ToString(), tmpLevelCode.ToString(), (int value) => {
 					
 					if(value == 1)
 					{
 						//final upload published ok
 						string myURL = "http://www.gamestore.example/apps/socialgameing/ES2.php?webfilename=" + toPublishCompleteDataFileName;
-						ES2Web web = new ES2Web(myURL + "&tag=" + toPublishCompleteDataFileName);
-
-						StartCoroutine(web.Upload(finalListSaved));
-						
-						gotInfomessage("[SUCCESS]Game Published...");					
+						web = new ES2Web(myURL + "&tag=" + toPublishCompleteDataFileName);
 					}
 					else
 					{
 						gotInfomessage("[ERROR]Game NOT Published...");				
 					}
 				}));		
+				if(web != null)
+				{
+					yield return StartCoroutine(web.Upload(finalListSaved));
+
+					gotInfomessage(web.isError ? "[ERROR]Game NOT Published..." : "[SUCCESS]Game Published...");
+				}
 			}
 			else
 			{
