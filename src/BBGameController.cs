@@ -1276,7 +1276,7 @@ public class BBGameController : MonoBehaviour {
 		string myURL = "http://www.gamestore.example/apps/socialgameing/ES2.php?webfilename=" + WWW.EscapeURL(img);
 		ES2Web web = new ES2Web(myURL + "&tag=" + WWW.EscapeURL(img));
 		
-		Debug.Log("-----------------------Uploading Personal Images----------------------------------->> : " + myURL + "&tag=" + img);
+		Debug.Log("-----------------------Uploading Personal Images----------------------------------->> : " + myURL + "&tag=" + WWW.EscapeURL(img));
 		
 		yield return StartCoroutine(web.UploadImage(_img));
 		
