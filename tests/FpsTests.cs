@@ -502,6 +502,21 @@ public class FpsTests : GameTest
 	}
 
 	[Fact]
+	public void TheRemoteSwitchFindsItsWeaponInTheLevelsLoadout()
+	{
+		OpenEditor();
+		Type("set player 0 deagle blue 200", "create enemy tank 8 red 50");
+		Do("click ButtonPlayGamePanel", "frames 1");
+		// the loadout is the knife and the Deagle: the rocket launcher is not taken
+		Do("send Weapons swiftCommandChangeWeapon RPG", "wait 0.6", "send Weapons swiftCommandChangeWeapon Deagle", "wait 0.6");
+		Assert.Equal("Desert Eagle", Get<Text>("TextWeaponSelected").text);
+		Assert.False(Find("BallisticKnife").activeSelf || Find("RPG").activeSelf);
+		Do("key changeWep", "wait 0.6");
+		Assert.Equal("Knife", Get<Text>("TextWeaponSelected").text);
+		Assert.False(Find("Deagle").activeSelf);
+	}
+
+	[Fact]
 	public void KilledEnemiesReportAndTheLastWins()
 	{
 		OpenEditor();
@@ -555,6 +570,9 @@ public class FpsTests : GameTest
 		Assert.True(Find("PanelPlayerDie").activeSelf && Find("CameraGameOver").activeSelf);
 		Assert.False(Find("Player").activeSelf);
 		Assert.Equal(0f, Get<Slider>("SliderPlayerLife").value);
+		// the soldier starts after the death: it finds no player to go for and fails at nothing
+		Do("wait 3");
+		Assert.DoesNotContain("NullReferenceException", Printed);
 	}
 
 	// Two levels of a multilevel game, each with one soldier.
@@ -606,5 +624,86 @@ public class FpsTests : GameTest
 		Assert.False(Find("CameraDevelop").activeSelf);
 		Assert.Single(Enemies());
 		Assert.False(Get<GUITexture>("FadeScreen").enabled);
+	}
+
+	// An object named NAME under PARENT (the soldier scripts find their parts by name).
+	static GameObject Child(string name, GameObject parent) { GameObject g = new GameObject(name); g.transform.SetParent(parent.transform, false); return g; }
+
+	// A soldier of the player's side, set up as its code expects, goes for the nearest enemy.
+	[Fact]
+	public void AStaffSoldierGoesForTheNextEnemyAndIdlesWhenNoneIsLeft()
+	{
+		GameObject staff = new GameObject("Staff");
+		staff.SetActive(false);
+		staff.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		staff.AddComponent<Animation>();
+		Aimer aimer = staff.AddComponent<Aimer>();
+		PrefabShooter shooter = staff.AddComponent<PrefabShooter>();
+		BBSoldierControl_3 soldier = staff.AddComponent<BBSoldierControl_3>();
+		soldier._SoldierType = BBSoldierControl_3.SoldierType.isPlayerStaff;
+		soldier.particleRoot = staff;
+		GameObject particles = Child("Particles", staff);
+		foreach (string n in new[] { "Exit Smoke", "Muzzle Flash", "Smoke Torus" }) Child(n, particles);
+		Child("damageColliderSoldier", staff);
+		GameObject[] enemies = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			enemies[i] = new GameObject("Enemy" + i) { tag = "enemy" };
+			enemies[i].transform.position = new Vector3(0, 0, 10 + i * 10);
+			Child("damageColliderSoldier", enemies[i]);
+		}
+		staff.SetActive(true);
+		staff.SendMessage("_startMoveStaff", true);
+		Do("wait 10");
+		Object.Destroy(enemies[0]);
+		Do("wait 1");
+		Assert.Same(enemies[1].transform.Find("damageColliderSoldier").gameObject, aimer.m_targetObject);
+		Object.Destroy(enemies[1]);
+		Do("wait 1");
+		Assert.False(shooter.m_autoFire);
+		Assert.True(staff.GetComponent<Animation>().IsPlaying("IDLE"));
+	}
+
+	// A unit of the attack script, set up as its code expects: a helicopter moves its father.
+	static followCharNew Attacker(GameObject g, followCharNew.AttakAT attack)
+	{
+		g.SetActive(false);
+		g.AddComponent<Aimer>();
+		g.AddComponent<PrefabShooter>();
+		followCharNew f = g.AddComponent<followCharNew>();
+		f.autoStart = true;
+		f._AttakAT = attack;
+		f.moveSpeed = 10;
+		f.rotationSpeed = 2;
+		return f;
+	}
+
+	[Fact]
+	public void AttackersWithNothingToAttackYetFlyOnOrWait()
+	{
+		GameObject ground = new GameObject("Ground");
+		ground.AddComponent<BoxCollider>().size = new Vector3(2000, 2, 2000);
+		ground.transform.position = new Vector3(0, -1, 0);
+		GameObject father = new GameObject("HeliFather");
+		father.transform.position = new Vector3(0, 10, 0);
+		followCharNew heli = Attacker(Child("Heli", father), followCharNew.AttakAT.levelObjective);
+		heli.isHELI = true;
+		heli.HeliFatherTransform = father.transform;
+		heli.choperRoot = Child("Choper", heli.gameObject);
+		GameObject jet = new GameObject("Jet");
+		Attacker(jet, followCharNew.AttakAT.turretEnemy);
+		heli.gameObject.SetActive(true);
+		jet.SetActive(true);
+		Do("wait 12");
+		GameObject objective = new GameObject("Objective") { tag = "levelObjective" };
+		objective.transform.position = new Vector3(0, 0, 500);
+		Do("wait 28");
+		// the helicopter took the objective and flies at it 10 over the ground
+		Assert.Same(objective.transform, heli.target);
+		Assert.True(father.transform.position.z > 10f);
+		Assert.Equal(10f, father.transform.position.y);
+		// the jet found no turret and flies on, firing ahead
+		Assert.True(jet.GetComponent<PrefabShooter>().m_autoFire);
+		Assert.Equal(35f, jet.transform.position.y);
+		Assert.DoesNotContain("NullReferenceException", Printed);
 	}
 }
