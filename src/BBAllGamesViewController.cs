@@ -338,7 +338,7 @@ public class BBAllGamesViewController : MonoBehaviour {
 			
 			if (giaPresente == false)
 			{
-				GameObject NewObj = (GameObject)Instantiate(viewGamesItem);
+				GameObject NewObj = Instantiate(viewGamesItem);
 				NewObj.transform.SetParent(PanelDataRoot.transform, false);
 				NewObj.name = theButtonName;
 				
