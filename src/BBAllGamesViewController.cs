@@ -259,11 +259,11 @@ public class BBAllGamesViewController : MonoBehaviour {
 			country = raw.country;
 		}
 		
-		Texture aTCountry =  BBStaticData.getTextureByCountryCode(country);
-		NewObj.transform.Find ("ImageCountry").GetComponent<RawImage> ().texture = aTCountry;
+		Texture countryTexture =  BBStaticData.getTextureByCountryCode(country);
+		NewObj.transform.Find ("ImageCountry").GetComponent<RawImage> ().texture = countryTexture;
 		
-		Texture aT = Resources.Load ("playerAvatar_" + raw.userIcon) as Texture;
-		NewObj.transform.Find ("ImageGameIcon").GetComponent<RawImage> ().texture = aT;
+		Texture avatarTexture = Resources.Load ("playerAvatar_" + raw.userIcon) as Texture;
+		NewObj.transform.Find ("ImageGameIcon").GetComponent<RawImage> ().texture = avatarTexture;
 		
 		
 		//add subclass button action
@@ -351,11 +351,11 @@ public class BBAllGamesViewController : MonoBehaviour {
 				string country = "EN";
 				country = raw.country;
 				
-				Texture aTCountry =  BBStaticData.getTextureByCountryCode(country);
-				NewObj.transform.Find ("ImageCountry").GetComponent<RawImage> ().texture = aTCountry;
+				Texture countryTexture =  BBStaticData.getTextureByCountryCode(country);
+				NewObj.transform.Find ("ImageCountry").GetComponent<RawImage> ().texture = countryTexture;
 				
-				Texture aT = Resources.Load ("playerAvatar_" + raw.userIcon) as Texture;
-				NewObj.transform.Find ("ImageGameIcon").GetComponent<RawImage> ().texture = aT;
+				Texture avatarTexture = Resources.Load ("playerAvatar_" + raw.userIcon) as Texture;
+				NewObj.transform.Find ("ImageGameIcon").GetComponent<RawImage> ().texture = avatarTexture;
 				
 				
 				//add subclass button action
