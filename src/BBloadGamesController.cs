@@ -332,10 +332,10 @@ public class BBLoadGamesController : MonoBehaviour {
 							}
 
 							// delete personal images if someone already maked a game
-							string tempFileNON = PlayerPrefs.GetString("PlayerNickName") + "_listOfPersonalImages";
-							if(ES2.Exists(tempFileNON))
+							string personalImagesListFile = PlayerPrefs.GetString("PlayerNickName") + "_listOfPersonalImages";
+							if(ES2.Exists(personalImagesListFile))
 							{
-								ES2.Delete(tempFileNON);
+								ES2.Delete(personalImagesListFile);
 							}
 
 							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "Delete Game Success";
@@ -373,10 +373,10 @@ public class BBLoadGamesController : MonoBehaviour {
 							}
 
 							// delete personal images if someone already maked a game
-							string tempFileNON = PlayerPrefs.GetString("PlayerNickName") + "_listOfPersonalImages";
-							if(ES2.Exists(tempFileNON))
+							string personalImagesListFile = PlayerPrefs.GetString("PlayerNickName") + "_listOfPersonalImages";
+							if(ES2.Exists(personalImagesListFile))
 							{
-								ES2.Delete(tempFileNON);
+								ES2.Delete(personalImagesListFile);
 							}
 							
 							GameObject.Find("TextAlertDeleteGameResult").GetComponent<Text>().text = "Delete Game Success";
@@ -537,8 +537,8 @@ public class BBLoadGamesController : MonoBehaviour {
 		bool isMultilevelGame = false;
 
 		// on playing game hide button
-		GameObject bod = GameObject.Find("ButtonsOnDownloadGame");
-		if(bod != null) bod.SetActive(false);
+		GameObject buttonsOnDownloadGame = GameObject.Find("ButtonsOnDownloadGame");
+		if(buttonsOnDownloadGame != null) buttonsOnDownloadGame.SetActive(false);
 
 
 		// divide the line
