@@ -413,9 +413,9 @@ public class BBCreateGameController : MonoBehaviour {
 						PlayerPrefs.SetInt ("multilevelMaxLev", int.Parse (PlayerGameTableAllRows.levelCode));
 
 
-						StartCoroutine (BBStaticData.insertNewGame (PlayerGameTableAllRows, (value2) => {
+						StartCoroutine (BBStaticData.insertNewGame (PlayerGameTableAllRows, (inserted) => {
 			
-							bool resp = value2;
+							bool resp = inserted;
 							Debug.Log ("insertNewGame Result---> : " + resp);
 			
 							// On success, start edit replaces create and the values are kept for
