@@ -108,22 +108,22 @@ public class BBGetNickController : MonoBehaviour {
 		{
 			newURL = "http://www.gameserver.example/apps/socialgameing/insert_nick.php";
 			
-			WWWForm form2 = new WWWForm();
-			form2.AddField("name", nickName);	
-			form2.AddField("country", PlayerPrefs.GetString("countryCode"));	
+			WWWForm insertForm = new WWWForm();
+			insertForm.AddField("name", nickName);	
+			insertForm.AddField("country", PlayerPrefs.GetString("countryCode"));	
 			
-			WWW www2 = new WWW(newURL, form2);
-			yield return www2;
+			WWW insertWww = new WWW(newURL, insertForm);
+			yield return insertWww;
 			
-			if(!string.IsNullOrEmpty(www2.error))
+			if(!string.IsNullOrEmpty(insertWww.error))
 			{
-				print("There was an error posting the high score: " + www2.error);			
+				print("There was an error posting the high score: " + insertWww.error);			
 				retValue("COMERROR");
 			}
 			else
 			{
 				retValue("OK");
-				print("OK : " + www2.text);	
+				print("OK : " + insertWww.text);	
 				// The nickname is saved to PlayerPrefs only after the insert request succeeds.
 				PlayerPrefs.SetString("PlayerNickName", nickName);  	
 			}
