@@ -65,12 +65,12 @@ public class BBDinamicButtonController : MonoBehaviour {
 	public void gotButtonDeleteOnMacView(GameObject _go)
 	{
 		// Whichever of the two panels is active receives the text.
-		GameObject handle1 = GameObject.Find ("PanelSaveImagesIPHONE");
-		if (handle1)
-		handle1.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
+		GameObject iphonePanel = GameObject.Find ("PanelSaveImagesIPHONE");
+		if (iphonePanel)
+		iphonePanel.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
 
-		GameObject handle2 = GameObject.Find ("PanelSaveImagesMac");
-		if (handle2)
-		handle2.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
+		GameObject macPanel = GameObject.Find ("PanelSaveImagesMac");
+		if (macPanel)
+		macPanel.SendMessage ("gotDeleteImageButton", textOnMacView.text, SendMessageOptions.DontRequireReceiver);
 	}
 }
