@@ -272,8 +272,8 @@ public class BBMainMenuController : MonoBehaviour
 				Debug.Log ("getGeneralInfo ----->> useCheckMulti : " + value);
 
 				if(value == "1") {
-					GameObject obj = GameObject.FindGameObjectWithTag("blood");
-					if(obj) {
+					GameObject bloodObject = GameObject.FindGameObjectWithTag("blood");
+					if(bloodObject) {
 					}
 				}
 			}
