@@ -15,9 +15,6 @@ using System.Xml.Serialization;
 
 public class BBTranslateText : MonoBehaviour
 {
-	static Dictionary<string, int> la;
-	static Dictionary<string, int> lb;
-	static Dictionary<string, int> lc;
 
 	// Use this for initialization
 	void Start () 
