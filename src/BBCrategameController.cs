@@ -1534,7 +1534,7 @@ public class BBCrategameController : MonoBehaviour {
 
 					Quaternion rot = Quaternion.LookRotation (startingAIPosition);
 
-					GameObject newAICar = Instantiate (toInstantiateAICars [carCodeFordirection], posRadar, rot) as GameObject;
+					GameObject newAICar = Instantiate (toInstantiateAICars [carCodeFordirection], posRadar, rot);
 					// "#i#" in the name lets gotCarPassingStartingLine find this car's entry in
 					// aiCarsListOnRace by index.
 					newAICar.name =  i.ToString () + "_" + newAICar.name + "#" + i.ToString () + "#";
@@ -1597,7 +1597,7 @@ public class BBCrategameController : MonoBehaviour {
         Debug.Log ("SpawnVehicle ------------------------------------->>>>>>>>>>>>>>>>>>>vehiclesMobile[vehicle] : " + vehiclesMobile[vehicle].name);
 
         spawnPoint = BBStaticData.carStartAtPosition;
-				newVehicle = Instantiate(spawningCar, spawnPoint, Quaternion.LookRotation (spawnRot, GlobalControl.worldUpDir)) as GameObject;
+				newVehicle = Instantiate(spawningCar, spawnPoint, Quaternion.LookRotation (spawnRot, GlobalControl.worldUpDir));
 				newVehicle.GetComponent<Rigidbody>().drag = getPerformanceReduction (BBStaticData.currentRacePerformanceReduction);
 				newVehicle.GetComponent<FlipControl> ().enabled = false;
 

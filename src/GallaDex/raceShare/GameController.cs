@@ -204,7 +204,7 @@ public class GameController : MonoBehaviour {
 
 
         SliderLoading = GameObject.Find("SliderLoading").GetComponent<Slider>();
-        raceTrack = (GameObject)Instantiate(levelTrackList[levelToStart]);
+        raceTrack = Instantiate(levelTrackList[levelToStart]);
         // Removes Unity's "(Clone)" suffix. The track name is used as the leaderboard key and
         // inside file names, so it has to match the prefab name exactly.
         raceTrack.name = levelTrackList[levelToStart].name;
@@ -401,7 +401,7 @@ public class GameController : MonoBehaviour {
                             tmpData2.prefixFileName = sdList[a].uniqueIdentifier;
                             // The first samples set the ghost's spawn pose. An empty downloaded
                             // list throws here.
-                            tmpData2.instantiatedCar = (GameObject)Instantiate(tmpData2.car.gameObject, tmpData2.raceDataCarPOS[0], tmpData2.raceDataCarROT[0]);
+                            tmpData2.instantiatedCar = Instantiate(tmpData2.car.gameObject, tmpData2.raceDataCarPOS[0], tmpData2.raceDataCarROT[0]);
                        
                             // Waits a frame so the new ghost is fully initialised before its
                             // children and components are looked up.
@@ -1042,7 +1042,7 @@ public class GameController : MonoBehaviour {
             List<Quaternion> tmpDataListQ = CommonData.getQUAListFromString(tmpData);
             data[a].raceDataCarROT = tmpDataListQ;
 
-            data[a].instantiatedCar = (GameObject)Instantiate(data[a].car.gameObject, data[a].raceDataCarPOS[0], data[a].raceDataCarROT[0]);
+            data[a].instantiatedCar = Instantiate(data[a].car.gameObject, data[a].raceDataCarPOS[0], data[a].raceDataCarROT[0]);
 
             print("loadOthersPlayerCarData : " + data[a].raceDataCarPOS.Count);
         }
