@@ -87,11 +87,7 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 		string toPublishCompleteDataFileName_name	= "carRaceName_"    +nick+"_"+level;
 		string toPublishCompleteDataFileName_general= "carRaceGeneral_" +nick+"_"+level;
 
-		string toCheckName	= "trackName_" +nick+"_"+level;
-		string toCheckgeneral			= "trackGeneralSettings_" +nick+"_"+level;
 
-		List<string> name_List = new List<string>();
-		List<string> general_List = new List<string> ();
 
 		yield return new WaitForSeconds(0.01f);
 
@@ -101,11 +97,9 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 
 			StartCoroutine(DownLoadFileFromWeb(toPublishCompleteDataFileName_name, delegate (List<string> value) {
 					if(value != null){
-						name_List = value;
 
 				StartCoroutine(DownLoadFileFromWeb(toPublishCompleteDataFileName_general, delegate (List<string> value2) {
 					if(value2 != null){
-						general_List = value2;
 
 
 						BBStaticData.currentGameIsForPlay = true;
@@ -359,7 +353,6 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 
 		Text TextMessageOnCommandView = GameObject.Find ("TextMessageOnCommandView").GetComponent<Text> ();
 
-		bool foundAtTeListOneFile = false;
 
 
 		string nick = PlayerPrefs.GetString("PlayerNickName");

@@ -1208,7 +1208,6 @@ public class BBCrategameController : MonoBehaviour {
 			string[] progrCode = allTRackParts [i].name.Split ('#');
 
 
-			GameObject result = null;
 
 			int possibleNext = 0;
 
@@ -1232,7 +1231,6 @@ public class BBCrategameController : MonoBehaviour {
 				if(possibleNext != -1){
 
 					if (go.name.Contains ("#" + possibleNext.ToString () + "#")) {
-						result = go;	
 						float dist = Vector3.Distance(allTRackParts[i].transform.position, go.transform.position);					
 						// 150 units is the largest gap allowed between parts with consecutive
 						// numbers. A larger gap means the numbered parts do not touch. lastError
@@ -1280,9 +1278,6 @@ public class BBCrategameController : MonoBehaviour {
                 if (startTouch == listForAI.Count)
                 {
                     
-                    Vector3 heading = listForAI[0].transform.position - listForAI[startTouch - 1].transform.position;
-                    float distance = heading.magnitude;
-                    Vector3 toTargetnormalized = heading / distance;
 
                     Transform aiControlT = listForAI[0].transform.Find("aiControl");
                     aiControlT.gameObject.name = "aiControl_#" + j.ToString() + "#";
@@ -1443,7 +1438,6 @@ public class BBCrategameController : MonoBehaviour {
 
 				int currentPart = int.Parse (s [1]);
 
-				GameObject referenceSearched = null;
 
 				if(currentPart != -1){
 					// The part whose number equals successProgressive, which is the count of
@@ -1458,7 +1452,6 @@ public class BBCrategameController : MonoBehaviour {
 								if (currentPart + 1 == 8){
 									print ("888888888888");							
 								}
-								referenceSearched = go;	
 								allCrossRef = go;
 								break;
 							}
@@ -1470,7 +1463,6 @@ public class BBCrategameController : MonoBehaviour {
 						{
 							if (go.name.Contains("#" + (currentPart + 1).ToString () + "#"))
 							{
-								referenceSearched = go;							
 								break;
 							}
 						}
