@@ -226,10 +226,10 @@ public class BBCrategameController : MonoBehaviour {
 			return;
 		}
 
-		Text t = currentGOWorkingOnProgressive.GetComponentInChildren<Text> ();
+		Text progressiveText = currentGOWorkingOnProgressive.GetComponentInChildren<Text> ();
 
-		if (t != null) {
-			t.text = InputFieldProgressiveForAI.text;
+		if (progressiveText != null) {
+			progressiveText.text = InputFieldProgressiveForAI.text;
 		}
 
 		PanelSetProgressive.SetActive (false);
@@ -338,9 +338,9 @@ public class BBCrategameController : MonoBehaviour {
 		if (!BBStaticData.currentGameIsForPlay) {			
 			currentTrackID = getTrackID();
 			if(currentTrackID == -1){				
-				Text tt = GameObject.Find ("TextMessageInfo").GetComponent<Text>();
-				tt.text = "Max Tracks Allowed : " + 5.ToString ();
-				tt.color = Color.red;				
+				Text textMessageInfo = GameObject.Find ("TextMessageInfo").GetComponent<Text>();
+				textMessageInfo.text = "Max Tracks Allowed : " + 5.ToString ();
+				textMessageInfo.color = Color.red;				
 			}
 		}
 
@@ -642,8 +642,8 @@ public class BBCrategameController : MonoBehaviour {
 			GameObject go = GameObject.Find ("Slot (" + i.ToString () + ")");
 			// Renames each palette piece to its sprite name, which the load and save code match
 			// on.
-			Transform mytr = go.transform.Find ("1_1");
-			mytr.name = mytr.GetComponent<Image> ().sprite.name;
+			Transform palettePiece = go.transform.Find ("1_1");
+			palettePiece.name = palettePiece.GetComponent<Image> ().sprite.name;
 		}
 	}
 
@@ -793,28 +793,28 @@ public class BBCrategameController : MonoBehaviour {
 
             Image[] allImages = panelPartsTransform.GetComponentsInChildren<Image> ();
 
-			Transform myTransformBGCl = null;
+			Transform palettePiece = null;
 
 			foreach (Image go in allImages) {				
 				// A sprite is looked up by name among the palette images and reparented into the
 				// cell, so each palette piece can fill only one cell. titleName carries over from
 				// the previous entry when the prefix is not known.
 				if (go.sprite.name == titleName) {
-					myTransformBGCl = go.transform;
+					palettePiece = go.transform;
 					break;
 				}
 			}
 
 			GameObject toReplaceOnSlot = GameObject.Find ("TextTrakPos_" + positionId);
 
-			myTransformBGCl.parent = toReplaceOnSlot.transform;
+			palettePiece.parent = toReplaceOnSlot.transform;
 
-			myTransformBGCl.localPosition = Vector3.zero;
+			palettePiece.localPosition = Vector3.zero;
 
 			if (progressive != "-1") {
 				GameObject textProgressOnTrackParts = Instantiate (Resources.Load ("textOnTrackPart")) as GameObject;
 				textProgressOnTrackParts.GetComponent<Text>().text = progressive;
-				textProgressOnTrackParts.transform.SetParent(myTransformBGCl);
+				textProgressOnTrackParts.transform.SetParent(palettePiece);
 				textProgressOnTrackParts.transform.localPosition = Vector3.zero;
 
 				textProgressOnTrackParts.transform.localScale = new Vector3(1f,1f,1f);
@@ -877,13 +877,13 @@ public class BBCrategameController : MonoBehaviour {
 			// The settings are saved under currentTrackID, so it follows the new track.
 			currentTrackID = localTrackID;
 
-			UnityEngine.UI.Dropdown.OptionData optiond = new UnityEngine.UI.Dropdown.OptionData (localTrackID.ToString ());
-			Dropdown d = GameObject.Find ("DropdownLoadTrack").GetComponent<Dropdown> ();
+			UnityEngine.UI.Dropdown.OptionData newTrackOption = new UnityEngine.UI.Dropdown.OptionData (localTrackID.ToString ());
+			Dropdown tracksDropDown = GameObject.Find ("DropdownLoadTrack").GetComponent<Dropdown> ();
 			// With no saved track the list already holds the placeholder "0", the new id.
-			if (localTrackID >= d.options.Count) {
-				d.options.Add (optiond);
+			if (localTrackID >= tracksDropDown.options.Count) {
+				tracksDropDown.options.Add (newTrackOption);
 			}
-			d.value = d.options.Count - 1;
+			tracksDropDown.value = tracksDropDown.options.Count - 1;
 
 			Debug.Log ("-----------------createNewcreateNew-------------------------------localTrackID ------------------>>  : " + localTrackID + " createNew : " + createNew);
 
@@ -1011,11 +1011,11 @@ public class BBCrategameController : MonoBehaviour {
 					print ("-----------------------canInsert-------------------------popolateTrack ------------------>> canInsert : " + canInsert + " toInstantiate : " + prefabPath);
 
                     GameObject toInstantiate = null;
-                    foreach (GameObject go2 in toInstantiateComponent)
+                    foreach (GameObject partPrefab in toInstantiateComponent)
                     {
-                        if (go2.name == prefabPath)
+                        if (partPrefab.name == prefabPath)
                         {
-                            toInstantiate = Instantiate(go2);
+                            toInstantiate = Instantiate(partPrefab);
                             break;
                         }
                     }
@@ -1120,8 +1120,8 @@ public class BBCrategameController : MonoBehaviour {
 
 		} else {
 			if (_go != null) {
-				Button tt = _go.GetComponent<Button>();
-				if (tt != null) {
+				Button senderButton = _go.GetComponent<Button>();
+				if (senderButton != null) {
 					TextMessageOnCommandView.text = "Not enough track parts and at the least 6...";			
 					Invoke ("hideTextMessage", 12f);			
 					_go.GetComponent<Button> ().interactable = true;
@@ -1517,9 +1517,9 @@ public class BBCrategameController : MonoBehaviour {
 
 				// Skips creating a car whose clone already exists under this name, so repeated
 				// test runs do not stack duplicates.
-				GameObject t = GameObject.Find ( i.ToString () + "_trackCarAICode_" + carCodeFordirection.ToString() + "(Clone)#" + i.ToString () + "#");						
+				GameObject existingAICar = GameObject.Find ( i.ToString () + "_trackCarAICode_" + carCodeFordirection.ToString() + "(Clone)#" + i.ToString () + "#");						
 
-				if(t == null){
+				if(existingAICar == null){
 
 					Vector3 posRadar = allCrossRef.transform.Find("startLine/CrossingAI_" + i.ToString ()).position;
 					posRadar = new Vector3(posRadar.x, posRadar.y + 1, posRadar.z);
@@ -1762,10 +1762,10 @@ public class BBCrategameController : MonoBehaviour {
 						if (_go.name.Contains ("#" + i.ToString () + "#")) {
 							Debug.Log ("aiCarsListOnRace : " + _go.name + " : " + aiCarsListOnRace[i].started);
 							if(aiCarsListOnRace [i].started){
-								int ct = aiCarsListOnRace [i].lapDoneCounter;
-								ct += 1;
-								aiCarsListOnRace [i].lapDoneCounter = ct;
-								if (ct == BBStaticData.currentRaceLapsNumber) {
+								int lapsDone = aiCarsListOnRace [i].lapDoneCounter;
+								lapsDone += 1;
+								aiCarsListOnRace [i].lapDoneCounter = lapsDone;
+								if (lapsDone == BBStaticData.currentRaceLapsNumber) {
 									executeReaceEnds (false);
 								}
 							}else{
@@ -1832,24 +1832,24 @@ public class BBCrategameController : MonoBehaviour {
 
 	private void settingBasedOnDirection(){
 
-		GameObject xx = null;
+		GameObject partNumberOne = null;
 
 		GameObject[] allTRackParts = GameObject.FindGameObjectsWithTag ("trackPart");
 		foreach (GameObject goPosForCarAI in allTRackParts) {
 			if (goPosForCarAI.name.Contains ("#1#")) {
-				xx = goPosForCarAI;
+				partNumberOne = goPosForCarAI;
 				break;
 			}
 		}
 
 
 
-		// Requires a part named "#1#". If none exists, xx is null and the spawn fails.
-		newVehicle.transform.LookAt (xx.transform);
+		// Requires a part named "#1#". If none exists, partNumberOne is null and the spawn fails.
+		newVehicle.transform.LookAt (partNumberOne.transform);
 
 
 
-		Vector3 heading = xx.transform.position - newVehicle.transform.position;
+		Vector3 heading = partNumberOne.transform.position - newVehicle.transform.position;
 		float distance = heading.magnitude;
 		Vector3 toTargetnormalized = heading / distance;
 
@@ -2067,8 +2067,8 @@ public class BBCrategameController : MonoBehaviour {
 	}
 
 
-	public void onChangeLightColor (Toggle t){
-		BBStaticData.wantLightColor = t.isOn;
+	public void onChangeLightColor (Toggle toggle){
+		BBStaticData.wantLightColor = toggle.isOn;
 	}
 
 	public void setAllOthersModelColor(Dropdown dp){
@@ -2079,11 +2079,11 @@ public class BBCrategameController : MonoBehaviour {
 
 		//first capital
 
-		string s_tmp = _col.ToLower ();
+		string lowerCaseColor = _col.ToLower ();
 
-		string colorCode = s_tmp;
+		string colorCode = lowerCaseColor;
 
-		switch (s_tmp) {
+		switch (lowerCaseColor) {
 			case  "blue" :				
 				colorCode = "Blue";
 				break;
@@ -2269,10 +2269,10 @@ public class BBCrategameController : MonoBehaviour {
 						break;
 					case "rendererColor":
 						BBStaticData.currentRendererColor = splitted [1];						
-						Dropdown d = GameObject.Find ("DropdownRendererColor").GetComponent<Dropdown>();
-						for(int i = 0; i < d.options.Count; i++){
-							if (d.options [i].text == splitted [1]) {
-								d.value = i;
+						Dropdown rendererColorDropDown = GameObject.Find ("DropdownRendererColor").GetComponent<Dropdown>();
+						for(int i = 0; i < rendererColorDropDown.options.Count; i++){
+							if (rendererColorDropDown.options [i].text == splitted [1]) {
+								rendererColorDropDown.value = i;
 								break;
 							}
 						}
@@ -2298,32 +2298,32 @@ public class BBCrategameController : MonoBehaviour {
 						GameObject.Find ("DropdownLoadTrack").GetComponent<Dropdown> ().value = int.Parse (splitted [1]);
 						break;
 					case "carAutoShift":
-						bool v = false;
+						bool autoShiftOn = false;
 						if (splitted [1] == "True") {
-							v = true;
+							autoShiftOn = true;
 						}
-						GameObject.Find ("TogglePlayerCarAutoGear").GetComponent<Toggle> ().isOn = v;
+						GameObject.Find ("TogglePlayerCarAutoGear").GetComponent<Toggle> ().isOn = autoShiftOn;
 						break;
 					case "carAssist":
-						bool v2 = false;
+						bool assistOn = false;
 						if (splitted [1] == "True") {
-							v2 = true;
+							assistOn = true;
 						}
-						GameObject.Find ("TogglePlayerCarAssistant").GetComponent<Toggle> ().isOn = v2;
+						GameObject.Find ("TogglePlayerCarAssistant").GetComponent<Toggle> ().isOn = assistOn;
 						break;
 					case "carStuntMode":
-						bool v3 = false;
+						bool stuntModeOn = false;
 						if (splitted [1] == "True") {
-							v3 = true;
+							stuntModeOn = true;
 						}
-						GameObject.Find ("TogglePlayerCarStuntMode").GetComponent<Toggle> ().isOn = v3;
+						GameObject.Find ("TogglePlayerCarStuntMode").GetComponent<Toggle> ().isOn = stuntModeOn;
 						break;
 					case "camStayFlat":
-						bool v4 = false;
+						bool stayFlatOn = false;
 						if (splitted [1] == "True") {
-							v4 = true;
+							stayFlatOn = true;
 						}
-						GameObject.Find ("TogglePlayerCarFlatCamera").GetComponent<Toggle> ().isOn = v4;
+						GameObject.Find ("TogglePlayerCarFlatCamera").GetComponent<Toggle> ().isOn = stayFlatOn;
 						break;
 					case "playerCarColor":
 						BBStaticData.currentPlayerCarColor = getMaterialByCode (getMaterialIDByColorName (splitted [1]));
@@ -2612,9 +2612,9 @@ public class BBCrategameController : MonoBehaviour {
 		}
 		web.SaveToFile (_file);
 
-		Texture2D t = ES2.LoadImage(_file);
+		Texture2D texture = ES2.LoadImage(_file);
 
-		retValue (t);
+		retValue (texture);
 	}
 	
 	
