@@ -209,12 +209,12 @@ public class GameController : MonoBehaviour {
         // inside file names, so it has to match the prefab name exactly.
         raceTrack.name = levelTrackList[levelToStart].name;
 
-        DataOnTrackPrefab[] doT = raceTrack.GetComponentsInChildren<DataOnTrackPrefab>();
-        for (int a = 0; a < doT.Length; a++)
+        DataOnTrackPrefab[] trackPartsData = raceTrack.GetComponentsInChildren<DataOnTrackPrefab>();
+        for (int a = 0; a < trackPartsData.Length; a++)
         {
-            if (doT[a].KartTrackTrees != null)
+            if (trackPartsData[a].KartTrackTrees != null)
             {
-                doT[a].KartTrackTrees.SetActive (false);
+                trackPartsData[a].KartTrackTrees.SetActive (false);
             }
         }
 
@@ -326,8 +326,8 @@ public class GameController : MonoBehaviour {
                         queryResponse = 0;
                         queryResponseData = string.Empty;
                        
-                        PlayerCardata tmpData2 = new PlayerCardata();
-                        tmpData2.car = gostCarPrefab.transform;
+                        PlayerCardata ghostCarData = new PlayerCardata();
+                        ghostCarData.car = gostCarPrefab.transform;
                         
                         tmpData = string.Empty;
                         print("******************* f_Name ***************** : " + f_Name + " : " + sdList[a].nick);
@@ -351,7 +351,7 @@ public class GameController : MonoBehaviour {
                             CommonData.saveTextFile(f_Name, tmpData);
                         }
                         List<Vector3> tmpDataListV3 = CommonData.getV3ListFromString(tmpData);
-                        tmpData2.raceDataCarPOS = tmpDataListV3;
+                        ghostCarData.raceDataCarPOS = tmpDataListV3;
 
 
                         f_Name = sdList[a].uniqueIdentifier + "_ROT_" + CommonStaticData.ToHexString(raceTrack.name);
@@ -397,11 +397,11 @@ public class GameController : MonoBehaviour {
 
 
                             List<Quaternion> tmpDataListQ = CommonData.getQUAListFromString(tmpData);
-                            tmpData2.raceDataCarROT = tmpDataListQ;
-                            tmpData2.prefixFileName = sdList[a].uniqueIdentifier;
+                            ghostCarData.raceDataCarROT = tmpDataListQ;
+                            ghostCarData.prefixFileName = sdList[a].uniqueIdentifier;
                             // The first samples set the ghost's spawn pose. An empty downloaded
                             // list throws here.
-                            tmpData2.instantiatedCar = Instantiate(tmpData2.car.gameObject, tmpData2.raceDataCarPOS[0], tmpData2.raceDataCarROT[0]);
+                            ghostCarData.instantiatedCar = Instantiate(ghostCarData.car.gameObject, ghostCarData.raceDataCarPOS[0], ghostCarData.raceDataCarROT[0]);
                        
                             // Waits a frame so the new ghost is fully initialised before its
                             // children and components are looked up.
@@ -409,35 +409,35 @@ public class GameController : MonoBehaviour {
                         
                             if (!levelIsDayTimeRace[levelToStart])
                             {
-                                tmpData2.instantiatedCar.GetComponent<GhostCarController>().lightNightRace.SetActive(true);
+                                ghostCarData.instantiatedCar.GetComponent<GhostCarController>().lightNightRace.SetActive(true);
                             }
 
-                            tmpData2.nickText = tmpData2.instantiatedCar.transform.Find("Canvas/TextNickName").GetComponent<Text>();
-                            tmpData2.nickText.text = sdList[a].nick;
-                            tmpData2.positionText = tmpData2.instantiatedCar.transform.Find("Canvas/TextPosition").GetComponent<Text>();
-                            tmpData2.positionText.text = sdList[a].position;
-                            tmpData2.raceTime = tmpData2.instantiatedCar.transform.Find("Canvas/TextTime").GetComponent<Text>();
-                            tmpData2.raceTime.text = sdList[a].raceTime;
+                            ghostCarData.nickText = ghostCarData.instantiatedCar.transform.Find("Canvas/TextNickName").GetComponent<Text>();
+                            ghostCarData.nickText.text = sdList[a].nick;
+                            ghostCarData.positionText = ghostCarData.instantiatedCar.transform.Find("Canvas/TextPosition").GetComponent<Text>();
+                            ghostCarData.positionText.text = sdList[a].position;
+                            ghostCarData.raceTime = ghostCarData.instantiatedCar.transform.Find("Canvas/TextTime").GetComponent<Text>();
+                            ghostCarData.raceTime.text = sdList[a].raceTime;
 
-                            string tmpCCts = sdList[a].country;
-                            Texture2D tmpTex2d;
+                            string ghostCountryCode = sdList[a].country;
+                            Texture2D ghostCountryFlag;
                             // An empty country code or "XX" loads the "NULL" texture instead of a
                             // flag named by the code.
-                            if (tmpCCts.Length == 0 || tmpCCts == "XX")
+                            if (ghostCountryCode.Length == 0 || ghostCountryCode == "XX")
                             {
-                                tmpTex2d = Resources.Load("NULL") as Texture2D;
+                                ghostCountryFlag = Resources.Load("NULL") as Texture2D;
                             }
                             else
                             {
-                                tmpTex2d = Resources.Load(tmpCCts) as Texture2D;
+                                ghostCountryFlag = Resources.Load(ghostCountryCode) as Texture2D;
 
                             }
-                            tmpData2.countryImage = tmpData2.instantiatedCar.transform.Find("Canvas/ImageCountry").GetComponent<RawImage>();
-                            tmpData2.countryImage.texture = tmpTex2d;
+                            ghostCarData.countryImage = ghostCarData.instantiatedCar.transform.Find("Canvas/ImageCountry").GetComponent<RawImage>();
+                            ghostCarData.countryImage.texture = ghostCountryFlag;
                             Texture2D tmpTexAvatarGhost = Resources.Load("playerAvatar_" + sdList[a].avatarCode) as Texture2D;
-                            tmpData2.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
+                            ghostCarData.instantiatedCar.transform.Find("Canvas/ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
 
-                            MeshRenderer carMR = tmpData2.instantiatedCar.GetComponent<GhostCarController> ().bodyCarMeshRend;
+                            MeshRenderer carMR = ghostCarData.instantiatedCar.GetComponent<GhostCarController> ().bodyCarMeshRend;
                             // Material priority runs others, then first place, then the local
                             // player, each later assignment overriding the earlier one. Position
                             // "1" gets its material through sharedMaterial, so that change affects
@@ -475,10 +475,10 @@ public class GameController : MonoBehaviour {
 
 
 
-                            tmpUiPanel.Find("ImageCountry").GetComponent<RawImage>().texture = tmpTex2d;
+                            tmpUiPanel.Find("ImageCountry").GetComponent<RawImage>().texture = ghostCountryFlag;
                             tmpUiPanel.Find("ImageAvatar").GetComponent<RawImage>().texture = tmpTexAvatarGhost;
                    
-                            othersCarsList.Add(tmpData2);
+                            othersCarsList.Add(ghostCarData);
 
                         }
 
@@ -518,21 +518,21 @@ public class GameController : MonoBehaviour {
         localCarData.raceTime = localCarData.car.Find("Canvas/TextTime").GetComponent<Text>();
         localCarData.raceTime.text = localPlayerRaceTime;
 
-        string tmpCC = PlayerPrefs.GetString("countryCode");
-        Texture2D tmpTex2d2;
-        if (tmpCC.Length == 0 || tmpCC == "XX")
+        string localCountryCode = PlayerPrefs.GetString("countryCode");
+        Texture2D localCountryFlag;
+        if (localCountryCode.Length == 0 || localCountryCode == "XX")
         {
-            tmpTex2d2 = Resources.Load("NULL") as Texture2D;
+            localCountryFlag = Resources.Load("NULL") as Texture2D;
         }
         else
         {
-            tmpTex2d2 = Resources.Load(tmpCC) as Texture2D;
+            localCountryFlag = Resources.Load(localCountryCode) as Texture2D;
         }
 
 
        
         localCarData.countryImage = localCarData.car.Find("Canvas/ImageCountry").GetComponent<RawImage>();
-        localCarData.countryImage.texture = tmpTex2d2;
+        localCarData.countryImage.texture = localCountryFlag;
 
         
         Texture2D tmpTexAvatar = Resources.Load("playerAvatar_" + PlayerPrefs.GetString("myAvatarImageCode")) as Texture2D;
