@@ -120,9 +120,9 @@ public class BBDragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
 						// For a name like "a#SPAWN#b#c#d#e", index 5 is "e". Fewer than six
 						// '#'-separated parts would throw here.
-						string[] uiText = gameObject.name.Split('#');
-						string[] str = new string[3] {uiText [5], _val, GameObject.FindGameObjectWithTag ("GameController").GetComponent<BBBeanGameController>().currentLevelId.ToString()  };
-						GameObject.FindGameObjectWithTag ("GameController").GetComponent<BBBeanGameController> ().gotCurrentSpawnObjectSetting (str);
+						string[] nameParts = gameObject.name.Split('#');
+						string[] spawnSetting = new string[3] {nameParts [5], _val, GameObject.FindGameObjectWithTag ("GameController").GetComponent<BBBeanGameController>().currentLevelId.ToString()  };
+						GameObject.FindGameObjectWithTag ("GameController").GetComponent<BBBeanGameController> ().gotCurrentSpawnObjectSetting (spawnSetting);
                     
 					} else {
 						
@@ -142,17 +142,17 @@ public class BBDragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
 				if (gameObject.name.Contains ("starting")) {
 
-					Text tx = gameObject.GetComponentInChildren<Text> ();
+					Text existingLabel = gameObject.GetComponentInChildren<Text> ();
 
 					// A label is added only if none exists, so dropping the same piece again
 					// doesn't renumber it.
-					if (tx == null) {
+					if (existingLabel == null) {
 
-						GameObject tmp = Instantiate (Resources.Load ("textOnTrackPart")) as GameObject;
-						tmp.GetComponent<Text>().text = "0";
-                        tmp.transform.parent = this.transform;
-                        tmp.transform.localPosition = Vector3.zero;
-                        tmp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+						GameObject label = Instantiate (Resources.Load ("textOnTrackPart")) as GameObject;
+						label.GetComponent<Text>().text = "0";
+                        label.transform.parent = this.transform;
+                        label.transform.localPosition = Vector3.zero;
+                        label.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                     }
 
 					return;
@@ -160,18 +160,18 @@ public class BBDragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
 				if (gameObject.name.Contains ("new")) {
 
-					Text tx = gameObject.GetComponentInChildren<Text> ();
+					Text existingLabel = gameObject.GetComponentInChildren<Text> ();
 
-					if (tx == null) {
+					if (existingLabel == null) {
 
-						GameObject tmp = Instantiate (Resources.Load ("textOnTrackPart")) as GameObject;
+						GameObject label = Instantiate (Resources.Load ("textOnTrackPart")) as GameObject;
 						// This is a shared running counter, so each new part gets the next number.
 						// If it holds 3, the label reads "4".
 						BBStaticData.progressiveTrackRoad += 1;
-						tmp.GetComponent<Text>().text = BBStaticData.progressiveTrackRoad.ToString();
-                        tmp.transform.parent = this.transform;
-                        tmp.transform.localPosition = Vector3.zero;
-                        tmp.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+						label.GetComponent<Text>().text = BBStaticData.progressiveTrackRoad.ToString();
+                        label.transform.parent = this.transform;
+                        label.transform.localPosition = Vector3.zero;
+                        label.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
 					}
 
