@@ -320,8 +320,8 @@ public class BBCarRaceStartingManager : MonoBehaviour {
 			
 	}
 
-	public void onHQRendering(Toggle t){
-		if(t.isOn){
+	public void onHQRendering(Toggle toggle){
+		if(toggle.isOn){
 			PlayerPrefs.SetInt("carRaceHQSetting",1);
 		}else{
 			PlayerPrefs.SetInt("carRaceHQSetting",0);
