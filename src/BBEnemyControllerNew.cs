@@ -200,8 +200,8 @@ public class BBEnemyControllerNew : MonoBehaviour
         NavMeshHit navMeshHit;
         // NavMeshAgent.Raycast returns true when it hits a navmesh edge, so a false result means a
         // clear straight path, treated here as target reached. With no target it is not cast.
-        bool noWalls = currenteTargetForNavmeshAgent && _navmeshAgent.Raycast(currenteTargetForNavmeshAgent.transform.position, out navMeshHit);
-        if (!noWalls)
+        bool pathBlocked = currenteTargetForNavmeshAgent && _navmeshAgent.Raycast(currenteTargetForNavmeshAgent.transform.position, out navMeshHit);
+        if (!pathBlocked)
         {
             targetIsReached = true;
         }
