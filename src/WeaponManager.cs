@@ -49,12 +49,12 @@ public class WeaponManager : MonoBehaviour {
     /// </summary>
     void resetWeapons()
     {
-        BBProtocolController bBProtocolController = null;
+        BBProtocolController protocolController = null;
         GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
         if (gameController)
         {
-            bBProtocolController = gameController.GetComponent<BBProtocolController>();
-            if (bBProtocolController == null)
+            protocolController = gameController.GetComponent<BBProtocolController>();
+            if (protocolController == null)
                 return;
         }
         else return;
@@ -63,7 +63,7 @@ public class WeaponManager : MonoBehaviour {
 
         // When the allowed list contains "ALL", no filtering or ammo setting happens and every
         // weapon stays in the loadout with its current ammo.
-        if (bBProtocolController.weaponsListPC.Contains("ALL"))
+        if (protocolController.weaponsListPC.Contains("ALL"))
         {
         }
         else
@@ -111,7 +111,7 @@ public class WeaponManager : MonoBehaviour {
 
                 // Only the first entry of weaponsListPC is consulted. The knife is always kept, so
                 // the loadout has at least one weapon whenever the knife is in the list.
-                if (weap.name.Contains(bBProtocolController.weaponsListPC[0]) || weap.name.Contains("BallisticKnife"))
+                if (weap.name.Contains(protocolController.weaponsListPC[0]) || weap.name.Contains("BallisticKnife"))
                 {
                     allWeaponsTemp.Add(weap);
                 }
