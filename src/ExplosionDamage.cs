@@ -39,18 +39,18 @@ public class ExplosionDamage : MonoBehaviour
 			}
 		}
 
-		GameObject check = null;
+		GameObject hitRoot = null;
 		for (int f = 0; f <= colliders.Length - 1; f++) {
-			check = colliders[f].transform.root.gameObject;
-			Debug.Log ("----------------------------------explosionPosition-- : "+check.name);
+			hitRoot = colliders[f].transform.root.gameObject;
+			Debug.Log ("----------------------------------explosionPosition-- : "+hitRoot.name);
 			// Stops at the first collider whose root is tagged Player; that player takes a flat
 			// 25, whatever the distance and even when isRemote is set.
-			if (check.tag == "Player") {
+			if (hitRoot.tag == "Player") {
 				break;
 			}
 		}
-		if (check != null && check.tag == "Player") {
-			check.SendMessage ("playerDamage", 25, SendMessageOptions.DontRequireReceiver);
+		if (hitRoot != null && hitRoot.tag == "Player") {
+			hitRoot.SendMessage ("playerDamage", 25, SendMessageOptions.DontRequireReceiver);
 		}
 
 		if(GetComponent<ParticleEmitter>()){
