@@ -115,8 +115,8 @@ public class BBEnemyControllerNew : MonoBehaviour
     {
         // Random delay between 0.5 and 1.2 seconds, so soldiers started together do not all begin
         // moving on the same frame.
-        float r = Random.Range(0.5f, 1.2f);
-        yield return new WaitForSeconds(r);
+        float startDelay = Random.Range(0.5f, 1.2f);
+        yield return new WaitForSeconds(startDelay);
         // When isNavMeshStartMoveing is false the soldier never gets a target, never fires and
         // never starts the update loops.
         if (isNavMeshStartMoveing)

@@ -216,8 +216,8 @@ public class BBSoldierControl_3 : MonoBehaviour {
 	IEnumerator startMove() {
 		// The integer overload is used, so the delay is a whole number from 1 to 9 seconds (the
 		// upper bound is exclusive). This staggers soldiers spawned together.
-		float r = Random.Range(1, 10);
-		yield return new WaitForSeconds(r);
+		float startDelay = Random.Range(1, 10);
+		yield return new WaitForSeconds(startDelay);
 		if (isNavMeshStartMoveing) {
 			if (_SoldierType == SoldierType.isEnemy) {
 				_navmeshAgent.enabled = true;
