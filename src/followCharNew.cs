@@ -134,8 +134,8 @@ public class followCharNew : MonoBehaviour
 
         if (!isHELI)
         {
-            float r1 = Random.Range(10, 30);
-            yield return new WaitForSeconds(r1);
+            float startDelay = Random.Range(10, 30);
+            yield return new WaitForSeconds(startDelay);
         }
 
         if (isHELI)
@@ -146,8 +146,8 @@ public class followCharNew : MonoBehaviour
         _Aimer = this.GetComponent<Aimer>();
         _PrefabShooter = this.GetComponent<PrefabShooter>();
 
-        float r = Random.Range(1, 10);
-        yield return new WaitForSeconds(r);
+        float lookupDelay = Random.Range(1, 10);
+        yield return new WaitForSeconds(lookupDelay);
 
 
         go = null;
@@ -321,13 +321,13 @@ public class followCharNew : MonoBehaviour
 
                 // If the ground is at height 3, GetHeliHeight returns 8, which is raised to 10
                 // and used as the new y.
-                float ha = GetHeliHeight();
+                float height = GetHeliHeight();
 
-                if (ha < 10.0f)
+                if (height < 10.0f)
                 {
-                    ha = 10;
+                    height = 10;
                 }
-                myTransform.position = new Vector3(myTransform.position.x, ha, myTransform.position.z);
+                myTransform.position = new Vector3(myTransform.position.x, height, myTransform.position.z);
 
             }
         }
