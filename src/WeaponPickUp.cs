@@ -19,7 +19,7 @@ public class WeaponPickUp : MonoBehaviour
 	public GameObject WeaponToPick;
 	private int actionsToDisplay = 5;
 	private float messageTimeOut = 5f;
-	private float color;
+	private float promptAlpha;
 	private string text;
 
 	public List <GameObject> weapons = new List <GameObject>();
@@ -172,18 +172,18 @@ public class WeaponPickUp : MonoBehaviour
 			weapName = WeaponToPick.name;
 			// Fades the prompt toward 0.9 alpha while something can be picked up, and back to 0
 			// otherwise.
-			color = Mathf.Lerp(color, .9f, Time.deltaTime * 10);
+			promptAlpha = Mathf.Lerp(promptAlpha, .9f, Time.deltaTime * 10);
 		}else{
-			color = Mathf.Lerp(color, 0f, Time.deltaTime * 10);
+			promptAlpha = Mathf.Lerp(promptAlpha, 0f, Time.deltaTime * 10);
 		}
-		GUI.color = new Color (1f, 1f, 1f, color);
+		GUI.color = new Color (1f, 1f, 1f, promptAlpha);
 		
 		if (weapManager && !weapManager.allWeapons.Contains(newWeapon))
 		{
 			text = "Press `F` to pick  |  " + weapName;
 			// Box width is an estimate of 10 pixels per character, centred horizontally.
-			Rect r = new Rect (Screen.width / 2 - (text.Length * 10) / 2, Screen.height-105, text.Length*10, 45);
-			GUI.Box (r, text);
+			Rect promptRect = new Rect (Screen.width / 2 - (text.Length * 10) / 2, Screen.height-105, text.Length*10, 45);
+			GUI.Box (promptRect, text);
 		}
 
 		GUI.color = new Color (1f, 1f, 1f, .6f);
