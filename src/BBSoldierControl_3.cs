@@ -521,7 +521,7 @@ public class BBSoldierControl_3 : MonoBehaviour {
 				GameObject.FindGameObjectWithTag ("GameController").SendMessage ("gotEnemyDieOnGameController", gameObject.name, SendMessageOptions.DontRequireReceiver);
 				if (wantAutodestroy) {
 					// The body stays for autodestroySeconds (10 by default) before it is removed.
-					Destroy (gameObject, (float)autodestroySeconds);
+					Destroy (gameObject, autodestroySeconds);
 				}
 			}
 		}

@@ -51,7 +51,7 @@ public class WeaponPickUp : MonoBehaviour
 			if(weapManager.allWeapons.Contains(newWeapon)) return;
 			if (pickUpStyle == PickUpStyle.Replace)
 			{
-				GameObject go = Instantiate (weaponToThrow, spawnObject.position, spawnObject.rotation) as GameObject;
+				GameObject go = Instantiate (weaponToThrow, spawnObject.position, spawnObject.rotation);
 				go.name=weaponToThrow.name;
 				go.GetComponent<Rigidbody> ().AddForce (-spawnObject.transform.up * throwForce);
 				StartCoroutine(weapManager.SwitchWeapons(weapManager.allWeapons[weapManager.index].gameObject , newWeapon.gameObject));
