@@ -337,7 +337,7 @@ public class BBToyWarGameController : MonoBehaviour {
         // A card name without a '#' part throws here, and a non-numeric code throws in int.Parse.
         int part_0 = int.Parse(splitNames[1]); 
         dataOnGame.posId = x;
-        dataOnGame.nameId = (string)splitNames[0];
+        dataOnGame.nameId = splitNames[0];
         dataOnGame.prefabCode = part_0;
 
 
@@ -383,7 +383,7 @@ public class BBToyWarGameController : MonoBehaviour {
           
           case 0://Player
             parentPoint = GameObject.Find("Plane (" + j.ToString() + ")");
-            GameObject instantiatedPlayer = (GameObject)Instantiate(partsToInstantiate[onGameList[j].prefabCode], parentPoint.transform.position, Quaternion.identity);
+            GameObject instantiatedPlayer = Instantiate(partsToInstantiate[onGameList[j].prefabCode], parentPoint.transform.position, Quaternion.identity);
             // Slot 0 now holds the spawned player instance instead of the prefab; canPlayGame and
             // goOnGame rely on that.
             partsToInstantiate[0] = null;
@@ -411,7 +411,7 @@ public class BBToyWarGameController : MonoBehaviour {
           default:
             parentPoint = GameObject.Find("Plane (" + j.ToString() + ")");
             Debug.Log("instantiate : " + onGameList[j].posId + " : " + onGameList[j].nameId + " x : " + j + " prefCode : " + onGameList[j].prefabCode );
-            GameObject inst = (GameObject)Instantiate(partsToInstantiate[onGameList[j].prefabCode]);
+            GameObject inst = Instantiate(partsToInstantiate[onGameList[j].prefabCode]);
             inst.transform.SetParent(parentPoint.transform);
             inst.transform.localPosition = Vector3.zero;
           break;
@@ -769,7 +769,7 @@ public class BBToyWarGameController : MonoBehaviour {
               break;
               case "toReachForNextLev":
                 currentPlayerData.pointToReachForNextlevel = int.Parse(splitGenData[2]);
-                GameObject.Find("SliderPointToReachForNextlevel").GetComponent<Slider>().value = (float)currentPlayerData.pointToReachForNextlevel;
+                GameObject.Find("SliderPointToReachForNextlevel").GetComponent<Slider>().value = currentPlayerData.pointToReachForNextlevel;
               break;
               case "CameraHowFar":
                 currentPlayerData.howCameraIsFar = float.Parse(splitGenData[2]);
@@ -990,7 +990,7 @@ public class BBToyWarGameController : MonoBehaviour {
     }
     web.SaveToFile(_file);
     //-----------
-    Texture2D t = (Texture2D)ES2.LoadImage(_file);
+    Texture2D t = ES2.LoadImage(_file);
     retValue(t);
   }
 }
