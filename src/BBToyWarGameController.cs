@@ -335,19 +335,19 @@ public class BBToyWarGameController : MonoBehaviour {
       {
         string[] splitNames = bbDragHandler.gameObject.name.Split('#');
         // A card name without a '#' part throws here, and a non-numeric code throws in int.Parse.
-        int part_0 = int.Parse(splitNames[1]); 
+        int prefabCode = int.Parse(splitNames[1]); 
         dataOnGame.posId = x;
         dataOnGame.nameId = splitNames[0];
-        dataOnGame.prefabCode = part_0;
+        dataOnGame.prefabCode = prefabCode;
 
 
         // Code 0 is the player and codes 1 to 3 the three enemy kinds; one of each is needed to go
         // on.
-        if(part_0 == 0)
+        if(prefabCode == 0)
         {
           totalPlayerNumber++;
         }
-        if(part_0 == 1 || part_0 == 2 || part_0 == 3)
+        if(prefabCode == 1 || prefabCode == 2 || prefabCode == 3)
         {
           totalEnemyNumber++;
         }
@@ -498,10 +498,10 @@ public class BBToyWarGameController : MonoBehaviour {
       TextMessageOnCommandView.text = string.Empty;
 
       //-------get data and image -- start
-      string __file = BBStaticData.GameType.TOYWAR.ToString() + "_gameIcon_" + BBStaticDataToyWar.currentNickName + ".png";
+      string iconFile = BBStaticData.GameType.TOYWAR.ToString() + "_gameIcon_" + BBStaticDataToyWar.currentNickName + ".png";
       // The icon arrives later; on a download error the callback gets null and the icon stays as
       // it is.
-      StartCoroutine (getImageTexture (__file, (Texture2D value) => {
+      StartCoroutine (getImageTexture (iconFile, (Texture2D value) => {
         if (value != null)
         {
           RawImagePersonalIcon = partsToInstantiate[0].transform.Find("CanvasBBCommand/Component/RawImagePersonalIcon").GetComponent<RawImage>();
@@ -577,12 +577,12 @@ public class BBToyWarGameController : MonoBehaviour {
   /// Infinite spawn makes the spawn-number slider irrelevant, so it is locked while the toggle is
   /// on.
   /// </summary>
-  public void toggleSpawnNumber(Toggle t)
+  public void toggleSpawnNumber(Toggle toggle)
   {
-    switch(t.name)
+    switch(toggle.name)
     {
       case "ToggleWantInfiniteSpawnBear":
-        if(t.isOn)
+        if(toggle.isOn)
         {
           GameObject.Find("SliderSpawnNumberTimeBear").GetComponent<Slider>().interactable = false;
         }
@@ -592,7 +592,7 @@ public class BBToyWarGameController : MonoBehaviour {
         }
       break;
       case "ToggleWantInfiniteSpawnBunny":
-      if(t.isOn)
+      if(toggle.isOn)
       {
         GameObject.Find("SliderSpawnNumberTimeBunny").GetComponent<Slider>().interactable = false;
       }
@@ -602,7 +602,7 @@ public class BBToyWarGameController : MonoBehaviour {
       }
       break;
       case "ToggleWantInfiniteSpawnHellephant":
-      if(t.isOn)
+      if(toggle.isOn)
       {
         GameObject.Find("SliderSpawnNumberTimeHellephant").GetComponent<Slider>().interactable = false;
       }
@@ -901,9 +901,9 @@ public class BBToyWarGameController : MonoBehaviour {
 
   void activateSaveAndTryButton(bool wantActive)
   {
-    GameObject butUICreateNewLevel = GameObject.Find("ButtonSaveAndTestLevel");
-    butUICreateNewLevel.GetComponent<Button>().interactable = wantActive;
-    butUICreateNewLevel.GetComponent<BBUIButtonMessageForUUI>().enabled = wantActive;
+    GameObject butUISaveAndTestLevel = GameObject.Find("ButtonSaveAndTestLevel");
+    butUISaveAndTestLevel.GetComponent<Button>().interactable = wantActive;
+    butUISaveAndTestLevel.GetComponent<BBUIButtonMessageForUUI>().enabled = wantActive;
   }
 
   /// <summary>
