@@ -990,7 +990,6 @@ public class BBToyWarGameController : MonoBehaviour {
     }
     web.SaveToFile(_file);
     //-----------
-    Texture2D t = ES2.LoadImage(_file);
-    retValue(t);
+    retValue(ES2.LoadImage(_file));
   }
 }
