@@ -223,7 +223,7 @@ namespace GarviLia
 								}
 								string[] loadIdString = dt.Split ('#');
 								GameObject t = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
-								GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity) as GameObject;
+								GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity);
 								setEnemyData (nee, loadIdString [2]);
 							}
 						}
@@ -237,7 +237,7 @@ namespace GarviLia
 									}
 									string[] loadIdString = dt.Split ('#');
 									GameObject t = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
-									GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity) as GameObject;
+									GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity);
 									setEnemyData (nee, loadIdString [2]);
 							}
 					}
@@ -292,7 +292,7 @@ namespace GarviLia
 										GameObject trak = GameObject.Find ("SlotTrak (" + partsNames [1] + ")");
 										foreach (BBDragHandler dph in drags) {
 												if (dph.gameObject.GetComponent<Image>().sprite.name == partsNames [2]) {
-														GameObject cloned = Instantiate (dph.gameObject, trak.transform.position, Quaternion.identity) as GameObject;
+														GameObject cloned = Instantiate (dph.gameObject, trak.transform.position, Quaternion.identity);
 														cloned.transform.SetParent (trak.transform);
 														cloned.name = dt;
 														break;
@@ -336,7 +336,7 @@ namespace GarviLia
 										GameObject trak = GameObject.Find ("SlotTrak (" + partsNames [1] + ")");
 										foreach (BBDragHandler dph in drags) {
 												if (dph.gameObject.GetComponent<Image>().sprite.name == partsNames [2]) {
-														GameObject cloned = Instantiate (dph.gameObject, trak.transform.position, Quaternion.identity) as GameObject;
+														GameObject cloned = Instantiate (dph.gameObject, trak.transform.position, Quaternion.identity);
 														cloned.transform.SetParent (trak.transform);
 														cloned.name = dt;
 														break;
