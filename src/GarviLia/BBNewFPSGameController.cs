@@ -354,8 +354,6 @@ namespace GarviLia
 								// piece dragged there keeps its palette name
 								string stringDataFormat = "E#" + RalneNia.BBStaticData.getValueBetweenChar ('(', ')', dish.transform.parent.name) + "#" + dish.GetComponent<Image> ().sprite.name;
 								dataList.Add (stringDataFormat);
-								string[] sNames = stringDataFormat.Split ('#');
-								string names = sNames [1];
 						}
 						string setEnemydam = "SET#ENEDAM#" + GameObject.Find ("SliderEnemyDamageToApply").GetComponent<Slider> ().value.ToString ();
 						dataList.Add (setEnemydam);
