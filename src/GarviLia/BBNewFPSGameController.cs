@@ -265,7 +265,7 @@ namespace GarviLia
 						GameObject PaneltableGameContainer = GameObject.Find ("PaneltableGameContainer");
 						BBDragHandler[] dropTraks = PaneltableGameContainer.GetComponentsInChildren<BBDragHandler> ();
 
-						List<string> dataList = new List<string> ();
+						List<string> dataList;
 						dataList = data;
 						foreach (string dt in dataList) {
 								if (dt [0] == 'S') {// is a setting 
@@ -308,7 +308,7 @@ namespace GarviLia
 						GameObject PaneltableGameContainer = GameObject.Find ("PaneltableGameContainer");
 						BBDragHandler[] dropTraks = PaneltableGameContainer.GetComponentsInChildren<BBDragHandler> ();
 
-						List<string> dataList = new List<string> ();
+						List<string> dataList;
 						dataList = ES2.LoadList<string> (GarviLiaStaticData.currentFileSaveingData + currentNickName + "_" + currentLevel.ToString ());
 						foreach (string dt in dataList) {
 								if (dt [0] == 'S') {// is a setting 
