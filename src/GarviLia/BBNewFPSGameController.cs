@@ -55,9 +55,9 @@ namespace GarviLia
 						canvasOnGame.SetActive (true);
 						if (usePlayerTouch) {
 								mobileCommandsTOUCH.SetActive (true);
-								GameObject t = GameObject.Find ("TextTouchOnTerrainToMove");
-								if (t) {
-										Destroy (t, 8f);
+								GameObject textTouchToMove = GameObject.Find ("TextTouchOnTerrainToMove");
+								if (textTouchToMove) {
+										Destroy (textTouchToMove, 8f);
 								}
 						} else {
 								mobileCommandsFPS.SetActive (true);
@@ -116,7 +116,7 @@ namespace GarviLia
 							break;
 						case "LoadDEMOButton":
 							// when the user push this button the demo ia loaded and can see new fps game play here on unity3d
-							List<string> ls = new List<string>();
+							List<string> demoLines = new List<string>();
 							string[] datdDemos = null;
 							if (newFpsTypeGame == GarviLiaStaticData.NewFPSType.ISLE) {
 								datdDemos = demoDataOnScriptableOJ.demoDataNewFpsGameISLE.Split('&');
@@ -126,11 +126,11 @@ namespace GarviLia
 							}
 							foreach(string str in datdDemos){
 								if(str.Length > 5){
-									ls.Add(str);
+									demoLines.Add(str);
 								}
 								Debug.Log("demo data ---> : " + str);
 							}
-							loadDataInPanel(ls);
+							loadDataInPanel(demoLines);
 							GameObject.Find ("PanelHideShowmenuOnGameContainer").GetComponent<BBUIDragAndHide> ().gotButtonController ();
 							setButtons (true, false, true, false, false);
 							break;
@@ -222,9 +222,9 @@ namespace GarviLia
 									continue;
 								}
 								string[] loadIdString = dt.Split ('#');
-								GameObject t = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
-								GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity);
-								setEnemyData (nee, loadIdString [2]);
+								GameObject fakeEnemy = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
+								GameObject newEnemy = Instantiate (enemyPrefab, fakeEnemy.transform.position, Quaternion.identity);
+								setEnemyData (newEnemy, loadIdString [2]);
 							}
 						}
 					}else{
@@ -236,9 +236,9 @@ namespace GarviLia
 											continue;
 									}
 									string[] loadIdString = dt.Split ('#');
-									GameObject t = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
-									GameObject nee = Instantiate (enemyPrefab, t.transform.position, Quaternion.identity);
-									setEnemyData (nee, loadIdString [2]);
+									GameObject fakeEnemy = GameObject.Find ("__fakeEnemy_(" + loadIdString [1] + ")");
+									GameObject newEnemy = Instantiate (enemyPrefab, fakeEnemy.transform.position, Quaternion.identity);
+									setEnemyData (newEnemy, loadIdString [2]);
 							}
 					}
 
@@ -355,13 +355,13 @@ namespace GarviLia
 								string stringDataFormat = "E#" + RalneNia.BBStaticData.getValueBetweenChar ('(', ')', dish.transform.parent.name) + "#" + dish.GetComponent<Image> ().sprite.name;
 								dataList.Add (stringDataFormat);
 						}
-						string setEnemydam = "SET#ENEDAM#" + GameObject.Find ("SliderEnemyDamageToApply").GetComponent<Slider> ().value.ToString ();
-						dataList.Add (setEnemydam);
-						setEnemydam = "SET#PLADAM#" + GameObject.Find ("SliderPlayerDamageToApply").GetComponent<Slider> ().value.ToString ();
-						dataList.Add (setEnemydam);
-						setEnemydam = "SET#USEFIRSTP#" + GameObject.Find ("ToggleUseFirstPersonPlayer").GetComponent<Toggle> ().isOn.ToString ();
+						string settingLine = "SET#ENEDAM#" + GameObject.Find ("SliderEnemyDamageToApply").GetComponent<Slider> ().value.ToString ();
+						dataList.Add (settingLine);
+						settingLine = "SET#PLADAM#" + GameObject.Find ("SliderPlayerDamageToApply").GetComponent<Slider> ().value.ToString ();
+						dataList.Add (settingLine);
+						settingLine = "SET#USEFIRSTP#" + GameObject.Find ("ToggleUseFirstPersonPlayer").GetComponent<Toggle> ().isOn.ToString ();
 						GarviLiaStaticData.useFirstPersonPlayer = GameObject.Find ("ToggleUseFirstPersonPlayer").GetComponent<Toggle> ().isOn;
-						dataList.Add (setEnemydam);
+						dataList.Add (settingLine);
 						ES2.Save (dataList, GarviLiaStaticData.currentFileSaveingData + currentNickName + "_" + currentLevel.ToString ());
 						foreach (string ddt in dataList) {
 								Debug.Log ("createDataStrings ------>> dta : " + ddt);
@@ -369,10 +369,10 @@ namespace GarviLia
 				}
 				void setEnemyData(GameObject enemy,string enemyData){
 						// 1#emeny_=====Blaster_===crounch_====move_TAG
-						string[] eNemm = enemyData.Split ('_');
-						string weapon = eNemm [2];
-						string action = eNemm [3];
-						string moveAction = eNemm [4];
+						string[] enemyParts = enemyData.Split ('_');
+						string weapon = enemyParts [2];
+						string action = enemyParts [3];
+						string moveAction = enemyParts [4];
 						BBEnemyControllerRoot ec = enemy.GetComponent<BBEnemyControllerRoot> ();
 						switch (weapon) {
 						case "blaster":
@@ -425,7 +425,7 @@ namespace GarviLia
 						butt.GetComponent<BBUIButtonMessageForUUI> ().enabled = wantEnabled;
 				}
 				void setDropDownLevels(){
-					int t = 0;
+					int savedLevelCount = 0;
 					if(DropdownLoadLevels == null){
 						DropdownLoadLevels = GameObject.Find("DropdownLoadLevels").GetComponent<Dropdown>();
 					}
@@ -434,7 +434,7 @@ namespace GarviLia
 								Debug.Log ("setDropDownLevels toCheck before check : " +  toCheck);
 								Debug.Log ("setDropDownLevels toCheck : " + toCheck);
 								if (ES2.Exists (toCheck)) {
-								t++;
+								savedLevelCount++;
 										Debug.Log ("setDropDownLevels toCheck **************Exists******** : " + toCheck);
 										var option = new Dropdown.OptionData ();
 										option.text = i.ToString ();
@@ -457,11 +457,11 @@ namespace GarviLia
 								DropdownLoadLevels.value = 0;
 								// a level past id 5 would be saved where the scan above and publish never look
 								setButtons (true, true, false, onCreateNewLevelId < 6,true);
-							GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = t;
+							GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = savedLevelCount;
 						}
 						DropdownLoadLevels.RefreshShownValue ();
 						GameObject.Find ("TextNewLevelOnCreate").GetComponent<Text> ().text = "On Create New Level Code = " + onCreateNewLevelId.ToString ();
-					GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = t;
+					GarviLiaStaticData.numberOfTotalLevelesPlayedForPlay = savedLevelCount;
 				}
 				void setButtons(bool DeleteLastLevel,bool LoadDataFromFile,bool SaveAndTryGame,bool CreateNewLevel,bool loadDemo){
 						if (ButtonDeleteLastLevel == null) {
@@ -586,9 +586,9 @@ namespace GarviLia
 								allData.isMultilevel = "0";
 
 								StartCoroutine (BBStaticData.insertNewToyWarGame (_table, toCheckPrefix + "0", allData, (bool value2) => {
-										bool b2 = value2;
-										Debug.Log ("insertNewGame Result---> : " + b2);
-										if (b2) {
+										bool insertNewGameStatus = value2;
+										Debug.Log ("insertNewGame Result---> : " + insertNewGameStatus);
+										if (insertNewGameStatus) {
 												Debug.Log ("PUBLISH GAME SUCCESS ...");
 												TextMessageOnCommandView.text = "PUBLISH GAME SUCCESS ...";
 										} else {
