@@ -370,7 +370,7 @@ namespace DungeonProject
 				
 										GameObject platformTostartZombi = GameObject.Find ("__BBPlaneOnly (" + tmpSlotNumberZombi + ")");
 										
-										GameObject toIntantiate = (GameObject)Instantiate (zombiToActivate [int.Parse (zombiType)], platformTostartZombi.transform.position, Quaternion.identity);
+										GameObject toIntantiate = Instantiate (zombiToActivate [int.Parse (zombiType)], platformTostartZombi.transform.position, Quaternion.identity);
 					
 				
 										if (zombiIntType > 2) {
@@ -401,7 +401,7 @@ namespace DungeonProject
 				
 										GameObject platformToStart = GameObject.Find ("__BBPlaneOnly (" + tmpSlotNumber.ToString () + ")");
 					
-										GameObject toIntantiate = (GameObject)Instantiate (toInstantiateList [propPrefabeNumber], platformToStart.transform.position, Quaternion.identity);
+										GameObject toIntantiate = Instantiate (toInstantiateList [propPrefabeNumber], platformToStart.transform.position, Quaternion.identity);
 
 										toIntantiate.transform.SetParent (platformToStart.transform);
 
@@ -467,7 +467,7 @@ namespace DungeonProject
 												if (name == spriteNameToSearch) {
 						
 														GameObject slot = GameObject.Find ("SlotTrak (" + splittedData [3] + ")");
-														GameObject imgInstantiated = (GameObject)Instantiate (item.gameObject, slot.transform.position, Quaternion.identity);
+														GameObject imgInstantiated = Instantiate (item.gameObject, slot.transform.position, Quaternion.identity);
 
 														imgInstantiated.transform.SetParent (slot.transform);
 														imgInstantiated.name = "propImage(" + splittedData [3] + ")";
@@ -529,7 +529,7 @@ namespace DungeonProject
 										}
 
 
-										GameObject imgInstantiatedZmbi = (GameObject)Instantiate (spriteToInstan, slotToAttach.transform.position, Quaternion.identity);
+										GameObject imgInstantiatedZmbi = Instantiate (spriteToInstan, slotToAttach.transform.position, Quaternion.identity);
 
 										imgInstantiatedZmbi.GetComponent<RectTransform> ().sizeDelta = new Vector2 (110, 110);
 										imgInstantiatedZmbi.transform.SetParent (slotToAttach.transform);
@@ -681,7 +681,7 @@ namespace DungeonProject
 												if (name == spriteNameToSearch) {
 						
 														GameObject slot = GameObject.Find ("SlotTrak (" + splittedData [3] + ")");
-														GameObject imgInstantiated = (GameObject)Instantiate (item.gameObject, slot.transform.position, Quaternion.identity);
+														GameObject imgInstantiated = Instantiate (item.gameObject, slot.transform.position, Quaternion.identity);
 														imgInstantiated.transform.SetParent (slot.transform);
 														imgInstantiated.name = "propImage(" + splittedData [3] + ")";
 														imgInstantiated.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
@@ -739,7 +739,7 @@ namespace DungeonProject
 										}
 
 
-										GameObject imgInstantiatedZmbi = (GameObject)Instantiate (spriteToInstan, slotToAttach.transform.position, Quaternion.identity);
+										GameObject imgInstantiatedZmbi = Instantiate (spriteToInstan, slotToAttach.transform.position, Quaternion.identity);
 										imgInstantiatedZmbi.GetComponent<RectTransform> ().sizeDelta = new Vector2 (110, 110);
 										imgInstantiatedZmbi.transform.SetParent (slotToAttach.transform);
 										imgInstantiatedZmbi.name = "propImage(" + sSlot + ")";
