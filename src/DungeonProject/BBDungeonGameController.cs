@@ -158,9 +158,9 @@ namespace DungeonProject
 
 						case "ButtonDeleteLastLevel":
 								int toRemoveLevel = DropdownLevelsController.options.Count - 1;
-								string fileToSave2 = ("dungeonDataFile_" + currentNickName + "_" + toRemoveLevel);
-								if (ES2.Exists (fileToSave2)) {
-										ES2.Delete (fileToSave2);
+								string fileToDelete = ("dungeonDataFile_" + currentNickName + "_" + toRemoveLevel);
+								if (ES2.Exists (fileToDelete)) {
+										ES2.Delete (fileToDelete);
 								}
 				
 								global::BBStaticData.sceneToLoad = SceneManager.GetActiveScene ().name;
@@ -321,19 +321,19 @@ namespace DungeonProject
 						
 
 						//prepare General configuration for level
-						float sliderValue = GameObject.Find ("SliderPlayerDamageToApply").GetComponent<Slider> ().value;
-						BBStaticData.playerDamageToApply = (int)sliderValue;
-						toSave.Add ("%GENCONF%#PlayerDamageToApply#" + sliderValue);
+						float playerDamageValue = GameObject.Find ("SliderPlayerDamageToApply").GetComponent<Slider> ().value;
+						BBStaticData.playerDamageToApply = (int)playerDamageValue;
+						toSave.Add ("%GENCONF%#PlayerDamageToApply#" + playerDamageValue);
 						
 						
-						float sliderValue2 = GameObject.Find ("SliderZombiDamageToApply").GetComponent<Slider> ().value;
-						BBStaticData.zombiDamageToApply = (int)sliderValue2;
-						toSave.Add ("%GENCONF%#ZombiDamageToApply#" + sliderValue2);
+						float zombiDamageValue = GameObject.Find ("SliderZombiDamageToApply").GetComponent<Slider> ().value;
+						BBStaticData.zombiDamageToApply = (int)zombiDamageValue;
+						toSave.Add ("%GENCONF%#ZombiDamageToApply#" + zombiDamageValue);
 
 
-						float sliderValue3 = GameObject.Find ("SliderLookAtSensitivity").GetComponent<Slider> ().value;
-						global::BBStaticData.lookAtSensitivity = sliderValue3;
-						toSave.Add ("%GENCONF%#LookAtSensitivity#" + sliderValue3);
+						float lookAtSensitivityValue = GameObject.Find ("SliderLookAtSensitivity").GetComponent<Slider> ().value;
+						global::BBStaticData.lookAtSensitivity = lookAtSensitivityValue;
+						toSave.Add ("%GENCONF%#LookAtSensitivity#" + lookAtSensitivityValue);
 
 						for (int i = 0; i < toPopoulateHandler.Length; i++) {
 
@@ -499,7 +499,7 @@ namespace DungeonProject
 								string[] splittedFirst = data [i].Split ('%');
 				
 								string tableRoot = splittedFirst [1];
-								string preHId = string.Empty;
+								string zombiType = string.Empty;
 								string sSlot = string.Empty;
 				
 				
@@ -507,7 +507,7 @@ namespace DungeonProject
 					
 								case "ZOMBI":	
 										splittedData = data [i].Split ('#');
-										preHId = splittedData [3];
+										zombiType = splittedData [3];
 										sSlot = splittedData [1];
 					
 										GameObject slotToAttach = GameObject.Find ("SlotTrak (" + sSlot + ")").transform.Find ("propImage(" + sSlot + ")").gameObject;
@@ -517,10 +517,10 @@ namespace DungeonProject
 
 										GameObject containerMenu = GameObject.Find ("PanelPartsEnemiesAndPlayer");
 										GameObject spriteToInstan = null;
-										BBDragHandler[] toPopoulateHandler2 = containerMenu.GetComponentsInChildren<BBDragHandler> ();
-										foreach (BBDragHandler item in toPopoulateHandler2) {
+										BBDragHandler[] enemyMenuHandlers = containerMenu.GetComponentsInChildren<BBDragHandler> ();
+										foreach (BBDragHandler item in enemyMenuHandlers) {
 						
-												if (item.gameObject.GetComponent<Image> ().sprite.name.Contains ("ZOMBI_" + preHId)) {
+												if (item.gameObject.GetComponent<Image> ().sprite.name.Contains ("ZOMBI_" + zombiType)) {
 														spriteToInstan = item.gameObject;
 														break;
 												}
@@ -572,13 +572,13 @@ namespace DungeonProject
 					
 										GameObject slotToAttachPlayer = GameObject.Find ("SlotTrak (" + splittedData [1] + ")").transform.Find ("propImage(" + splittedData [1] + ")").gameObject;
 
-										var tmp = GameObject.Find ("SlotPlayerToDrag").GetComponentInChildren<BBDragHandler> ();
+										var playerCard = GameObject.Find ("SlotPlayerToDrag").GetComponentInChildren<BBDragHandler> ();
 
-										tmp.gameObject.transform.SetParent (slotToAttachPlayer.transform);
-										tmp.gameObject.transform.localPosition = new Vector3 (0, 0, 0);
+										playerCard.gameObject.transform.SetParent (slotToAttachPlayer.transform);
+										playerCard.gameObject.transform.localPosition = new Vector3 (0, 0, 0);
 
 										
-										tmp.gameObject.name = "propImage(" + splittedData [1] + ")";
+										playerCard.gameObject.name = "propImage(" + splittedData [1] + ")";
 										
 										
 										break;
@@ -707,7 +707,7 @@ namespace DungeonProject
 								string[] splittedFirst = data [i].Split ('%');
 				
 								string tableRoot = splittedFirst [1];
-								string preHId = string.Empty;
+								string zombiType = string.Empty;
 								string sSlot = string.Empty;
 				
 				
@@ -715,7 +715,7 @@ namespace DungeonProject
 					
 								case "ZOMBI":	
 										splittedData = data [i].Split ('#');
-										preHId = splittedData [3];
+										zombiType = splittedData [3];
 										sSlot = splittedData [1];
 					
 										GameObject slotToAttach = GameObject.Find ("SlotTrak (" + sSlot + ")").transform.Find ("propImage(" + sSlot + ")").gameObject;
@@ -727,10 +727,10 @@ namespace DungeonProject
 
 										GameObject containerMenu = GameObject.Find ("PanelPartsEnemiesAndPlayer");
 										GameObject spriteToInstan = null;
-										BBDragHandler[] toPopoulateHandler2 = containerMenu.GetComponentsInChildren<BBDragHandler> ();
-										foreach (BBDragHandler item in toPopoulateHandler2) {
+										BBDragHandler[] enemyMenuHandlers = containerMenu.GetComponentsInChildren<BBDragHandler> ();
+										foreach (BBDragHandler item in enemyMenuHandlers) {
 						
-												if (item.gameObject.GetComponent<Image> ().sprite.name.Contains ("ZOMBI_" + preHId)) {
+												if (item.gameObject.GetComponent<Image> ().sprite.name.Contains ("ZOMBI_" + zombiType)) {
 														spriteToInstan = item.gameObject;
 														break;
 												}
@@ -780,12 +780,12 @@ namespace DungeonProject
 										Debug.Log ("Player splittedData : " + splittedData [1]);
 					
 										GameObject slotToAttachPlayer = GameObject.Find ("SlotTrak (" + splittedData [1] + ")").transform.Find ("propImage(" + splittedData [1] + ")").gameObject;
-										var tmp = GameObject.Find ("SlotPlayerToDrag").GetComponentInChildren<BBDragHandler> ();
+										var playerCard = GameObject.Find ("SlotPlayerToDrag").GetComponentInChildren<BBDragHandler> ();
 
-										tmp.gameObject.transform.SetParent (slotToAttachPlayer.transform);
-										tmp.gameObject.transform.localPosition = new Vector3 (0, 0, 0);
+										playerCard.gameObject.transform.SetParent (slotToAttachPlayer.transform);
+										playerCard.gameObject.transform.localPosition = new Vector3 (0, 0, 0);
 
-										tmp.gameObject.name = "propImage(" + splittedData [1] + ")";
+										playerCard.gameObject.name = "propImage(" + splittedData [1] + ")";
 										
 										
 										break;
