@@ -265,8 +265,7 @@ namespace GarviLia
 						GameObject PaneltableGameContainer = GameObject.Find ("PaneltableGameContainer");
 						BBDragHandler[] dropTraks = PaneltableGameContainer.GetComponentsInChildren<BBDragHandler> ();
 
-						List<string> dataList;
-						dataList = data;
+						List<string> dataList = data;
 						foreach (string dt in dataList) {
 								if (dt [0] == 'S') {// is a setting 
 										string[] sNames = dt.Split ('#');
@@ -308,8 +307,7 @@ namespace GarviLia
 						GameObject PaneltableGameContainer = GameObject.Find ("PaneltableGameContainer");
 						BBDragHandler[] dropTraks = PaneltableGameContainer.GetComponentsInChildren<BBDragHandler> ();
 
-						List<string> dataList;
-						dataList = ES2.LoadList<string> (GarviLiaStaticData.currentFileSaveingData + currentNickName + "_" + currentLevel.ToString ());
+						List<string> dataList = ES2.LoadList<string> (GarviLiaStaticData.currentFileSaveingData + currentNickName + "_" + currentLevel.ToString ());
 						foreach (string dt in dataList) {
 								if (dt [0] == 'S') {// is a setting 
 										string[] sNames = dt.Split ('#');
