@@ -164,9 +164,9 @@ public class BBMacPersonalImageController : MonoBehaviour
 			GameObject goPicture = Resources.Load("ItemPictureViewOnMac") as GameObject;
 			GameObject panData = panelScrollDataRoot;
 			Texture2D tempZoom = ES2.LoadImage(picturePath);
-			GameObject goIns = (GameObject)Instantiate(goPicture);
+			GameObject goIns = Instantiate(goPicture);
 			goIns.transform.SetParent(panData.transform, false);
-			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().texture = (Texture)tempZoom;
+			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().texture = tempZoom;
 			goIns.transform.Find("TextOnPanel").GetComponent<Text>().text = "Your Code ID : " + idx;
 			goIns.transform.Find("ButtonDelete/TextOnButtonDelete").GetComponent<Text>().text = picturePath;
 		}
@@ -174,7 +174,7 @@ public class BBMacPersonalImageController : MonoBehaviour
 		{ //No Data Found
 			GameObject goPicture = Resources.Load("ItemPictureViewOnMac") as GameObject;
 			GameObject panData = panelScrollDataRoot;
-			GameObject goIns = (GameObject)Instantiate(goPicture);
+			GameObject goIns = Instantiate(goPicture);
 			goIns.transform.SetParent(panData.transform, false);
 			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().enabled = false;
 			goIns.transform.Find("TextOnPanel").GetComponent<Text>().text = "No Data Found...";

@@ -81,10 +81,10 @@ public class BBPictureView : MonoBehaviour {
         // The texture starts at 2x2 and LoadImageIntoTexture resizes it to the loaded image.
         www.LoadImageIntoTexture(t);
 		string tagName="PictureID#"+idx;
-        GameObject go = Instantiate(pre) as GameObject;
+        GameObject go = Instantiate(pre);
         go.transform.SetParent(toParent.transform, false);
         go.name=tagName;
-        go.transform.Find("ImagePicture").GetComponent<RawImage>().texture = (Texture)t;
+        go.transform.Find("ImagePicture").GetComponent<RawImage>().texture = t;
 
 		string panelItemText="Picture Counter = < "+idx+" >";
 		Color panelItemTextColor=Color.green;
