@@ -73,30 +73,30 @@ public class BBPictureView : MonoBehaviour {
 		// is kept.
 		string realImageIDFileName=realImageID.Substring(posToTruncateInitStringPath+1);
 		Debug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx realImageID : "+realImageID+ " realImageIDFileName : "+realImageIDFileName);
-        GameObject pre = Resources.Load("ItemPictureView") as GameObject;
+        GameObject itemPrefab = Resources.Load("ItemPictureView") as GameObject;
         GameObject toParent = panelScrollDataRoot;
-        Texture2D t = new Texture2D(2,2);
+        Texture2D thumbTexture = new Texture2D(2,2);
         WWW www=new WWW(picturePath[0]);
         yield return www;
         // The texture starts at 2x2 and LoadImageIntoTexture resizes it to the loaded image.
-        www.LoadImageIntoTexture(t);
-		string tagName="PictureID#"+idx;
-        GameObject go = Instantiate(pre);
+        www.LoadImageIntoTexture(thumbTexture);
+		string itemName="PictureID#"+idx;
+        GameObject go = Instantiate(itemPrefab);
         go.transform.SetParent(toParent.transform, false);
-        go.name=tagName;
-        go.transform.Find("ImagePicture").GetComponent<RawImage>().texture = t;
+        go.name=itemName;
+        go.transform.Find("ImagePicture").GetComponent<RawImage>().texture = thumbTexture;
 
 		string panelItemText="Picture Counter = < "+idx+" >";
 		Color panelItemTextColor=Color.green;
 		// Uses substring matching, so a stored name contained in a longer path also marks it; if
 		// several match, the last one wins.
 		for(int i=0;i<listOfPersonalImages.Count;i++){
-			string[] tmpP=listOfPersonalImages[i].Split('#');
+			string[] entryParts=listOfPersonalImages[i].Split('#');
 			Debug.Log ("-------------------------->> realImageID : "+realImageID+" --> : "+listOfPersonalImages[i] );
 
-			if(realImageID.Contains(tmpP[0])){
+			if(realImageID.Contains(entryParts[0])){
 				panelItemTextColor=Color.red;
-				panelItemText="Picture Already Saved Index Code : "+tmpP[1];
+				panelItemText="Picture Already Saved Index Code : "+entryParts[1];
 			}
 		}
 		go.transform.Find("TextOnPanel").GetComponent<Text>().text=panelItemText;
@@ -146,8 +146,8 @@ public class BBPictureView : MonoBehaviour {
 		imageZoomed.texture = null;
 		string[] linkDataSaveClicked = link.Split('#');
 		string tmpLink = _ImagePickerPlugin.GetImagePathFromId (linkDataSaveClicked[0]);
-		string link2 = "file://"+tmpLink;
-		string completeData=link+"#"+link2;
+		string fileUrl = "file://"+tmpLink;
+		string completeData=link+"#"+fileUrl;
 		Debug.Log("gotSaveClicked link : "+link+" completeData : "+completeData);
 
 		// The filename is taken after the last '/' of the combined string, which ends with the
@@ -156,21 +156,21 @@ public class BBPictureView : MonoBehaviour {
 		string fileName=completeData.Substring(posToTruncateInitStringPath+1); 
 		fileNameToSaveAsPersonal = fileName;
 		// image texture bytes
-		Texture2D tmpText=new Texture2D(128,128);
+		Texture2D imageTexture=new Texture2D(128,128);
 		byte[] imageBytes=LoadBytes (tmpLink);
-		tmpText.LoadImage (imageBytes);
+		imageTexture.LoadImage (imageBytes);
 		
-		Debug.Log ("========1====================>> imageTexture  : "+tmpText.width+" : "+tmpText.height);
+		Debug.Log ("========1====================>> imageTexture  : "+imageTexture.width+" : "+imageTexture.height);
 		Debug.Log("=======2=====================>> gotTumbClicked link : "+link+" completeData : "+completeData+" fileName : "+fileName);
 
 		// The copy kept from an earlier pick is released before the resized result replaces it.
 		Destroy(imageTextureNewToSaveAsPersonal);
 		// The stored copy is resized to 1024x512 whatever the source size.
-		imageTextureNewToSaveAsPersonal=BBStaticData.Resize(tmpText,1024,512);
-		Destroy(tmpText);
+		imageTextureNewToSaveAsPersonal=BBStaticData.Resize(imageTexture,1024,512);
+		Destroy(imageTexture);
 		
-		byte[] az=imageTextureNewToSaveAsPersonal.GetRawTextureData();
-		Debug.Log ("======= *****tSize***** =====================>> imageTextureNewToSaveAsPersonal.GetRawTextureData : "+az.Length+" : "+imageTextureNewToSaveAsPersonal.width+" : "+imageTextureNewToSaveAsPersonal.height);
+		byte[] rawTextureData=imageTextureNewToSaveAsPersonal.GetRawTextureData();
+		Debug.Log ("======= *****tSize***** =====================>> imageTextureNewToSaveAsPersonal.GetRawTextureData : "+rawTextureData.Length+" : "+imageTextureNewToSaveAsPersonal.width+" : "+imageTextureNewToSaveAsPersonal.height);
 		
 		imageZoomed.texture=imageTextureNewToSaveAsPersonal;
 		PanelSelectPersonalImageID.SetActive (true);
@@ -181,12 +181,12 @@ public class BBPictureView : MonoBehaviour {
 		if (imageZoomed.texture != imageTextureNewToSaveAsPersonal) Destroy(imageZoomed.texture);
 		imageZoomed.texture = null;
 		string tmpLink = _ImagePickerPlugin.GetImagePathFromId (link);
-		string link2 = "file://"+tmpLink;
-		Debug.Log("gotTumbClicked : "+link+" tmpLink : " + tmpLink+" : " +link2);
-		Texture2D tmpText=new Texture2D(128,128);
-		byte[] y = LoadBytes (tmpLink);
-		tmpText.LoadImage (y);
-		imageZoomed.texture=tmpText;
+		string fileUrl = "file://"+tmpLink;
+		Debug.Log("gotTumbClicked : "+link+" tmpLink : " + tmpLink+" : " +fileUrl);
+		Texture2D imageTexture=new Texture2D(128,128);
+		byte[] imageBytes = LoadBytes (tmpLink);
+		imageTexture.LoadImage (imageBytes);
+		imageZoomed.texture=imageTexture;
 
 	}
     /// <summary>
@@ -253,8 +253,8 @@ public class BBPictureView : MonoBehaviour {
 				ES2.SaveImage(imageTextureNewToSaveAsPersonal, toSave+".png");
 			}
 
-			foreach(string sss in tmpList){
-				Debug.Log ("gotSavePersonalPicturesButton ======3======================>> toSave  : "+toSave+" ----->> : "+sss);
+			foreach(string entry in tmpList){
+				Debug.Log ("gotSavePersonalPicturesButton ======3======================>> toSave  : "+toSave+" ----->> : "+entry);
 			}
 			LabelLoading.text="Image Saved As ID : "+DropdownPersonalImgID.value.ToString();
 			PanelSelectPersonalImageID.SetActive (false);
