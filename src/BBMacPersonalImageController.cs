@@ -73,8 +73,8 @@ public class BBMacPersonalImageController : MonoBehaviour
 				}
 				break;
 			case "ButtonClosePaneldAllGamesView":
-				GameObject[] goLisDeleteItem2 = GameObject.FindGameObjectsWithTag("scrollViewItem");
-				foreach (GameObject go in goLisDeleteItem2)
+				GameObject[] goLisDeleteItemOnClose = GameObject.FindGameObjectsWithTag("scrollViewItem");
+				foreach (GameObject go in goLisDeleteItemOnClose)
 				{
 					if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 					Destroy(go);
@@ -83,8 +83,8 @@ public class BBMacPersonalImageController : MonoBehaviour
 				this.gameObject.SetActive(false);
 				break;
 			case "ButtonShowSavedImages":
-				GameObject[] goLisDeleteItem3 = GameObject.FindGameObjectsWithTag("scrollViewItem");
-				foreach (GameObject go in goLisDeleteItem3)
+				GameObject[] goLisDeleteItemOnShow = GameObject.FindGameObjectsWithTag("scrollViewItem");
+				foreach (GameObject go in goLisDeleteItemOnShow)
 				{
 					if (go.transform.parent == panelScrollDataRoot.transform) Destroy(go.transform.Find("ImagePicture").GetComponent<RawImage>().texture);
 					Destroy(go);
@@ -163,10 +163,10 @@ public class BBMacPersonalImageController : MonoBehaviour
 		{ //Have Data
 			GameObject goPicture = Resources.Load("ItemPictureViewOnMac") as GameObject;
 			GameObject panData = panelScrollDataRoot;
-			Texture2D tempZoom = ES2.LoadImage(picturePath);
+			Texture2D pictureTexture = ES2.LoadImage(picturePath);
 			GameObject goIns = Instantiate(goPicture);
 			goIns.transform.SetParent(panData.transform, false);
-			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().texture = tempZoom;
+			goIns.transform.Find("ImagePicture").GetComponent<RawImage>().texture = pictureTexture;
 			goIns.transform.Find("TextOnPanel").GetComponent<Text>().text = "Your Code ID : " + idx;
 			goIns.transform.Find("ButtonDelete/TextOnButtonDelete").GetComponent<Text>().text = picturePath;
 		}
@@ -194,20 +194,20 @@ public class BBMacPersonalImageController : MonoBehaviour
 			{
 				for (int i = 0; i < tmpList.Count; i++)
 				{
-					// Splitting "tmpPersonalImage#2" gives arrTMP[1] = "2", which rebuilds the
+					// Splitting "tmpPersonalImage#2" gives entryParts[1] = "2", which rebuilds the
 					// same path savePersonalImage wrote. Rows are started without yielding, so
 					// they are all added in this frame.
-					string[] arrTMP = tmpList[i].Split('#');
+					string[] entryParts = tmpList[i].Split('#');
 					string linkToUse = PlayerPrefs.GetString("PlayerNickName")
 					+ "#" + "PersImgId"
 					+ "#" + "tmpPersonalImage"
-					+ "#" + arrTMP[1]
+					+ "#" + entryParts[1]
 					+ ".png";
 
 					//Debug
 					Debug.Log("link : " + linkToUse);
 					//Debug
-					StartCoroutine(addPictureItem(linkToUse, arrTMP[1], true)); //true for have data
+					StartCoroutine(addPictureItem(linkToUse, entryParts[1], true)); //true for have data
 				}
 			}
 			else
@@ -235,12 +235,12 @@ public class BBMacPersonalImageController : MonoBehaviour
 				Debug.Log("tmpList : " + _st);
 			}
 
-			// The path "P#PersImgId#tmpPersonalImage#2.png" gives arrInput[2] "tmpPersonalImage"
-			// and arrInput[3] "2.png", trimmed to "2". Together they form "tmpPersonalImage#2",
+			// The path "P#PersImgId#tmpPersonalImage#2.png" gives linkParts[2] "tmpPersonalImage"
+			// and linkParts[3] "2.png", trimmed to "2". Together they form "tmpPersonalImage#2",
 			// the list entry format.
-			string[] arrInput = linkToDelete.Split('#');
-			string[] arrInput2 = arrInput[3].Split('.');
-			string toFindSingle = arrInput[2] + "#" + arrInput2[0];
+			string[] linkParts = linkToDelete.Split('#');
+			string[] slotAndExtension = linkParts[3].Split('.');
+			string toFindSingle = linkParts[2] + "#" + slotAndExtension[0];
 
 			//Debug
 			Debug.Log("toFindSingle : " + toFindSingle);
