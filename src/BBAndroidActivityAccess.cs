@@ -175,8 +175,8 @@ public class BBAndroidActivityAccess : MonoBehaviour {
                     if (data != null && validExtensions.Contains(Path.GetExtension(data).ToLower()))
                     {
 
-                        string s = "file:///" + data;
-                        retVal.Add(s);
+                        string fileUrl = "file:///" + data;
+                        retVal.Add(fileUrl);
 
                     }
 
