@@ -686,14 +686,14 @@ public class CompiledAppController : MonoBehaviour {
 
 
 
-		WWW w = new WWW(LUCKY3UPLOADURL, form);
-		yield return w;
+		WWW uploadRequest = new WWW(LUCKY3UPLOADURL, form);
+		yield return uploadRequest;
 		// A null error means the request completed; the server reply is only logged and its
 		// content is not checked.
-		if (w.error == null) {
-			Debug.Log(w.text);
+		if (uploadRequest.error == null) {
+			Debug.Log(uploadRequest.text);
 		} else {
-			Debug.Log("Error during upload: " + w.error);
+			Debug.Log("Error during upload: " + uploadRequest.error);
 		}
 	}
 
