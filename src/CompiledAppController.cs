@@ -633,13 +633,13 @@ public class CompiledAppController : MonoBehaviour {
 				
 			// Started without being waited on, so this coroutine ends before the result arrives;
 			// the callback alone writes the outcome text.
-			StartCoroutine( BBStaticData.insertNewApkrequest(_table, FileIdentifier, tmpEMail,allData, (bool value2) => { 
+			StartCoroutine( BBStaticData.insertNewApkrequest(_table, FileIdentifier, tmpEMail,allData, (bool value) => { 
 					
-					bool result2 = value2;
+					bool result = value;
 					
-					Debug.Log("insertNewApkrequest Result---> : "+result2); 
+					Debug.Log("insertNewApkrequest Result---> : "+result); 
 					
-					if(result2){
+					if(result){
 						Debug.Log("PUBLISH GAME SUCCESS ...");
 						GameObject.Find("TextMessageOnCommandView").GetComponent<Text>().text ="REQUEST GAME SUCCESS ...";
 					}else{
