@@ -633,13 +633,13 @@ public class CompiledAppController : MonoBehaviour {
 				
 			// Started without being waited on, so this coroutine ends before the result arrives;
 			// the callback alone writes the outcome text.
-			StartCoroutine( BBStaticData.insertNewApkrequest(_table, FileIdentifier, tmpEMail,allData, (bool value2) => { 
+			StartCoroutine( BBStaticData.insertNewApkrequest(_table, FileIdentifier, tmpEMail,allData, (bool value) => { 
 					
-					bool result2 = value2;
+					bool result = value;
 					
-					Debug.Log("insertNewApkrequest Result---> : "+result2); 
+					Debug.Log("insertNewApkrequest Result---> : "+result); 
 					
-					if(result2){
+					if(result){
 						Debug.Log("PUBLISH GAME SUCCESS ...");
 						GameObject.Find("TextMessageOnCommandView").GetComponent<Text>().text ="REQUEST GAME SUCCESS ...";
 					}else{
@@ -686,14 +686,14 @@ public class CompiledAppController : MonoBehaviour {
 
 
 
-		WWW w = new WWW(LUCKY3UPLOADURL, form);
-		yield return w;
+		WWW uploadRequest = new WWW(LUCKY3UPLOADURL, form);
+		yield return uploadRequest;
 		// A null error means the request completed; the server reply is only logged and its
 		// content is not checked.
-		if (w.error == null) {
-			Debug.Log(w.text);
+		if (uploadRequest.error == null) {
+			Debug.Log(uploadRequest.text);
 		} else {
-			Debug.Log("Error during upload: " + w.error);
+			Debug.Log("Error during upload: " + uploadRequest.error);
 		}
 	}
 
