@@ -93,7 +93,7 @@ namespace RalneNia
 
 				Debug.Log ("distance ###SHOOT###: " + distance);
 
-				GameObject newMissile = Instantiate (missilePrefab, missileLaunchingPoint.position, targetRotation) as GameObject;
+				GameObject newMissile = Instantiate (missilePrefab, missileLaunchingPoint.position, targetRotation);
 				newMissile.name = "missileFrom_" + gameObject.name;
 
 			}

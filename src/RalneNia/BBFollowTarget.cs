@@ -109,7 +109,7 @@ namespace RalneNia
 
 				// The missile keeps the body's heading without aiming, so it hits only when the
 				// heli already faces the target.
-				GameObject newMissile = Instantiate (missilePrefab, missileLaunchingPoint.position, transform.rotation) as GameObject;
+				GameObject newMissile = Instantiate (missilePrefab, missileLaunchingPoint.position, transform.rotation);
 				newMissile.name = "missileFrom_" + gameObject.name;
 
 			}

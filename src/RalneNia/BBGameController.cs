@@ -735,7 +735,7 @@ namespace RalneNia
 					if(t[1] == "static")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(onGameStaticPrefabs[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(onGameStaticPrefabs[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
@@ -754,13 +754,13 @@ namespace RalneNia
 					{	
 						
 						
-						GameObject pGO = (GameObject)Instantiate(playerHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(playerHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						
 						pGO.transform.SetParent(BBPlane.transform);
 						
-						currentHeli =  ((GameObject)pGO.GetComponentInChildren<BBHelicopterScript>(true).gameObject);
+						currentHeli =  pGO.GetComponentInChildren<BBHelicopterScript>(true).gameObject;
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
 						
@@ -784,13 +784,13 @@ namespace RalneNia
 					if(t[1] == "enemyTank")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyTankList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyTankList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						pGO.transform.SetParent(BBPlane.transform);
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBEnemyController>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBEnemyController>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						//retrieve here cusom settings
@@ -813,13 +813,13 @@ namespace RalneNia
 					if(t[1] == "enemyHeli")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						//parent to bbplane
 						pGO.transform.SetParent(BBPlane.transform);
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBFollowTarget>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBFollowTarget>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						BBFollowTarget EHS = pGO.GetComponentInChildren<BBFollowTarget>(true);
@@ -839,7 +839,7 @@ namespace RalneNia
 					if(t[1] == "enemyturret")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyTurretList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyTurretList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						//parent to bbplane
@@ -847,7 +847,7 @@ namespace RalneNia
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
 						
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBEnemyTurretControl>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBEnemyTurretControl>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						BBEnemyTurretControl ETC = pGO.GetComponentInChildren<BBEnemyTurretControl>(true);  

@@ -90,7 +90,7 @@ namespace RalneNia
 			if (is2DGame) {
 				// In 2D mode the missile takes the first launch point's rotation and gets a
 				// shorter life of 0.9 seconds.
-				GameObject mObj = (GameObject)Instantiate (missile, positionT, missileLaunchPoint_1.transform.rotation);
+				GameObject mObj = Instantiate (missile, positionT, missileLaunchPoint_1.transform.rotation);
 				mObj.GetComponent<MissileTrajectory> ().autodestroySec = .9f;
 				mObj.GetComponent<MissileTrajectory> ().is2DGame = true;
 			} else {

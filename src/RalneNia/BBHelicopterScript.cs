@@ -295,17 +295,17 @@ namespace RalneNia
 			ImageKeepQuote = GameObject.Find ("ImageKeepQuote").GetComponent<Image> ();
 			ImageKeepQuote.color = Color.green;
 
-			_lightRedGreen = (MeshRenderer)GameObject.Find("lightRedGreen").GetComponent<MeshRenderer>();
+			_lightRedGreen = GameObject.Find("lightRedGreen").GetComponent<MeshRenderer>();
 			_lightRedGreen.sharedMaterial = _greenRedMAT[0];
 
-			altitudeSensor = (Transform)GameObject.Find("altitudeSensor").GetComponent<Transform>();
-			infoMessages = (Text)GameObject.Find("textMessageInfo").GetComponent<Text>();
+			altitudeSensor = GameObject.Find("altitudeSensor").GetComponent<Transform>();
+			infoMessages = GameObject.Find("textMessageInfo").GetComponent<Text>();
 
 			// The fuel alert text is optional; the other lookups throw if their objects are
 			// missing.
 			GameObject tmFuel = GameObject.Find("textMessageFuelAlert");
 			if (tmFuel) {
-				textMessageFuelAlert = (Text)GameObject.Find ("textMessageFuelAlert").GetComponent<Text> ();
+				textMessageFuelAlert = GameObject.Find ("textMessageFuelAlert").GetComponent<Text> ();
 				//reset texts alerts
 				textMessageFuelAlert.enabled = false;
 			}
@@ -334,11 +334,11 @@ namespace RalneNia
 				//alarm
 				alarmAS = GameObject.Find ("_alarm").GetComponent<AudioSource> ();
 		
-				_lightRedGreen = (MeshRenderer)GameObject.Find("lightRedGreen").GetComponent<MeshRenderer>();
+				_lightRedGreen = GameObject.Find("lightRedGreen").GetComponent<MeshRenderer>();
 				_lightRedGreen.sharedMaterial = _greenRedMAT[0];
 				
-				altitudeSensor = (Transform)GameObject.Find("altitudeSensor").GetComponent<Transform>();
-				infoMessages = (Text)GameObject.Find("textMessageInfo").GetComponent<Text>();
+				altitudeSensor = GameObject.Find("altitudeSensor").GetComponent<Transform>();
+				infoMessages = GameObject.Find("textMessageInfo").GetComponent<Text>();
 			
 				if (MUI_Panel == null) {
 					MUI_Panel = GameObject.Find ("MUI_Panel");
