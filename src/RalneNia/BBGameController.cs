@@ -406,7 +406,6 @@ namespace RalneNia
 			case "ButtonOnPanelSettingsEnemyTank":
 				
 				GameObject s3  = GameObject.Find("slot#players# (" + waitingForEnemyTrukSettings + ")");
-				Transform s4 = s3.transform.Find("staticPartImage");
 				
 				GameObject enemyS = new GameObject("enemyTanksetting");
 				enemyS.transform.SetParent (s3.transform);
@@ -420,7 +419,6 @@ namespace RalneNia
 			case "ButtonOnPanelSettingsHeliPlayer":
 				
 				GameObject s5  = GameObject.Find("slot#players# (" + waitingForHeliPlayerSettings + ")");
-				Transform s6 = s5.transform.Find("staticPartImage");
 				
 				GameObject playerHeliS = new GameObject("playerHelisetting");
 				playerHeliS.transform.SetParent (s5.transform);
@@ -435,7 +433,6 @@ namespace RalneNia
 			case "ButtonOnPanelSettingsEnemyHeli":
 				
 				GameObject s7  = GameObject.Find("slot#players# (" + waitingForEnemyHeliSettings + ")");
-				Transform s8 = s7.transform.Find("staticPartImage");
 				
 				GameObject enemyHeliS = new GameObject("enemyHelisetting");
 				enemyHeliS.transform.SetParent (s7.transform);
@@ -451,7 +448,6 @@ namespace RalneNia
 			case "ButtonOnPanelSettingsEnemyTurret":
 				
 				GameObject s9  = GameObject.Find("slot#players# (" + waitingForEnemyTurretSettings + ")");
-				Transform s0 = s9.transform.Find("staticPartImage");
 				
 				GameObject enemyT = new GameObject("enemyTurretsetting");
 				enemyT.transform.SetParent (s9.transform);

@@ -140,7 +140,7 @@ namespace RalneNia
 
 			GameObject firstRemoteGO = GetClosestObject ("remote");
 
-			Transform enemy = null;
+			Transform enemy;
 
 			if (firstRemoteGO) {
 				enemy = firstRemoteGO.transform;
