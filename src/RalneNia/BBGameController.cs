@@ -336,10 +336,10 @@ namespace RalneNia
 				
 			case "ButtonDeleteLastLevel":
 				
-				int t = DropdownLevelsController.options.Count-1;
+				int lastLevel = DropdownLevelsController.options.Count-1;
 				
-				if(ES2.Exists("singlePlayerHeliGameData_" + PlayerNickName + "_"+ t))
-					ES2.Delete("singlePlayerHeliGameData_" + PlayerNickName + "_"+ t);
+				if(ES2.Exists("singlePlayerHeliGameData_" + PlayerNickName + "_"+ lastLevel))
+					ES2.Delete("singlePlayerHeliGameData_" + PlayerNickName + "_"+ lastLevel);
 				
 				global::BBStaticData.sceneToLoad = SceneManager.GetActiveScene().name;
 				SceneManager.LoadSceneAsync("loading");
@@ -391,11 +391,11 @@ namespace RalneNia
 				
 			case "ButtonOnPanelWantDestructible_YES":
 				
-				GameObject s1  = GameObject.Find("slot#players# (" + waitingForIDDestructible + ")");
-				Transform s2 = s1.transform.Find("staticPartImage");
-				if(s2)
+				GameObject destructibleSlot  = GameObject.Find("slot#players# (" + waitingForIDDestructible + ")");
+				Transform destructiblePart = destructibleSlot.transform.Find("staticPartImage");
+				if(destructiblePart)
 				{
-					s2.tag = "destructible";
+					destructiblePart.tag = "destructible";
 				}
 				
 				panelAskForWantDestructible.SetActive(false);
@@ -405,26 +405,26 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyTank":
 				
-				GameObject s3  = GameObject.Find("slot#players# (" + waitingForEnemyTrukSettings + ")");
+				GameObject tankSlot  = GameObject.Find("slot#players# (" + waitingForEnemyTrukSettings + ")");
 				
 				GameObject enemyS = new GameObject("enemyTanksetting");
-				enemyS.transform.SetParent (s3.transform);
+				enemyS.transform.SetParent (tankSlot.transform);
 				
-				Text et = enemyS.AddComponent<Text>();
-				et.text = "enemyTankSettings#" + waitingForEnemyTrukSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyTankSpeed").GetComponent<Slider>().value;
+				Text tankSettingText = enemyS.AddComponent<Text>();
+				tankSettingText.text = "enemyTankSettings#" + waitingForEnemyTrukSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyTankSpeed").GetComponent<Slider>().value;
 				
 				PanelAskForEnemyTankSettings.SetActive(false);
 				break;
 				
 			case "ButtonOnPanelSettingsHeliPlayer":
 				
-				GameObject s5  = GameObject.Find("slot#players# (" + waitingForHeliPlayerSettings + ")");
+				GameObject playerHeliSlot  = GameObject.Find("slot#players# (" + waitingForHeliPlayerSettings + ")");
 				
 				GameObject playerHeliS = new GameObject("playerHelisetting");
-				playerHeliS.transform.SetParent (s5.transform);
+				playerHeliS.transform.SetParent (playerHeliSlot.transform);
 				
-				Text et1 = playerHeliS.AddComponent<Text>();
-				et1.text = "playerHeliSettings#" + waitingForHeliPlayerSettings + "#" + GameObject.Find("SliderHeliPlayerFuelConsume").GetComponent<Slider>().value + "#" + GameObject.Find("SliderHeliPlayerLifeBeforeDie").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderHeliPlayerStartingFuel").GetComponent<Slider>().value;
+				Text playerHeliSettingText = playerHeliS.AddComponent<Text>();
+				playerHeliSettingText.text = "playerHeliSettings#" + waitingForHeliPlayerSettings + "#" + GameObject.Find("SliderHeliPlayerFuelConsume").GetComponent<Slider>().value + "#" + GameObject.Find("SliderHeliPlayerLifeBeforeDie").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderHeliPlayerStartingFuel").GetComponent<Slider>().value;
 				
 				
 				PanelAskForHeliPlayerSettings.SetActive(false);
@@ -432,13 +432,13 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyHeli":
 				
-				GameObject s7  = GameObject.Find("slot#players# (" + waitingForEnemyHeliSettings + ")");
+				GameObject enemyHeliSlot  = GameObject.Find("slot#players# (" + waitingForEnemyHeliSettings + ")");
 				
 				GameObject enemyHeliS = new GameObject("enemyHelisetting");
-				enemyHeliS.transform.SetParent (s7.transform);
+				enemyHeliS.transform.SetParent (enemyHeliSlot.transform);
 				
-				Text et2 = enemyHeliS.AddComponent<Text>();
-				et2.text = "enemyHeliSettings#" + waitingForEnemyHeliSettings + "#" + GameObject.Find("SliderEnemyHeliSpeed").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value;
+				Text enemyHeliSettingText = enemyHeliS.AddComponent<Text>();
+				enemyHeliSettingText.text = "enemyHeliSettings#" + waitingForEnemyHeliSettings + "#" + GameObject.Find("SliderEnemyHeliSpeed").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value;
 				
 				
 				PanelAskForEnemyHeliSettings.SetActive(false);
@@ -447,13 +447,13 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyTurret":
 				
-				GameObject s9  = GameObject.Find("slot#players# (" + waitingForEnemyTurretSettings + ")");
+				GameObject turretSlot  = GameObject.Find("slot#players# (" + waitingForEnemyTurretSettings + ")");
 				
 				GameObject enemyT = new GameObject("enemyTurretsetting");
-				enemyT.transform.SetParent (s9.transform);
+				enemyT.transform.SetParent (turretSlot.transform);
 				
-				Text et3 = enemyT.AddComponent<Text>();
-				et3.text = "enemyTurretSettings#" + waitingForEnemyTurretSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootRateSeconds").GetComponent<Slider>().value;
+				Text turretSettingText = enemyT.AddComponent<Text>();
+				turretSettingText.text = "enemyTurretSettings#" + waitingForEnemyTurretSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootRateSeconds").GetComponent<Slider>().value;
 				
 				
 				PanelAskForEnemyTurretSettings.SetActive(false);
