@@ -111,9 +111,9 @@ namespace RalneNia
 			Invoke( "executeRetartedJobs",5); 
 
 			externalSoundController = GameObject.Find("externalSoundController");
-			string[] t = ScriptableDemoData.demoData3DGame.Split(' ');
+			string[] demoDataEntries = ScriptableDemoData.demoData3DGame.Split(' ');
 			
-			foreach(string s in t)
+			foreach(string s in demoDataEntries)
 			{
 				if(s.Length > 5)
 				{
@@ -470,10 +470,10 @@ namespace RalneNia
 		}
 		
 		
-		public void onGenericSliderValueChange(Slider s )
+		public void onGenericSliderValueChange(Slider slider )
 		{
-			GameObject g = s.transform.Find ("TextOnSliderValue").gameObject;
-			g.GetComponent<Text>().text = s.value.ToString("F4");
+			GameObject sliderValueText = slider.transform.Find ("TextOnSliderValue").gameObject;
+			sliderValueText.GetComponent<Text>().text = slider.value.ToString("F4");
 			
 		}
 	
@@ -641,10 +641,10 @@ namespace RalneNia
 		
 		private void playerGotHit(string collName)
 		{
-			BBHeliDamageControl DMP = GameObject.FindGameObjectWithTag("Player").GetComponent<BBHeliDamageControl>();
-			float singlePlayerlifeLocal =  DMP.singlePlayerLife ;	
+			BBHeliDamageControl damageControl = GameObject.FindGameObjectWithTag("Player").GetComponent<BBHeliDamageControl>();
+			float singlePlayerlifeLocal =  damageControl.singlePlayerLife ;	
 			singlePlayerlifeLocal -= 10;
-			DMP.singlePlayerLife = 	singlePlayerlifeLocal;
+			damageControl.singlePlayerLife = 	singlePlayerlifeLocal;
 			
 			
 			SliderPlayerLife.value = singlePlayerlifeLocal;
@@ -720,15 +720,15 @@ namespace RalneNia
 					
 					GameObject BBPlane = GameObject.Find("BBPlane (" + k +")");
 					
-					string[] t = partImg.sprite.name.Split('#');
+					string[] spriteNameParts = partImg.sprite.name.Split('#');
 					
-					Debug.Log("image name : " + t[0] + " : " + t[1] + " : " + t[2] );	
+					Debug.Log("image name : " + spriteNameParts[0] + " : " + spriteNameParts[1] + " : " + spriteNameParts[2] );	
 					
 					//inst prefab into bbplane
 					
-					int arrayPosData = int.Parse(t[2]);
+					int arrayPosData = int.Parse(spriteNameParts[2]);
 					
-					if(t[1] == "static")
+					if(spriteNameParts[1] == "static")
 					{	
 						
 						GameObject pGO = Instantiate(onGameStaticPrefabs[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
@@ -746,7 +746,7 @@ namespace RalneNia
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;			
 					}
 					
-					if(t[1] == "heliPlayer")
+					if(spriteNameParts[1] == "heliPlayer")
 					{	
 						
 						
@@ -777,7 +777,7 @@ namespace RalneNia
 						playersHeliCounter++;
 					}
 					
-					if(t[1] == "enemyTank")
+					if(spriteNameParts[1] == "enemyTank")
 					{	
 						
 						GameObject pGO = Instantiate(enemyTankList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
@@ -806,7 +806,7 @@ namespace RalneNia
 						
 					}	
 					
-					if(t[1] == "enemyHeli")
+					if(spriteNameParts[1] == "enemyHeli")
 					{	
 						
 						GameObject pGO = Instantiate(enemyHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
@@ -832,7 +832,7 @@ namespace RalneNia
 					
 					
 					
-					if(t[1] == "enemyturret")
+					if(spriteNameParts[1] == "enemyturret")
 					{	
 						
 						GameObject pGO = Instantiate(enemyTurretList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
