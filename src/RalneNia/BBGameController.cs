@@ -1000,8 +1000,8 @@ namespace RalneNia
 						{
 							Debug.Log("----#static#------------$1$----------->> : " + cleanData + " posToPut : " + slotToPut);
 							
-							BBDragHandler[] ar = GameObject.Find ("PanelStaticPartsPartsRoot_1_").GetComponentsInChildren<BBDragHandler>();
-							foreach(BBDragHandler bb in ar)
+							BBDragHandler[] dragHandlers = GameObject.Find ("PanelStaticPartsPartsRoot_1_").GetComponentsInChildren<BBDragHandler>();
+							foreach(BBDragHandler bb in dragHandlers)
 							{
 								
 								string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1030,8 +1030,8 @@ namespace RalneNia
 						{
 							Debug.Log("----#static#------------$2$----------->> : " + cleanData + " posToPut : " + slotToPut);
 							
-							BBDragHandler[] ar = GameObject.Find ("PanelStaticPartsPartsRoot_2_").GetComponentsInChildren<BBDragHandler>();
-							foreach(BBDragHandler bb in ar)
+							BBDragHandler[] dragHandlers = GameObject.Find ("PanelStaticPartsPartsRoot_2_").GetComponentsInChildren<BBDragHandler>();
+							foreach(BBDragHandler bb in dragHandlers)
 							{
 								
 								string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1059,9 +1059,9 @@ namespace RalneNia
 
 					if(gameDataToParse[t].Contains("#heliPlayer#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1082,9 +1082,9 @@ namespace RalneNia
 
 					if(gameDataToParse[t].Contains("#enemyHeli#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1105,9 +1105,9 @@ namespace RalneNia
 					
 					if(gameDataToParse[t].Contains("#enemyTank#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1128,9 +1128,9 @@ namespace RalneNia
 					
 					if(gameDataToParse[t].Contains("#enemyturret#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1179,11 +1179,11 @@ namespace RalneNia
 						
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
-						GameObject ph = new GameObject("playerHelisetting");
-						ph.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("playerHelisetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text et = ph.AddComponent<Text>();
-						et.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1192,11 +1192,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject et = new GameObject("enemyTanksetting");
-						et.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyTanksetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eett = et.AddComponent<Text>();
-						eett.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1206,11 +1206,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject eh = new GameObject("enemyHelisetting");
-						eh.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyHelisetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eeh = eh.AddComponent<Text>();
-						eeh.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1219,11 +1219,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject et = new GameObject("enemyTurretsetting");
-						et.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyTurretsetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eet = et.AddComponent<Text>();
-						eet.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
