@@ -1398,9 +1398,9 @@ namespace RalneNia
 			allData.isMultilevel = "0";
 
 			
-			StartCoroutine (global::BBStaticData.insertNewToyWarGame(table,toCheckPrefix + "0",allData,(value2) =>
+			StartCoroutine (global::BBStaticData.insertNewToyWarGame(table,toCheckPrefix + "0",allData,(inserted) =>
 			      {
-				bool retvalue = value2;	
+				bool retvalue = inserted;	
 				
 				Debug.Log ("insertNewGame Result---> : " + retvalue);
 				
