@@ -1322,8 +1322,7 @@ namespace RalneNia
 				web.SaveToFile(_file);
 			}
 			
-			Texture2D t =  ES2.LoadImage(_file);
-			retValue (t);
+			retValue (ES2.LoadImage(_file));
 		}
 		
 		
