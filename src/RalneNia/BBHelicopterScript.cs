@@ -187,9 +187,9 @@ namespace RalneNia
 
 			Debug.Log ("-------------> gotUseAutopilotFindClosest ------------> : " + isAutopilotOn);
 
-			GameObject[] gObjDestructs = GameObject.FindGameObjectsWithTag ("remote");
+			GameObject[] remoteObjects = GameObject.FindGameObjectsWithTag ("remote");
 
-			if(gObjDestructs.Length > 0){
+			if(remoteObjects.Length > 0){
 
 				if (isAutopilotOn) {
 					autoPilotButtonImage.color = Color.red;
