@@ -126,24 +126,24 @@ namespace RalneNia
 
 		private GameObject GetClosestObject (string _tag)
 		{
-			GameObject[] _gameObjectArray = GameObject.FindGameObjectsWithTag (_tag);
+			GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag (_tag);
 
-			GameObject _gameObject = null;
-			foreach (GameObject potentialTargeet in _gameObjectArray) {
+			GameObject closestObject = null;
+			foreach (GameObject potentialTargeet in taggedObjects) {
 				// The first candidate seeds the search. Using <= means the last object at an equal
 				// distance wins. An empty array returns null.
-				if (!_gameObject) {
-					_gameObject = potentialTargeet;
+				if (!closestObject) {
+					closestObject = potentialTargeet;
 				}
 				
 			
-				if (Vector3.Distance (transform.position, potentialTargeet.transform.position) <= Vector3.Distance (transform.position, _gameObject.transform.position)) {
-					_gameObject = potentialTargeet;
+				if (Vector3.Distance (transform.position, potentialTargeet.transform.position) <= Vector3.Distance (transform.position, closestObject.transform.position)) {
+					closestObject = potentialTargeet;
 				}
 			}
 		
 		
-			return _gameObject;
+			return closestObject;
 		}
 
 
