@@ -111,9 +111,9 @@ namespace RalneNia
 			Invoke( "executeRetartedJobs",5); 
 
 			externalSoundController = GameObject.Find("externalSoundController");
-			string[] t = ScriptableDemoData.demoData3DGame.Split(' ');
+			string[] demoDataEntries = ScriptableDemoData.demoData3DGame.Split(' ');
 			
-			foreach(string s in t)
+			foreach(string s in demoDataEntries)
 			{
 				if(s.Length > 5)
 				{
@@ -336,10 +336,10 @@ namespace RalneNia
 				
 			case "ButtonDeleteLastLevel":
 				
-				int t = DropdownLevelsController.options.Count-1;
+				int lastLevel = DropdownLevelsController.options.Count-1;
 				
-				if(ES2.Exists("singlePlayerHeliGameData_" + PlayerNickName + "_"+ t))
-					ES2.Delete("singlePlayerHeliGameData_" + PlayerNickName + "_"+ t);
+				if(ES2.Exists("singlePlayerHeliGameData_" + PlayerNickName + "_"+ lastLevel))
+					ES2.Delete("singlePlayerHeliGameData_" + PlayerNickName + "_"+ lastLevel);
 				
 				global::BBStaticData.sceneToLoad = SceneManager.GetActiveScene().name;
 				SceneManager.LoadSceneAsync("loading");
@@ -391,11 +391,11 @@ namespace RalneNia
 				
 			case "ButtonOnPanelWantDestructible_YES":
 				
-				GameObject s1  = GameObject.Find("slot#players# (" + waitingForIDDestructible + ")");
-				Transform s2 = s1.transform.Find("staticPartImage");
-				if(s2)
+				GameObject destructibleSlot  = GameObject.Find("slot#players# (" + waitingForIDDestructible + ")");
+				Transform destructiblePart = destructibleSlot.transform.Find("staticPartImage");
+				if(destructiblePart)
 				{
-					s2.tag = "destructible";
+					destructiblePart.tag = "destructible";
 				}
 				
 				panelAskForWantDestructible.SetActive(false);
@@ -405,28 +405,26 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyTank":
 				
-				GameObject s3  = GameObject.Find("slot#players# (" + waitingForEnemyTrukSettings + ")");
-				Transform s4 = s3.transform.Find("staticPartImage");
+				GameObject tankSlot  = GameObject.Find("slot#players# (" + waitingForEnemyTrukSettings + ")");
 				
 				GameObject enemyS = new GameObject("enemyTanksetting");
-				enemyS.transform.SetParent (s3.transform);
+				enemyS.transform.SetParent (tankSlot.transform);
 				
-				Text et = enemyS.AddComponent<Text>();
-				et.text = "enemyTankSettings#" + waitingForEnemyTrukSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyTankSpeed").GetComponent<Slider>().value;
+				Text tankSettingText = enemyS.AddComponent<Text>();
+				tankSettingText.text = "enemyTankSettings#" + waitingForEnemyTrukSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyTankSpeed").GetComponent<Slider>().value;
 				
 				PanelAskForEnemyTankSettings.SetActive(false);
 				break;
 				
 			case "ButtonOnPanelSettingsHeliPlayer":
 				
-				GameObject s5  = GameObject.Find("slot#players# (" + waitingForHeliPlayerSettings + ")");
-				Transform s6 = s5.transform.Find("staticPartImage");
+				GameObject playerHeliSlot  = GameObject.Find("slot#players# (" + waitingForHeliPlayerSettings + ")");
 				
 				GameObject playerHeliS = new GameObject("playerHelisetting");
-				playerHeliS.transform.SetParent (s5.transform);
+				playerHeliS.transform.SetParent (playerHeliSlot.transform);
 				
-				Text et1 = playerHeliS.AddComponent<Text>();
-				et1.text = "playerHeliSettings#" + waitingForHeliPlayerSettings + "#" + GameObject.Find("SliderHeliPlayerFuelConsume").GetComponent<Slider>().value + "#" + GameObject.Find("SliderHeliPlayerLifeBeforeDie").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderHeliPlayerStartingFuel").GetComponent<Slider>().value;
+				Text playerHeliSettingText = playerHeliS.AddComponent<Text>();
+				playerHeliSettingText.text = "playerHeliSettings#" + waitingForHeliPlayerSettings + "#" + GameObject.Find("SliderHeliPlayerFuelConsume").GetComponent<Slider>().value + "#" + GameObject.Find("SliderHeliPlayerLifeBeforeDie").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderHeliPlayerStartingFuel").GetComponent<Slider>().value;
 				
 				
 				PanelAskForHeliPlayerSettings.SetActive(false);
@@ -434,14 +432,13 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyHeli":
 				
-				GameObject s7  = GameObject.Find("slot#players# (" + waitingForEnemyHeliSettings + ")");
-				Transform s8 = s7.transform.Find("staticPartImage");
+				GameObject enemyHeliSlot  = GameObject.Find("slot#players# (" + waitingForEnemyHeliSettings + ")");
 				
 				GameObject enemyHeliS = new GameObject("enemyHelisetting");
-				enemyHeliS.transform.SetParent (s7.transform);
+				enemyHeliS.transform.SetParent (enemyHeliSlot.transform);
 				
-				Text et2 = enemyHeliS.AddComponent<Text>();
-				et2.text = "enemyHeliSettings#" + waitingForEnemyHeliSettings + "#" + GameObject.Find("SliderEnemyHeliSpeed").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value;
+				Text enemyHeliSettingText = enemyHeliS.AddComponent<Text>();
+				enemyHeliSettingText.text = "enemyHeliSettings#" + waitingForEnemyHeliSettings + "#" + GameObject.Find("SliderEnemyHeliSpeed").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value  + "#" + GameObject.Find("SliderEnemyStopAtDistance").GetComponent<Slider>().value;
 				
 				
 				PanelAskForEnemyHeliSettings.SetActive(false);
@@ -450,14 +447,13 @@ namespace RalneNia
 				
 			case "ButtonOnPanelSettingsEnemyTurret":
 				
-				GameObject s9  = GameObject.Find("slot#players# (" + waitingForEnemyTurretSettings + ")");
-				Transform s0 = s9.transform.Find("staticPartImage");
+				GameObject turretSlot  = GameObject.Find("slot#players# (" + waitingForEnemyTurretSettings + ")");
 				
 				GameObject enemyT = new GameObject("enemyTurretsetting");
-				enemyT.transform.SetParent (s9.transform);
+				enemyT.transform.SetParent (turretSlot.transform);
 				
-				Text et3 = enemyT.AddComponent<Text>();
-				et3.text = "enemyTurretSettings#" + waitingForEnemyTurretSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootRateSeconds").GetComponent<Slider>().value;
+				Text turretSettingText = enemyT.AddComponent<Text>();
+				turretSettingText.text = "enemyTurretSettings#" + waitingForEnemyTurretSettings + "#" + GameObject.Find("SliderEnemyShootAtDistance").GetComponent<Slider>().value + "#" + GameObject.Find("SliderEnemyShootRateSeconds").GetComponent<Slider>().value;
 				
 				
 				PanelAskForEnemyTurretSettings.SetActive(false);
@@ -474,10 +470,10 @@ namespace RalneNia
 		}
 		
 		
-		public void onGenericSliderValueChange(Slider s )
+		public void onGenericSliderValueChange(Slider slider )
 		{
-			GameObject g = s.transform.Find ("TextOnSliderValue").gameObject;
-			g.GetComponent<Text>().text = s.value.ToString("F4");
+			GameObject sliderValueText = slider.transform.Find ("TextOnSliderValue").gameObject;
+			sliderValueText.GetComponent<Text>().text = slider.value.ToString("F4");
 			
 		}
 	
@@ -645,10 +641,10 @@ namespace RalneNia
 		
 		private void playerGotHit(string collName)
 		{
-			BBHeliDamageControl DMP = GameObject.FindGameObjectWithTag("Player").GetComponent<BBHeliDamageControl>();
-			float singlePlayerlifeLocal =  DMP.singlePlayerLife ;	
+			BBHeliDamageControl damageControl = GameObject.FindGameObjectWithTag("Player").GetComponent<BBHeliDamageControl>();
+			float singlePlayerlifeLocal =  damageControl.singlePlayerLife ;	
 			singlePlayerlifeLocal -= 10;
-			DMP.singlePlayerLife = 	singlePlayerlifeLocal;
+			damageControl.singlePlayerLife = 	singlePlayerlifeLocal;
 			
 			
 			SliderPlayerLife.value = singlePlayerlifeLocal;
@@ -724,18 +720,18 @@ namespace RalneNia
 					
 					GameObject BBPlane = GameObject.Find("BBPlane (" + k +")");
 					
-					string[] t = partImg.sprite.name.Split('#');
+					string[] spriteNameParts = partImg.sprite.name.Split('#');
 					
-					Debug.Log("image name : " + t[0] + " : " + t[1] + " : " + t[2] );	
+					Debug.Log("image name : " + spriteNameParts[0] + " : " + spriteNameParts[1] + " : " + spriteNameParts[2] );	
 					
 					//inst prefab into bbplane
 					
-					int arrayPosData = int.Parse(t[2]);
+					int arrayPosData = int.Parse(spriteNameParts[2]);
 					
-					if(t[1] == "static")
+					if(spriteNameParts[1] == "static")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(onGameStaticPrefabs[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(onGameStaticPrefabs[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
@@ -750,17 +746,17 @@ namespace RalneNia
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;			
 					}
 					
-					if(t[1] == "heliPlayer")
+					if(spriteNameParts[1] == "heliPlayer")
 					{	
 						
 						
-						GameObject pGO = (GameObject)Instantiate(playerHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(playerHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						
 						pGO.transform.SetParent(BBPlane.transform);
 						
-						currentHeli =  ((GameObject)pGO.GetComponentInChildren<BBHelicopterScript>(true).gameObject);
+						currentHeli =  pGO.GetComponentInChildren<BBHelicopterScript>(true).gameObject;
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
 						
@@ -781,16 +777,16 @@ namespace RalneNia
 						playersHeliCounter++;
 					}
 					
-					if(t[1] == "enemyTank")
+					if(spriteNameParts[1] == "enemyTank")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyTankList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyTankList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						pGO.transform.SetParent(BBPlane.transform);
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBEnemyController>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBEnemyController>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						//retrieve here cusom settings
@@ -810,16 +806,16 @@ namespace RalneNia
 						
 					}	
 					
-					if(t[1] == "enemyHeli")
+					if(spriteNameParts[1] == "enemyHeli")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyHeliList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						//parent to bbplane
 						pGO.transform.SetParent(BBPlane.transform);
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBFollowTarget>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBFollowTarget>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						BBFollowTarget EHS = pGO.GetComponentInChildren<BBFollowTarget>(true);
@@ -836,10 +832,10 @@ namespace RalneNia
 					
 					
 					
-					if(t[1] == "enemyturret")
+					if(spriteNameParts[1] == "enemyturret")
 					{	
 						
-						GameObject pGO = (GameObject)Instantiate(enemyTurretList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
+						GameObject pGO = Instantiate(enemyTurretList[arrayPosData],BBPlane.transform.position, BBPlane.transform.rotation);	
 						pGO.GetComponent<MeshRenderer>().enabled = false;
 						
 						//parent to bbplane
@@ -847,7 +843,7 @@ namespace RalneNia
 						
 						BBPlane.GetComponent<MeshRenderer>().enabled = false;
 						
-						GameObject go = ((GameObject)pGO.GetComponentInChildren<BBEnemyTurretControl>(true).gameObject);
+						GameObject go = pGO.GetComponentInChildren<BBEnemyTurretControl>(true).gameObject;
 						enemiesToActivateList.Add(go);
 						
 						BBEnemyTurretControl ETC = pGO.GetComponentInChildren<BBEnemyTurretControl>(true);  
@@ -1004,8 +1000,8 @@ namespace RalneNia
 						{
 							Debug.Log("----#static#------------$1$----------->> : " + cleanData + " posToPut : " + slotToPut);
 							
-							BBDragHandler[] ar = GameObject.Find ("PanelStaticPartsPartsRoot_1_").GetComponentsInChildren<BBDragHandler>();
-							foreach(BBDragHandler bb in ar)
+							BBDragHandler[] dragHandlers = GameObject.Find ("PanelStaticPartsPartsRoot_1_").GetComponentsInChildren<BBDragHandler>();
+							foreach(BBDragHandler bb in dragHandlers)
 							{
 								
 								string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1034,8 +1030,8 @@ namespace RalneNia
 						{
 							Debug.Log("----#static#------------$2$----------->> : " + cleanData + " posToPut : " + slotToPut);
 							
-							BBDragHandler[] ar = GameObject.Find ("PanelStaticPartsPartsRoot_2_").GetComponentsInChildren<BBDragHandler>();
-							foreach(BBDragHandler bb in ar)
+							BBDragHandler[] dragHandlers = GameObject.Find ("PanelStaticPartsPartsRoot_2_").GetComponentsInChildren<BBDragHandler>();
+							foreach(BBDragHandler bb in dragHandlers)
 							{
 								
 								string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1063,9 +1059,9 @@ namespace RalneNia
 
 					if(gameDataToParse[t].Contains("#heliPlayer#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1086,9 +1082,9 @@ namespace RalneNia
 
 					if(gameDataToParse[t].Contains("#enemyHeli#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1109,9 +1105,9 @@ namespace RalneNia
 					
 					if(gameDataToParse[t].Contains("#enemyTank#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1132,9 +1128,9 @@ namespace RalneNia
 					
 					if(gameDataToParse[t].Contains("#enemyturret#" ))
 					{
-						BBDragHandler[] ar = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
+						BBDragHandler[] dragHandlers = GameObject.Find ("PanelPlayerAndEnemiesPartsRoot").GetComponentsInChildren<BBDragHandler>();
 						
-						foreach(BBDragHandler bb in ar)
+						foreach(BBDragHandler bb in dragHandlers)
 						{
 							
 							string name2Controll = bb.gameObject.GetComponent<Image>().sprite.name;
@@ -1183,11 +1179,11 @@ namespace RalneNia
 						
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
-						GameObject ph = new GameObject("playerHelisetting");
-						ph.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("playerHelisetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text et = ph.AddComponent<Text>();
-						et.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1196,11 +1192,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject et = new GameObject("enemyTanksetting");
-						et.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyTanksetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eett = et.AddComponent<Text>();
-						eett.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1210,11 +1206,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject eh = new GameObject("enemyHelisetting");
-						eh.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyHelisetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eeh = eh.AddComponent<Text>();
-						eeh.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1223,11 +1219,11 @@ namespace RalneNia
 						GameObject currentOnGameSlot  = GameObject.Find("slot#players# (" + cs[1] + ")");
 						
 						
-						GameObject et = new GameObject("enemyTurretsetting");
-						et.transform.SetParent (currentOnGameSlot.transform);
+						GameObject settingObject = new GameObject("enemyTurretsetting");
+						settingObject.transform.SetParent (currentOnGameSlot.transform);
 						
-						Text eet = et.AddComponent<Text>();
-						eet.text = cs[3];
+						Text settingText = settingObject.AddComponent<Text>();
+						settingText.text = cs[3];
 						
 					}
 					
@@ -1326,8 +1322,7 @@ namespace RalneNia
 				web.SaveToFile(_file);
 			}
 			
-			Texture2D t =  ES2.LoadImage(_file);
-			retValue (t);
+			retValue (ES2.LoadImage(_file));
 		}
 		
 		
@@ -1402,9 +1397,9 @@ namespace RalneNia
 			allData.isMultilevel = "0";
 
 			
-			StartCoroutine (global::BBStaticData.insertNewToyWarGame(table,toCheckPrefix + "0",allData,(value2) =>
+			StartCoroutine (global::BBStaticData.insertNewToyWarGame(table,toCheckPrefix + "0",allData,(inserted) =>
 			      {
-				bool retvalue = value2;	
+				bool retvalue = inserted;	
 				
 				Debug.Log ("insertNewGame Result---> : " + retvalue);
 				
