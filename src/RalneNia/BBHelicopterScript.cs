@@ -140,7 +140,7 @@ namespace RalneNia
 
 			GameObject firstRemoteGO = GetClosestObject ("remote");
 
-			Transform enemy;
+			Transform enemy = null;
 
 			if (firstRemoteGO) {
 				enemy = firstRemoteGO.transform;
