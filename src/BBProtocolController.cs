@@ -618,15 +618,15 @@ public class BBProtocolController : MonoBehaviour {
 			return;
 		}
 		ES2.Save(enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
-		GameObject fakeHelicopterEnemy = GameObject.Find("fakeTankEnemy_" + position);
-		if (fakeHelicopterEnemy == null) {
+		GameObject fakeTankEnemy = GameObject.Find("fakeTankEnemy_" + position);
+		if (fakeTankEnemy == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found]-> Tank At : "+position);
 			return;
 		} else {
-			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+			GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 			Text infoText = textCodeObj.GetComponent<Text>();
 			infoText.color = Color.red;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 			foreach (var rendItem in rendererTank)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Red") as Material;
@@ -706,8 +706,8 @@ public class BBProtocolController : MonoBehaviour {
 		if (foundMatch) {
 			return;
 		}
-		GameObject fakeHelicopterEnemy = GameObject.Find("fakeTankEnemy_" + position);
-		if (fakeHelicopterEnemy == null) {
+		GameObject fakeTankEnemy = GameObject.Find("fakeTankEnemy_" + position);
+		if (fakeTankEnemy == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found]-> Tank At : "+position);
 			return;
 		} else {
@@ -715,10 +715,10 @@ public class BBProtocolController : MonoBehaviour {
 			enemyCreatedList.Add (saveStr);
 			ES2.Save (enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
 			//activating the text position 
-			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+			GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 			Text myText = textCodeObj.GetComponent<Text>();
 			myText.color = Color.green;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 			foreach (var rendItem in rendererTank)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
@@ -1412,13 +1412,13 @@ public class BBProtocolController : MonoBehaviour {
 				//activate tank
 				string[] splitString = item.Split ('#');
 				string objToFind = "fakeTankEnemy_" + splitString [1];
-				GameObject fakeHelicopterEnemy = GameObject.Find (objToFind);
-				if (fakeHelicopterEnemy != null) {
+				GameObject fakeTankEnemy = GameObject.Find (objToFind);
+				if (fakeTankEnemy != null) {
 					//change text color in green
-					GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+					GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 					Text myText = textCodeObj.GetComponent<Text>();
 					myText.color = Color.green;
-					MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+					MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 					foreach (var rendItem in rendererTank)
 					{
 						rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
