@@ -586,8 +586,8 @@ public class BBProtocolController : MonoBehaviour {
 			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 			Text infoText = textCodeObj.GetComponent<Text>();
 			infoText.color = Color.red;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-			foreach (var rendItem in rendererTank)
+			MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			foreach (var rendItem in rendererHelicopter)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Red") as Material;
 				Debug.Log ("renderer------------>> : "+rendItem.name);
@@ -673,8 +673,8 @@ public class BBProtocolController : MonoBehaviour {
 			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 			Text myText = textCodeObj.GetComponent<Text>();
 			myText.color = Color.green;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-			foreach (var rendItem in rendererTank)
+			MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			foreach (var rendItem in rendererHelicopter)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
 				Debug.Log ("renderer------------>> : "+rendItem.name);
@@ -1401,8 +1401,8 @@ public class BBProtocolController : MonoBehaviour {
 					GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 					Text myText = textCodeObj.GetComponent<Text>();
 					myText.color = Color.green;
-					MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-					foreach (var rendItem in rendererTank)
+					MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+					foreach (var rendItem in rendererHelicopter)
 					{
 						rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
 						Debug.Log ("renderer------------>> : "+rendItem.name);
