@@ -1156,7 +1156,7 @@ public class BBProtocolController : MonoBehaviour {
 			return;
 		}
 		// The record keeps weapon, colour and move flag as typed.
-		string proto_building_data = "_enemy_code#" + position+"#"+weapon+"#"+_color+"#"+wantMove;
+		string proto_enemy_data = "_enemy_code#" + position+"#"+weapon+"#"+_color+"#"+wantMove;
 		bool foundMatch = false;
 		//cross check if object already exists
 		foreach (var item in enemyCreatedList) {
@@ -1177,7 +1177,7 @@ public class BBProtocolController : MonoBehaviour {
 				return;
 			} else {
 				//syncing the changes in the application persistent db
-				enemyCreatedList.Add (proto_building_data);
+				enemyCreatedList.Add (proto_enemy_data);
 				ES2.Save (enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
 				//activating the text position 
 				GameObject textCodeObj = fakeCharacterEnemyObj.transform.FindChild("TextCode").gameObject;
