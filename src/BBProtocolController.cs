@@ -1352,10 +1352,10 @@ public class BBProtocolController : MonoBehaviour {
 			if (panelPositionActive != null) {
 				Color mainPOsColor = panelPositionActive.transform.Find ("TextCode").GetComponent<Text> ().color;
 				if (mainPOsColor == Color.green) {
-					GameObject buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_building_" + i.ToString ()).gameObject;
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					GameObject buttonPanelSetBuildingPanel = panelPositionActive.transform.Find ("ButtonPanelSet_building_" + i.ToString ()).gameObject;
+					if (buttonPanelSetBuildingPanel != null) {
+						buttonPanelSetBuildingPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetBuildingPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1436,10 +1436,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_soldier_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_soldier_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1451,10 +1451,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_heli_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_heli_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1466,10 +1466,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_tank_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_tank_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
