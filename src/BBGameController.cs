@@ -1208,20 +1208,20 @@ public class BBGameController : MonoBehaviour {
 
 		// The names list is kept per nick and game type, and holds every saved build key with no
 		// duplicates.
-		string completeBuilNamesList = "completeBuildNamesList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.creatingGameType;
+		string completeBuilNamesListFileName = "completeBuildNamesList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.creatingGameType;
 		// Build key layout: "completeBuildList_nick_game _level_type_scene". The space before
 		// "_level" is part of the stored key, and publishGame reads the level from underscore
 		// field 3.
 		string toSaveName = "completeBuildList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.currentGameName + " _" + levelCode + "_" + BBStaticData.creatingGameType + "_" + BBStaticData.currentScenename;
-		if(ES2.Exists(completeBuilNamesList))
+		if(ES2.Exists(completeBuilNamesListFileName))
 		{
-			List<string> tmpList = ES2.LoadList<string>(completeBuilNamesList);
+			List<string> tmpList = ES2.LoadList<string>(completeBuilNamesListFileName);
 
 			if(!tmpList.Contains(toSaveName))
 			{
 				tmpList.Add(toSaveName);
 					
-				ES2.Save(tmpList, completeBuilNamesList);
+				ES2.Save(tmpList, completeBuilNamesListFileName);
 			}
 			ES2.Save(completeBuilList, toSaveName);
 
@@ -1236,7 +1236,7 @@ public class BBGameController : MonoBehaviour {
 			List<string> tmpList = new List<string>();
 			ES2.Save(completeBuilList, toSaveName);
 			tmpList.Add(toSaveName);
-			ES2.Save(tmpList, completeBuilNamesList);
+			ES2.Save(tmpList, completeBuilNamesListFileName);
 
 			foreach(string str in tmpList)
 			{
