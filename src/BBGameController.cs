@@ -955,8 +955,8 @@ public class BBGameController : MonoBehaviour {
 				
 				// Live enemies carry the "enemy" tag and are destroyed. The placeholders are kept
 				// and shown again below.
-				GameObject [] tmpDinos = GameObject.FindGameObjectsWithTag("enemy");
-				foreach(GameObject obj in tmpDinos)
+				GameObject [] tmpEnemies = GameObject.FindGameObjectsWithTag("enemy");
+				foreach(GameObject obj in tmpEnemies)
 				{
 					GameObject.Destroy(obj);
 				}
@@ -1059,9 +1059,9 @@ public class BBGameController : MonoBehaviour {
 	void startEnemy()
 	{
 		GameObject [] enemyList = GameObject.FindGameObjectsWithTag("enemy");
-		foreach(GameObject dino in enemyList)
+		foreach(GameObject enemy in enemyList)
 		{
-			dino.SendMessage("_startMove", SendMessageOptions.DontRequireReceiver);
+			enemy.SendMessage("_startMove", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	
@@ -1705,11 +1705,11 @@ public class BBGameController : MonoBehaviour {
 			return;
 		}
 
-		GameObject [] dinoList = GameObject.FindGameObjectsWithTag("enemy");
+		GameObject [] enemyList = GameObject.FindGameObjectsWithTag("enemy");
 		
-		TextEnemyNumber.text = dinoList.Length.ToString();
+		TextEnemyNumber.text = enemyList.Length.ToString();
 		
-		if(dinoList.Length < 1)
+		if(enemyList.Length < 1)
 		{
 			GetComponent<AudioSource>().PlayOneShot(victoryClip);
 			gameIsOver = true;
