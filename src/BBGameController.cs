@@ -969,8 +969,8 @@ public class BBGameController : MonoBehaviour {
 						continue;
 					}
 					string [] enemyInfo = str.Split('#');				
-					GameObject tmpEnemyGO = GameObject.Find("fakeCharacterEnemyBody_"+ enemyInfo[1] + "/marine");
-					tmpEnemyGO.GetComponent<MeshRenderer>().enabled = true;
+					GameObject tmpMarine = GameObject.Find("fakeCharacterEnemyBody_"+ enemyInfo[1] + "/marine");
+					tmpMarine.GetComponent<MeshRenderer>().enabled = true;
 				}
 
 				_go.transform.Find("TextPlayGame").GetComponent<Text>().text = "Play Game";
