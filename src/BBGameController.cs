@@ -727,7 +727,7 @@ public class BBGameController : MonoBehaviour {
 				// position becomes the spawn point.
 				GameObject tmpEnemyPosGO = GameObject.Find("fakeCharacterEnemyBody_" + enemyInfo[1]);
 
-				GameObject tmpEnemyGO = Instantiate(enemyPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 
 				// An unknown weapon, move or colour string leaves the prefab's default in place.
 				switch(enemyInfo[2])
@@ -809,7 +809,7 @@ public class BBGameController : MonoBehaviour {
 			{
 				string [] enemyInfo = str.Split('#');				
 				GameObject tmpEnemyPosGO = GameObject.Find("fakeTankEnemyBody_" + enemyInfo[1]);				
-				GameObject tmpEnemyGO = Instantiate(enemyTankPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyTankPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 
 				tmpEnemyGO.GetComponent<BBTankController>().shootFrequence = float.Parse(enemyInfo[3]);
 				// A random speed within the range keeps tanks from moving in lockstep.
@@ -856,7 +856,7 @@ public class BBGameController : MonoBehaviour {
 
 				string [] enemyInfo = str.Split('#');				
 				GameObject tmpEnemyPosGO = GameObject.Find("fakehelicopterEnemy_" + enemyInfo[1]);				
-				GameObject tmpEnemyGO = Instantiate(enemyHeliPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyHeliPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 				
 				tmpEnemyGO.GetComponent<BBTankController>().shootFrequence = float.Parse(enemyInfo[3]);
 				tmpEnemyGO.GetComponent<BBTankController>().navController.speed = UnityEngine.Random.Range(0.3f, 1f);
