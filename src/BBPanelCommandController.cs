@@ -304,8 +304,8 @@ public class BBPanelCommandController : MonoBehaviour {
                else
                {
                    panelSettingsEnemiesSoldier.SetActive(true);
-                   Text posTitleBuilding = panelSettingsEnemiesSoldier.transform.Find("Text_position").GetComponent<Text>();
-                   posTitleBuilding.text = "Pos ID : " + splitGo[3];
+                   Text posTitleEnemy = panelSettingsEnemiesSoldier.transform.Find("Text_position").GetComponent<Text>();
+                   posTitleEnemy.text = "Pos ID : " + splitGo[3];
 
                    currentActivePositionId = splitGo[3];
                }
@@ -326,8 +326,8 @@ public class BBPanelCommandController : MonoBehaviour {
               else
               {
                   panelSettingsEnemiesHeli.SetActive(true);
-                  Text posTitleBuilding = panelSettingsEnemiesHeli.transform.Find("Text_position").GetComponent<Text>();
-                  posTitleBuilding.text = "Pos ID : " + splitGo[3];
+                  Text posTitleEnemy = panelSettingsEnemiesHeli.transform.Find("Text_position").GetComponent<Text>();
+                  posTitleEnemy.text = "Pos ID : " + splitGo[3];
 
                   currentActivePositionId = splitGo[3];
               }
@@ -348,8 +348,8 @@ public class BBPanelCommandController : MonoBehaviour {
               else
               {
                   panelSettingsEnemiesTank.SetActive(true);
-                  Text posTitleBuilding = panelSettingsEnemiesTank.transform.Find("Text_position").GetComponent<Text>();
-                  posTitleBuilding.text = "Pos ID : " + splitGo[3];
+                  Text posTitleEnemy = panelSettingsEnemiesTank.transform.Find("Text_position").GetComponent<Text>();
+                  posTitleEnemy.text = "Pos ID : " + splitGo[3];
 
                   currentActivePositionId = splitGo[3];
               }
