@@ -382,8 +382,6 @@ public class BBPanelCommandController : MonoBehaviour {
 
         string commandWeapon = this.getPlayerWeaponFromDropValue(idxSelectedWeapon);
 
-        string commandLife = BBStaticData.getLifeValueFromLifeDropdown(idxSelectedLife);
-
         commandToSend = 
             "set player " 
             + currentActivePositionId 
