@@ -727,7 +727,7 @@ public class BBGameController : MonoBehaviour {
 				// position becomes the spawn point.
 				GameObject tmpEnemyPosGO = GameObject.Find("fakeCharacterEnemyBody_" + enemyInfo[1]);
 
-				GameObject tmpEnemyGO = Instantiate(enemyPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 
 				// An unknown weapon, move or colour string leaves the prefab's default in place.
 				switch(enemyInfo[2])
@@ -809,7 +809,7 @@ public class BBGameController : MonoBehaviour {
 			{
 				string [] enemyInfo = str.Split('#');				
 				GameObject tmpEnemyPosGO = GameObject.Find("fakeTankEnemyBody_" + enemyInfo[1]);				
-				GameObject tmpEnemyGO = Instantiate(enemyTankPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyTankPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 
 				tmpEnemyGO.GetComponent<BBTankController>().shootFrequence = float.Parse(enemyInfo[3]);
 				// A random speed within the range keeps tanks from moving in lockstep.
@@ -856,7 +856,7 @@ public class BBGameController : MonoBehaviour {
 
 				string [] enemyInfo = str.Split('#');				
 				GameObject tmpEnemyPosGO = GameObject.Find("fakehelicopterEnemy_" + enemyInfo[1]);				
-				GameObject tmpEnemyGO = Instantiate(enemyHeliPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity) as GameObject;
+				GameObject tmpEnemyGO = Instantiate(enemyHeliPrefab, tmpEnemyPosGO.transform.position, Quaternion.identity);
 				
 				tmpEnemyGO.GetComponent<BBTankController>().shootFrequence = float.Parse(enemyInfo[3]);
 				tmpEnemyGO.GetComponent<BBTankController>().navController.speed = UnityEngine.Random.Range(0.3f, 1f);
@@ -955,8 +955,8 @@ public class BBGameController : MonoBehaviour {
 				
 				// Live enemies carry the "enemy" tag and are destroyed. The placeholders are kept
 				// and shown again below.
-				GameObject [] tmpDinos = GameObject.FindGameObjectsWithTag("enemy");
-				foreach(GameObject obj in tmpDinos)
+				GameObject [] tmpEnemies = GameObject.FindGameObjectsWithTag("enemy");
+				foreach(GameObject obj in tmpEnemies)
 				{
 					GameObject.Destroy(obj);
 				}
@@ -969,8 +969,8 @@ public class BBGameController : MonoBehaviour {
 						continue;
 					}
 					string [] enemyInfo = str.Split('#');				
-					GameObject tmpEnemyGO = GameObject.Find("fakeCharacterEnemyBody_"+ enemyInfo[1] + "/marine");
-					tmpEnemyGO.GetComponent<MeshRenderer>().enabled = true;
+					GameObject tmpMarine = GameObject.Find("fakeCharacterEnemyBody_"+ enemyInfo[1] + "/marine");
+					tmpMarine.GetComponent<MeshRenderer>().enabled = true;
 				}
 
 				_go.transform.Find("TextPlayGame").GetComponent<Text>().text = "Play Game";
@@ -1059,9 +1059,9 @@ public class BBGameController : MonoBehaviour {
 	void startEnemy()
 	{
 		GameObject [] enemyList = GameObject.FindGameObjectsWithTag("enemy");
-		foreach(GameObject dino in enemyList)
+		foreach(GameObject enemy in enemyList)
 		{
-			dino.SendMessage("_startMove", SendMessageOptions.DontRequireReceiver);
+			enemy.SendMessage("_startMove", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	
@@ -1208,20 +1208,20 @@ public class BBGameController : MonoBehaviour {
 
 		// The names list is kept per nick and game type, and holds every saved build key with no
 		// duplicates.
-		string completeBuilNamesList = "completeBuildNamesList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.creatingGameType;
+		string completeBuilNamesListFileName = "completeBuildNamesList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.creatingGameType;
 		// Build key layout: "completeBuildList_nick_game _level_type_scene". The space before
 		// "_level" is part of the stored key, and publishGame reads the level from underscore
 		// field 3.
 		string toSaveName = "completeBuildList_" + PlayerPrefs.GetString("PlayerNickName") + "_" + BBStaticData.currentGameName + " _" + levelCode + "_" + BBStaticData.creatingGameType + "_" + BBStaticData.currentScenename;
-		if(ES2.Exists(completeBuilNamesList))
+		if(ES2.Exists(completeBuilNamesListFileName))
 		{
-			List<string> tmpList = ES2.LoadList<string>(completeBuilNamesList);
+			List<string> tmpList = ES2.LoadList<string>(completeBuilNamesListFileName);
 
 			if(!tmpList.Contains(toSaveName))
 			{
 				tmpList.Add(toSaveName);
 					
-				ES2.Save(tmpList, completeBuilNamesList);
+				ES2.Save(tmpList, completeBuilNamesListFileName);
 			}
 			ES2.Save(completeBuilList, toSaveName);
 
@@ -1236,7 +1236,7 @@ public class BBGameController : MonoBehaviour {
 			List<string> tmpList = new List<string>();
 			ES2.Save(completeBuilList, toSaveName);
 			tmpList.Add(toSaveName);
-			ES2.Save(tmpList, completeBuilNamesList);
+			ES2.Save(tmpList, completeBuilNamesListFileName);
 
 			foreach(string str in tmpList)
 			{
@@ -1705,11 +1705,11 @@ public class BBGameController : MonoBehaviour {
 			return;
 		}
 
-		GameObject [] dinoList = GameObject.FindGameObjectsWithTag("enemy");
+		GameObject [] enemyList = GameObject.FindGameObjectsWithTag("enemy");
 		
-		TextEnemyNumber.text = dinoList.Length.ToString();
+		TextEnemyNumber.text = enemyList.Length.ToString();
 		
-		if(dinoList.Length < 1)
+		if(enemyList.Length < 1)
 		{
 			GetComponent<AudioSource>().PlayOneShot(victoryClip);
 			gameIsOver = true;

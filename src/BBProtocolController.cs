@@ -586,8 +586,8 @@ public class BBProtocolController : MonoBehaviour {
 			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 			Text infoText = textCodeObj.GetComponent<Text>();
 			infoText.color = Color.red;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-			foreach (var rendItem in rendererTank)
+			MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			foreach (var rendItem in rendererHelicopter)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Red") as Material;
 				Debug.Log ("renderer------------>> : "+rendItem.name);
@@ -618,15 +618,15 @@ public class BBProtocolController : MonoBehaviour {
 			return;
 		}
 		ES2.Save(enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
-		GameObject fakeHelicopterEnemy = GameObject.Find("fakeTankEnemy_" + position);
-		if (fakeHelicopterEnemy == null) {
+		GameObject fakeTankEnemy = GameObject.Find("fakeTankEnemy_" + position);
+		if (fakeTankEnemy == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found]-> Tank At : "+position);
 			return;
 		} else {
-			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+			GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 			Text infoText = textCodeObj.GetComponent<Text>();
 			infoText.color = Color.red;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 			foreach (var rendItem in rendererTank)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Red") as Material;
@@ -673,8 +673,8 @@ public class BBProtocolController : MonoBehaviour {
 			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 			Text myText = textCodeObj.GetComponent<Text>();
 			myText.color = Color.green;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-			foreach (var rendItem in rendererTank)
+			MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			foreach (var rendItem in rendererHelicopter)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
 				Debug.Log ("renderer------------>> : "+rendItem.name);
@@ -706,8 +706,8 @@ public class BBProtocolController : MonoBehaviour {
 		if (foundMatch) {
 			return;
 		}
-		GameObject fakeHelicopterEnemy = GameObject.Find("fakeTankEnemy_" + position);
-		if (fakeHelicopterEnemy == null) {
+		GameObject fakeTankEnemy = GameObject.Find("fakeTankEnemy_" + position);
+		if (fakeTankEnemy == null) {
 			this._BBGameController.gotInfomessage("[ERROR][Position Not Found]-> Tank At : "+position);
 			return;
 		} else {
@@ -715,10 +715,10 @@ public class BBProtocolController : MonoBehaviour {
 			enemyCreatedList.Add (saveStr);
 			ES2.Save (enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
 			//activating the text position 
-			GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+			GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 			Text myText = textCodeObj.GetComponent<Text>();
 			myText.color = Color.green;
-			MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+			MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 			foreach (var rendItem in rendererTank)
 			{
 				rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
@@ -1156,7 +1156,7 @@ public class BBProtocolController : MonoBehaviour {
 			return;
 		}
 		// The record keeps weapon, colour and move flag as typed.
-		string proto_building_data = "_enemy_code#" + position+"#"+weapon+"#"+_color+"#"+wantMove;
+		string proto_enemy_data = "_enemy_code#" + position+"#"+weapon+"#"+_color+"#"+wantMove;
 		bool foundMatch = false;
 		//cross check if object already exists
 		foreach (var item in enemyCreatedList) {
@@ -1177,7 +1177,7 @@ public class BBProtocolController : MonoBehaviour {
 				return;
 			} else {
 				//syncing the changes in the application persistent db
-				enemyCreatedList.Add (proto_building_data);
+				enemyCreatedList.Add (proto_enemy_data);
 				ES2.Save (enemyCreatedList, BBStaticData.getEnemyListFileName()+this._BBGameController.currentGamePostFixIdentifier);
 				//activating the text position 
 				GameObject textCodeObj = fakeCharacterEnemyObj.transform.FindChild("TextCode").gameObject;
@@ -1352,10 +1352,10 @@ public class BBProtocolController : MonoBehaviour {
 			if (panelPositionActive != null) {
 				Color mainPOsColor = panelPositionActive.transform.Find ("TextCode").GetComponent<Text> ().color;
 				if (mainPOsColor == Color.green) {
-					GameObject buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_building_" + i.ToString ()).gameObject;
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					GameObject buttonPanelSetBuildingPanel = panelPositionActive.transform.Find ("ButtonPanelSet_building_" + i.ToString ()).gameObject;
+					if (buttonPanelSetBuildingPanel != null) {
+						buttonPanelSetBuildingPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetBuildingPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1401,8 +1401,8 @@ public class BBProtocolController : MonoBehaviour {
 					GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
 					Text myText = textCodeObj.GetComponent<Text>();
 					myText.color = Color.green;
-					MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
-					foreach (var rendItem in rendererTank)
+					MeshRenderer[] rendererHelicopter = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+					foreach (var rendItem in rendererHelicopter)
 					{
 						rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
 						Debug.Log ("renderer------------>> : "+rendItem.name);
@@ -1412,13 +1412,13 @@ public class BBProtocolController : MonoBehaviour {
 				//activate tank
 				string[] splitString = item.Split ('#');
 				string objToFind = "fakeTankEnemy_" + splitString [1];
-				GameObject fakeHelicopterEnemy = GameObject.Find (objToFind);
-				if (fakeHelicopterEnemy != null) {
+				GameObject fakeTankEnemy = GameObject.Find (objToFind);
+				if (fakeTankEnemy != null) {
 					//change text color in green
-					GameObject textCodeObj = fakeHelicopterEnemy.transform.Find("TextCode").gameObject;
+					GameObject textCodeObj = fakeTankEnemy.transform.Find("TextCode").gameObject;
 					Text myText = textCodeObj.GetComponent<Text>();
 					myText.color = Color.green;
-					MeshRenderer[] rendererTank = fakeHelicopterEnemy.GetComponentsInChildren<MeshRenderer> ();
+					MeshRenderer[] rendererTank = fakeTankEnemy.GetComponentsInChildren<MeshRenderer> ();
 					foreach (var rendItem in rendererTank)
 					{
 						rendItem.sharedMaterial = Resources.Load("Game-Concept-04-Green") as Material;
@@ -1436,10 +1436,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_soldier_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_soldier_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1451,10 +1451,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_heli_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_heli_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
@@ -1466,10 +1466,10 @@ public class BBProtocolController : MonoBehaviour {
 				//if position is green we have an enemy
 				if (mainPOsColor == Color.green) {
 					//making color all buttons to green
-					Transform buttonPanelSetPlayerPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_tank_" + i.ToString ());
-					if (buttonPanelSetPlayerPanel != null) {
-						buttonPanelSetPlayerPanel.GetComponent<Image> ().color = Color.green;
-						buttonPanelSetPlayerPanel.GetComponentInChildren<Text> ().text = "Remove";
+					Transform buttonPanelSetEnemyPanel = panelPositionActive.transform.Find ("ButtonPanelSet_enemy_tank_" + i.ToString ());
+					if (buttonPanelSetEnemyPanel != null) {
+						buttonPanelSetEnemyPanel.GetComponent<Image> ().color = Color.green;
+						buttonPanelSetEnemyPanel.GetComponentInChildren<Text> ().text = "Remove";
 					}
 				}
 			}
